@@ -1,0 +1,9 @@
+using ESRI.ArcGIS.Geodatabase;
+
+namespace FenteLio
+{
+    public interface IBeldazaRainAnimatableProgressor : IBeldazaAnimatableProgressor
+    {
+        IBeldazaVisualAnimation VisualAnimation { get; }
+    }
+}

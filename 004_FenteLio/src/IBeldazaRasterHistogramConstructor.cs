@@ -1,0 +1,9 @@
+using FenteLio.MelvoMex;
+
+namespace FenteLio
+{
+    public interface IBeldazaRasterHistogramConstructor
+    {
+        IDynamicResultHistogram FromAccumulatedRaster(IBeldazaAccumulatedRaster raster);
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenteLio
+{
+    /// <summary>
+    /// Lets a diagram or other item be switched on and off without being removed.
+    /// </summary>
+    public interface IEnableable
+    {
+        bool Enabled { get; set; }
+    }
+}

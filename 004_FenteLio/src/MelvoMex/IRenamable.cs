@@ -1,0 +1,13 @@
+namespace FenteLio.MelvoMex
+{
+    /// <summary>
+    /// Implemented by items whose id can be reassigned after creation.
+    /// </summary>
+    public interface IRenamable
+    {
+        /// <summary>
+        /// Replaces the item's id with the given value.
+        /// </summary>
+        void AssignId(string newId);
+    }
+}

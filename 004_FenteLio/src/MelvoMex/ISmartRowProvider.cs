@@ -1,0 +1,10 @@
+namespace FenteLio.MelvoMex
+{
+    /// <summary>
+    /// Anything backed by a smart row.
+    /// </summary>
+    public interface ISmartRowProvider
+    {
+        ISmartRow Row { get; }
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using ESRI.ArcGIS.Geodatabase;
+
+namespace MelvoMex.Utils
+{
+    /// <summary>
+    /// Caches one instance per workspace factory type, created through its COM ProgID on first
+    /// request.
+    /// </summary>
+    public class WorkspaceFactoryContext : IWorkspaceFactoryContext
+    {
+        #region Private fields
+
+        private IWorkspaceFactory m_fileGdbWorkspaceFactory;
+        private IWorkspaceFactory m_fileMdbWorkspaceFactory;
+        private IWorkspaceFactory m_shapefileWorkspaceFactory;
+        private IWorkspaceFactory m_rasterWorkspaceFactory;
+        private IScratchWorkspaceFactory2 m_scratchWorkspaceFactory;
+        private IWorkspaceFactory m_inMemoryWorkspaceFactory;
+
+        private static IWorkspaceFactoryContext m_defaultContext;
+        
+        #endregion
+        
+        #region Constructors
+
+        private WorkspaceFactoryContext()
+        {
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Gets default context, which has only one instance for each workspace factory type.
+        /// </summary>
+        public static IWorkspaceFactoryContext Default
+        {
+            get
+            {
+                // Lazy creation without locking; two threads calling at once may each create a
+                // context.
+                if (m_defaultContext == null)
+                {
+                    m_defaultContext = new WorkspaceFactoryContext();
+                }
+
+                return m_defaultContext;
+            }
+        }
+
+        #region Public methods
+
+        public IWorkspaceFactory GetOrCreateMdbWorkspaceFactory()
+        {
+            if (m_fileMdbWorkspaceFactory == null)
+            {
+                // The ProgID is resolved at run time, so a missing registration throws here on
+                // first call rather than at load.
+                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory");
+                m_fileMdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+            }
+
+            return m_fileMdbWorkspaceFactory;
+        }
+
+        public IWorkspaceFactory GetOrCreateShapefileWorkspaceFactory()
+        {
+            if (m_shapefileWorkspaceFactory == null)
+            {
+                Type type = Type.GetTypeFromProgID("esriDataSourcesFile.ShapefileWorkspaceFactory");
+                m_shapefileWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+            }
+
+            return m_shapefileWorkspaceFactory;
+        }
+
+        public IWorkspaceFactory GetOrCreateFileGdbWorkspaceFactory()
+        {
+            if (m_fileGdbWorkspaceFactory == null)
+            {
+                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+                m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+            }
+            else
+            {
+                // A cached factory is probed with GetClassID; if the call fails, a new factory is
+                // created in its place.
+                try
+                {
+                    m_fileGdbWorkspaceFactory.GetClassID();
+                }
+                catch
+                {
+                    Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
+                    m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                }
+            }
+
+            return m_fileGdbWorkspaceFactory;
+        }
+
+        public IWorkspaceFactory GetOrCreateRasterWorkspaceFactory()
+        {
+            if (m_rasterWorkspaceFactory == null)
+            {
+                Type type = Type.GetTypeFromProgID("esriDataSourcesRaster.RasterWorkspaceFactory");
+                m_rasterWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+            }
+
+            return m_rasterWorkspaceFactory;
+        }
+
+        public IScratchWorkspaceFactory2 GetOrCreateScratchWorkspaceFactory()
+        {
+            if (m_scratchWorkspaceFactory == null)
+            {
+                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.ScratchWorkspaceFactory");
+                m_scratchWorkspaceFactory = (IScratchWorkspaceFactory2)Activator.CreateInstance(type);
+
+                // on first creation it is needed to make somtething like this
+                var workspace = m_scratchWorkspaceFactory.DefaultScratchWorkspace;
+            }
+
+            return m_scratchWorkspaceFactory;
+        }
+
+        public IWorkspaceFactory GetOrCreateInMemoryWorkspaceFactory()
+        {
+            if (m_inMemoryWorkspaceFactory == null)
+            {
+                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.InMemoryWorkspaceFactory");
+                m_inMemoryWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+            }
+
+            return m_inMemoryWorkspaceFactory;
+        }
+
+        #endregion
+    }
+}
