@@ -73,6 +73,7 @@ namespace LicProtector
         lpSysdateChanged = 16382,
         lpLicTampered = 16383,
         lpUnhandledError = 16384,
+        lpAllModFail = 16385,
     }
 
     [Guid("D139350E-DAEE-4DFD-A26D-8D866F8012FB")]
