@@ -78,7 +78,7 @@ namespace FenbeFen
                 }
             }
             //Neuen Lizenzspeicherort berechnen und speichern
-            string newLizenzdatei = txtNetzwerklizenz.Text + @"\" + Program.configreader.NameLizenzdatei;
+            string newLizenzdatei = Path.Combine(txtNetzwerklizenz.Text, Program.configreader.NameLizenzdatei);
             // The new license location is written only for a network license. A write failure
             // shows its message and stays on the page.
             if (netzwerklizenz)
@@ -184,7 +184,7 @@ namespace FenbeFen
                 {
                     MessageBox.Show(String.Format(Properties.Resources.KeinNetzwerk, txtNetzwerklizenz.Text), Properties.Resources.UeberschriftMeldungen);
                 }
-                string lizenz = txtNetzwerklizenz.Text + @"\" + Program.configreader.NameLizenzdatei;
+                string lizenz = Path.Combine(txtNetzwerklizenz.Text, Program.configreader.NameLizenzdatei);
                 // A demo license in the folder does not count as an existing license.
                 if (File.Exists(lizenz))
                 {

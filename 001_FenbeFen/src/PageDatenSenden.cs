@@ -48,7 +48,7 @@ namespace FenbeFen
                 // The Internet channel ends the wizard itself and never reaches WriteAnforderung.
                 if (MessageBox.Show(Resources.InternetSenden + "\n" + txtZusammenfassung.Text, Resources.UeberschriftMeldungen, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    PostSubmitter post = new PostSubmitter("http://www.vendor.example/asp/mail.asp");
+                    PostSubmitter post = new PostSubmitter(Settings.Default.WebformularUrl);
                     post.Add("I_mailto", "lizenz@vendor.example");
                     post.Add("I_redirectURL", "../private/confirm-lizenz.htm");
                     post.Add("I_subject", "Lizenzanforderung");

@@ -65,7 +65,7 @@ namespace FenbeFen
                 sw.WriteLine(txtLizenz.Text);
             }
 
-            using (StreamWriter sw = new StreamWriter(Application.UserAppDataPath + "\\KundenInfo.txt"))
+            using (StreamWriter sw = new StreamWriter(Path.Combine(Application.UserAppDataPath, "KundenInfo.txt")))
             {
                 sw.WriteLine("EVDANIA Kundeninformation");
                 sw.WriteLine(txtKundennummer.Text);

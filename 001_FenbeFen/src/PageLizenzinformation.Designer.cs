@@ -29,6 +29,10 @@ namespace FenbeFen
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            // The nodes are made here: a TreeNode read from the .resx loses its Name under Mono.
+            System.Windows.Forms.TreeNode treeNode1 = new System.Windows.Forms.TreeNode("Kunde");
+            System.Windows.Forms.TreeNode treeNode2 = new System.Windows.Forms.TreeNode("Module");
+            System.Windows.Forms.TreeNode treeNode3 = new System.Windows.Forms.TreeNode("System");
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PageLizenzinformation));
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.treeview = new System.Windows.Forms.TreeView();
@@ -38,10 +42,13 @@ namespace FenbeFen
             // 
             resources.ApplyResources(this.treeview, "treeview");
             this.treeview.Name = "treeview";
+            treeNode1.Name = "NodeKunde";
+            treeNode2.Name = "NodeModule";
+            treeNode3.Name = "NodeSystem";
             this.treeview.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
-            ((System.Windows.Forms.TreeNode)(resources.GetObject("treeview.Nodes"))),
-            ((System.Windows.Forms.TreeNode)(resources.GetObject("treeview.Nodes1"))),
-            ((System.Windows.Forms.TreeNode)(resources.GetObject("treeview.Nodes2")))});
+            treeNode1,
+            treeNode2,
+            treeNode3});
             this.toolTip1.SetToolTip(this.treeview, resources.GetString("treeview.ToolTip"));
             this.treeview.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeview_AfterSelect);
             // 

@@ -35,7 +35,7 @@ namespace FenbeFen
     if (string.Compare(h, "en-en", true) == 0 || string.Compare(h, "en-us", true) == 0)
      System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en");
     else if (string.Compare(h, "zh-CHN", true) == 0)
-     System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("zh-CHN");
+     System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("zh-CHS");
     else if (string.Compare(h, "pl-pl", true) == 0 || string.Compare(h, "pl", true) == 0)
      System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("pl-pl");
     else System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("de");
@@ -98,6 +98,7 @@ namespace FenbeFen
      StandAlone = true;
      DebugMeldungen.Add("Aufruf ohne Argumente");
      Lizenz.SetKey("Invalid");
+     configreader = new ConfigReader();
     }
    }
    catch (Exception e)
@@ -123,7 +124,7 @@ namespace FenbeFen
   static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
   {
    MessageBox.Show(e.Exception.Message, Resources.UeberschriftMeldungen);
-   using (StreamWriter sw = new StreamWriter(Application.UserAppDataPath + @"\Logging.txt", true))
+   using (StreamWriter sw = new StreamWriter(Path.Combine(Application.UserAppDataPath, "Logging.txt"), true))
    {
     sw.WriteLine();
     sw.WriteLine(DateTime.Now.ToString());
