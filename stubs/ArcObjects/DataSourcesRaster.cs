@@ -27,8 +27,8 @@ namespace ESRI.ArcGIS.DataSourcesRaster
 
     public interface IRasterInfo
     {
-        double BlockWidth { get; }
-        double BlockHeight { get; }
+        int BlockWidth { get; }
+        int BlockHeight { get; }
         IPnt CellSize { get; }
         IEnvelope Extent { get; }
         IPoint Origin { get; }

@@ -68,14 +68,13 @@ namespace ESRI.ArcGIS.Framework
     {
         int Count { get; }
         ICommandItem this[int index] { get; }
-        ICommandItem Add(UID id, object index);
-        ICommandItem Find(UID identifier);
-        ICommandItem Find(UID identifier, bool noRecurse);
+        ICommandItem Add(UID id, object index = null);
+        ICommandItem Find(object identifier, bool noRecurse = false);
     }
 
     public interface ICommandBars
     {
-        ICommandItem Find(UID identifier, bool noRecurse, bool noCreate);
+        ICommandItem Find(object identifier, bool noRecurse, bool noCreate);
     }
 
     public interface ICustomizationFilter
