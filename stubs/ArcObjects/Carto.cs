@@ -152,7 +152,6 @@ namespace ESRI.ArcGIS.Carto
         short Transparency { get; set; }
     }
 
-    [Guid("B1A33779-E83F-5967-83DF-7FA00C290AD7")]
     public interface ICompositeLayer
     {
         int Count { get; }
@@ -173,7 +172,6 @@ namespace ESRI.ArcGIS.Carto
     {
     }
 
-    [Guid("AE8A0A26-B992-5AD0-B64D-4BF879DE7991")]
     public interface IDataLayer2 : IDataLayer
     {
         void Disconnect();
