@@ -75,7 +75,12 @@ namespace FenteLio
         /// <summary>
         /// Will be counted against local forecast (found in metafile). 
         /// </summary>
-        ForecastMetafile
+        ForecastMetafile,
+
+        /// <summary>
+        /// Archived data, read for a historic animation.
+        /// </summary>
+        Historic
     }
 
     ///<summary>

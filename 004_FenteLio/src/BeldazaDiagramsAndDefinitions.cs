@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using FenteLio.MelvoMex;
 
@@ -37,7 +38,8 @@ namespace FenteLio
 
     public interface IBeldazaDiagrams : 
         INamedItemDataset<IBeldazaDiagram>, 
-        IEnumerable<IBeldazaDiagram>
+        IEnumerable<IBeldazaDiagram>,
+        IDisposable
     {
         /// <summary>
         /// Returns a diagram name not yet used in the collection.

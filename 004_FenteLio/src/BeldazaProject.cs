@@ -1,9 +1,10 @@
 using ESRI.ArcGIS.Geodatabase;
 using FenteLio.MelvoMex;
+using FenteLio.License;
 
 namespace FenteLio
 {
-    public interface IBeldazaProject
+    public interface IBeldazaProject : IBeldazaProjectLicense
     {
         IBeldazaApplication Application { get; }
         IBeldazaProjectLocation Location { get; set; }

@@ -15,7 +15,7 @@ using System.Threading;
 
 namespace MelvoMex
 {
-  public class SmartMapContext : ISmartMapContextInternals
+  public class SmartMapContext : ISmartMapContext, ISmartMapContextInternals
   {
     #region Fields
 

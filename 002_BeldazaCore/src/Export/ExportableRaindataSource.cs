@@ -23,7 +23,7 @@ namespace Beldaza.Core.Export
         public DateTime End { get; set; }
 
         /// <summary>
-        /// Kriging sources sort before all others; within one source type, sensors sort by id.
+        /// Catchment sources sort before all others; within one source type, sensors sort by id.
         /// Sources of two different non-kriging types each rank after the other, so their order is
         /// not consistent.
         /// </summary>
@@ -34,14 +34,14 @@ namespace Beldaza.Core.Export
                 return string.Compare(SensorId, other.SensorId, StringComparison.InvariantCulture);
             }
 
-            return SourceType == BeldazaDiagramValueSource.Kriging ? -1 : 1;
+            return SourceType == BeldazaDiagramValueSource.Catchment ? -1 : 1;
         }
 
         public string DisplayName
         {
             get
             {
-                return ( SourceType==BeldazaDiagramValueSource.Kriging? Properties.Resources.CATCHMENT: Properties.Resources.POINT_SENSOR) + " " + SensorId;
+                return ( SourceType==BeldazaDiagramValueSource.Catchment? Properties.Resources.CATCHMENT: Properties.Resources.POINT_SENSOR) + " " + SensorId;
             }
         }
     }

@@ -5,6 +5,7 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using Beldaza.Core.Structure.Description;
 using FenteLio;
+using FenteLio.MelvoMex;
 using MelvoMex.Dataset;
 using MelvoMex.Structure;
 using MelvoMex.Structure.Description;

@@ -59,7 +59,7 @@ namespace Beldaza.Extension.Controls
         {
             // In non-demo mode the base demo check is skipped entirely. Every other mode goes
             // through it.
-            if (demoMode == DemoModeUsage.NON_DEMO_MODE) return;
+            if (demoMode == DemoModeUsage.NoDemoModeUsage) return;
             base.ValidateDemoMode(demoMode);
         }
 

@@ -41,7 +41,7 @@ namespace Beldaza.Extension.Controls
         protected override void ValidateDemoMode(DemoModeUsage demoMode)
         {
             // In non-demo mode the base demo check is skipped. Every other mode goes through it.
-            if(demoMode == DemoModeUsage.NON_DEMO_MODE) return;
+            if(demoMode == DemoModeUsage.NoDemoModeUsage) return;
             base.ValidateDemoMode(demoMode);
         }
 

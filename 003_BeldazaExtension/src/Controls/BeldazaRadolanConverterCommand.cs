@@ -41,12 +41,12 @@ namespace Beldaza.Extension.Controls
         }
 
         /// <summary>
-        /// When demo mode is Disabled the base check is skipped, so this command stays usable;
+        /// When demo mode is DemoModeProhibited the base check is skipped, so this command stays usable;
         /// every other mode is validated by the base class.
         /// </summary>
         protected override void ValidateDemoMode(DemoModeUsage demoMode)
         {
-            if (demoMode == DemoModeUsage.Disabled)
+            if (demoMode == DemoModeUsage.DemoModeProhibited)
             {
                 return;
             }

@@ -113,7 +113,7 @@ namespace Beldaza.Extension.Controls
                 // Apply before Save so the stored file gets the changed source and animation mode.
                 Settings.Apply(m_mediator.CurrentItem);
                 Settings.Save();
-                IAnimator animator = Application.Logics.Animator;
+                IBeldazaAnimator animator = Application.Logics.Animator;
                 // A running animation uses the old source, so it is stopped and the user is told
                 // why.
                 if (animator.IsAnimating)

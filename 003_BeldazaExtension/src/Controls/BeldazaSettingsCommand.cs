@@ -36,7 +36,7 @@ namespace Beldaza.Extension.Controls
         /// </summary>
         protected override void ValidateDemoMode(DemoModeUsage demoMode)
         {
-            if (demoMode == DemoModeUsage.EnabledWithLimitations)
+            if (demoMode == DemoModeUsage.DemoModeFull)
             {
                 return;
             }

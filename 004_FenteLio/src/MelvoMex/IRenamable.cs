@@ -3,7 +3,7 @@ namespace FenteLio.MelvoMex
     /// <summary>
     /// Implemented by items whose id can be reassigned after creation.
     /// </summary>
-    public interface IRenamable
+    public interface IRenamable : IDistinguishable
     {
         /// <summary>
         /// Replaces the item's id with the given value.

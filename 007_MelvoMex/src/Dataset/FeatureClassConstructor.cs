@@ -77,7 +77,7 @@ namespace MelvoMex.Dataset
             switch (internalGeometryType)
             {
                 // An element without geometry cannot become a feature class.
-                case ElementGeometryType.None:
+                case ElementGeometryType.Unknown:
                     throw new ArgumentOutOfRangeException("internalGeometryType");
                 case ElementGeometryType.Point:
                     return esriGeometryType.esriGeometryPoint;

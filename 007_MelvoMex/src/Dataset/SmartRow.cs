@@ -33,7 +33,7 @@ namespace MelvoMex.Dataset
             OID = oid;
             // A non-negative OID means the row exists in the database, and a negative one means it
             // has not yet been inserted.
-            RowStatus = oid >=0 ? SmartRowStatus.Original : SmartRowStatus.NewRow;
+            RowStatus = oid >=0 ? SmartRowStatus.Unchanged : SmartRowStatus.Created;
             // The shape index stays -1 for elements that are not feature classes, and then Shape
             // reads null and ignores writes.
             m_shapeFieldIndex = element.EsriFeatureClass != null ? element.EsriFeatureClass.FindField(element.Fields.ShapeFieldName) : -1;
@@ -155,9 +155,9 @@ namespace MelvoMex.Dataset
             }
             // A buffer with a valid OID promotes a new row to Original. Modified and other states
             // are left unchanged.
-            if (OID >= 0 && RowStatus == SmartRowStatus.NewRow)
+            if (OID >= 0 && RowStatus == SmartRowStatus.Created)
             {
-                RowStatus = SmartRowStatus.Original;
+                RowStatus = SmartRowStatus.Unchanged;
             }
         }
 
@@ -177,9 +177,9 @@ namespace MelvoMex.Dataset
             {
                 OID = ((IRow)rowBuffer).HasOID ? ((IRow)rowBuffer).OID : -1;
             }
-            if (OID >= 0 && RowStatus == SmartRowStatus.NewRow)
+            if (OID >= 0 && RowStatus == SmartRowStatus.Created)
             {
-                RowStatus = SmartRowStatus.Original;
+                RowStatus = SmartRowStatus.Unchanged;
             }
         }
 
@@ -269,7 +269,7 @@ namespace MelvoMex.Dataset
                 }
                 var previousValue = m_values[index];
                 m_values[index] = value;
-                if (RowStatus == SmartRowStatus.Original)
+                if (RowStatus == SmartRowStatus.Unchanged)
                 {
                     RowStatus = SmartRowStatus.Modified;
                 }

@@ -93,17 +93,17 @@ namespace MelvoMex.Structure
 
                 case esriFieldType.esriFieldTypeInteger:
                 case esriFieldType.esriFieldTypeOID:
-                    FieldType = ElementFieldType.Integer;
+                    FieldType = ElementFieldType.Long;
                     break;
 
                 case esriFieldType.esriFieldTypeSmallInteger:
                     // Boolean has no column type of its own, so a declared Boolean is taken to be
                     // stored as a small integer.
-                    FieldType = declaredInternalType == ElementFieldType.Boolean ? ElementFieldType.Boolean : ElementFieldType.SmallInteger;
+                    FieldType = declaredInternalType == ElementFieldType.Boolean ? ElementFieldType.Boolean : ElementFieldType.Short;
                     break;
 
                 case esriFieldType.esriFieldTypeString:
-                    FieldType = ElementFieldType.Text;
+                    FieldType = ElementFieldType.String;
                     break;
 
                 // Single and geometry columns, and any type not listed, keep the declared

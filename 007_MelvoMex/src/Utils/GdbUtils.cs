@@ -297,7 +297,7 @@ namespace MelvoMex.Utils
 
             if (featureLayer != null)
             {
-                using (SmartRowCursor searchCursor = SmartRowCursor.MakeSearchCursor(featureLayer, queryFilter, true, CursorOptions.Selection))
+                using (SmartRowCursor searchCursor = SmartRowCursor.MakeSearchCursor(featureLayer, queryFilter, true, CursorOptions.SelectedOnly))
                 {
                     foreach (IFeature feature in searchCursor.Features)
                     {
@@ -1220,7 +1220,7 @@ namespace MelvoMex.Utils
                 return oids;
             }
 
-            using (var searchCursor = SmartRowCursor.MakeSearchCursor(featureLayer, queryFilter, true, CursorOptions.Selection))
+            using (var searchCursor = SmartRowCursor.MakeSearchCursor(featureLayer, queryFilter, true, CursorOptions.SelectedOnly))
             {
                 // The predicate sees a recycled feature and must not keep it; AddRange finishes
                 // inside the using, before the cursor is disposed.

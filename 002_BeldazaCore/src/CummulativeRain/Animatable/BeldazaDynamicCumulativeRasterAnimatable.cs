@@ -211,10 +211,10 @@ namespace Beldaza.Core.CummulativeRain.Animatable
         /// </summary>
         private void RefreshEsriRaster()
         {
-            CumulativeRasterWriter writer =
+            IBeldazaCumulativeDatasetWriter writer =
                 BeldazaCumulatedRasterFactory.Default.CreateCummulativeDatasetWriter(Application);
 
-            IBeldazaCumulatedRaster raster = AccumulatedRaster;
+            IBeldazaAccumulatedRaster raster = AccumulatedRaster;
             writer.UpdateAccumulatedRaster(Structure.CummulatedRasterName, raster);
             IDynamicResultHistogram histogram = raster.CreateHistogram();
             MapRepresentation.UpdateRasterInMap(Structure.CummulatedRasterName, histogram);

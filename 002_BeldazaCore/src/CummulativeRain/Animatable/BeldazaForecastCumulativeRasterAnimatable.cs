@@ -21,7 +21,7 @@ namespace Beldaza.Core.CummulativeRain.Animatable
         {
             DateTime highEdge = Definition.GetAnimatableEnd();
             return (base.IsCreatedFileAcceptable(e)) &&
-                   (e.FileName.DynamicSource == DynamicDataSource.Prediction) &&
+                   (e.FileName.DynamicSource == DynamicDataSource.Forecast) &&
                    (e.FileName.FileTimestamp <= highEdge);
         }
 

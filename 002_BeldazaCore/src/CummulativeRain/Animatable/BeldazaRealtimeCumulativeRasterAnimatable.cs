@@ -19,7 +19,7 @@ namespace Beldaza.Core.CummulativeRain.Animatable
         /// </summary>
         protected override bool IsCreatedFileAcceptable(BeldazaFileSystemEventArgs e)
         {
-            return (base.IsCreatedFileAcceptable(e)) && (e.FileName.DynamicSource == DynamicDataSource.Radar);
+            return (base.IsCreatedFileAcceptable(e)) && (e.FileName.DynamicSource == DynamicDataSource.RealTime);
         }
     }
 }

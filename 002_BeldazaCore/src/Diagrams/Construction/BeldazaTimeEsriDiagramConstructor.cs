@@ -141,7 +141,7 @@ namespace Beldaza.Core.Diagrams.Construction
             // SensorId alone is not enough, since a catchment and a point sensor may share an id;
             // Source separates them.
             catchmentSeries.WhereClause = QueryConstructor.And(QueryConstructor.FieldEquals(catchmentGraphElement, "SensorId", catchmentId),
-                                                                QueryConstructor.FieldEquals(catchmentGraphElement, "Source", (int)BeldazaGroundMeasurementSource.Catchment));
+                                                                QueryConstructor.FieldEquals(catchmentGraphElement, "Source", (int)BeldazaDiagramValueSource.Catchment));
             catchmentSeries.SetField(X_FIELD_INDEX, catchmentGraphElement.Fields.FindEsriName("Timestamp"));
             catchmentSeries.SetField(Y_FIELD_INDEX, catchmentGraphElement.Fields.FindEsriName("Quantity"));
             int index = -1;
@@ -182,7 +182,7 @@ namespace Beldaza.Core.Diagrams.Construction
             pointSensorSeries.Name = string.Format(Resources.RAINFALL_DIAGRAM_POINT_MEASUREMENT_TEMPLATE, pointSensor.ID);
             pointSensorSeries.SourceData = catchmentGraphElement.EsriTable;
             pointSensorSeries.WhereClause = QueryConstructor.And(QueryConstructor.FieldEquals(catchmentGraphElement, "SensorId", pointSensor.ID),
-                                                                 QueryConstructor.FieldEquals(catchmentGraphElement, "Source", (int)BeldazaGroundMeasurementSource.Point));
+                                                                 QueryConstructor.FieldEquals(catchmentGraphElement, "Source", (int)BeldazaDiagramValueSource.PointSensor));
             pointSensorSeries.SetField(X_FIELD_INDEX, catchmentGraphElement.Fields.FindEsriName("Timestamp"));
             pointSensorSeries.SetField(Y_FIELD_INDEX, catchmentGraphElement.Fields.FindEsriName("Quantity"));
             int index = -1;
@@ -190,7 +190,7 @@ namespace Beldaza.Core.Diagrams.Construction
 
             // Rain sensors are dashed and all others solid, so sensor type shows even on a shared
             // axis.
-            pointSensorSeries.PenProperties.Style = pointSensor.SensorType == BeldazaPointSensorType.Rain
+            pointSensorSeries.PenProperties.Style = pointSensor.SensorType == BeldazaPointSensorType.RainGauge
                                                         ? esriDataGraphTPenType.esriDGTPenDash
                                                         : esriDataGraphTPenType.esriDGTPenSolid;
             pointSensorSeries.PenProperties.Width = 2;

@@ -32,12 +32,12 @@ namespace Beldaza.Core.Diagrams.Data
                 Settings.RaingaugeData.TimeZone);
             DateTime globalStart = AnimatableDefinition.GetAnimatableStart();
             DateTime globalEnd = AnimatableDefinition.GetAnimatableEnd();
-            // One filter is added per sensor role. Roles with no measurement type or an
-            // unspecified sensor type get no filter.
+            // One filter is added per sensor role. Roles with no measurement type or a
+            // remote sensor type get no filter.
             foreach(IBeldazaPointSensorRoleInDiagram singleRole in DiagramBuffer.DiagramUpdateDefinition.PointSensorRoles)
             {
                 if(!singleRole.Sensor.MeasurementType.HasValue ||
-                    singleRole.Sensor.SensorType == BeldazaPointSensorType.Unspecified)
+                    singleRole.Sensor.SensorType == BeldazaPointSensorType.RemoteSensor)
                 {
                     continue;
                 }

@@ -231,15 +231,15 @@ namespace Beldaza.Core.Diagrams.Data
 		public bool IsAnyScatterDiagram
 		{
 			get {
-				return ValidDiagrams.Any(d => d.DiagramDefinition.Type == BeldazaDiagramType.CatchmentsScatter
-					|| d.DiagramDefinition.Type == BeldazaDiagramType.PointMeasurementsScatter);
+				return ValidDiagrams.Any(d => d.DiagramDefinition.Type == BeldazaDiagramType.ScatterGroundVsRaster
+					|| d.DiagramDefinition.Type == BeldazaDiagramType.ScatterDisdrometer);
 			}
 		}
 
 		public bool IsAnyGroundMeasurementsBasedDiagram
 		{
-			// True as soon as any role's sensor is not Remote, whatever diagram it feeds.
-			get { return PointSensorRolesById.Values.Any(r => r.Sensor.SensorType != BeldazaPointSensorType.Remote); }
+			// True as soon as any role's sensor is not RemoteSensor, whatever diagram it feeds.
+			get { return PointSensorRolesById.Values.Any(r => r.Sensor.SensorType != BeldazaPointSensorType.RemoteSensor); }
 		}
 	}
 }

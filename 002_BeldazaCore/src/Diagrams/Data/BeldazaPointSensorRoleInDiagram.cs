@@ -27,7 +27,7 @@ namespace Beldaza.Core.Diagrams.Data
         /// </summary>
         public bool IsAggregatable
         {
-            get { return Sensor != null && Sensor.MeasurementType == BeldazaGroundMeasurementType.Rain; }
+            get { return Sensor != null && Sensor.MeasurementType == BeldazaGroundMeasurementType.Rainfall; }
         }
     }
 }

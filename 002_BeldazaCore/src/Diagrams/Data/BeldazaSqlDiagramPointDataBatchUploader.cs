@@ -80,7 +80,7 @@ namespace Beldaza.Core.Diagrams.Data
             {
                 // Only real sensors that have a measurement type are queried.
                 if (role.Sensor.MeasurementType.HasValue &&
-                    role.Sensor.SensorType != BeldazaPointSensorType.Virtual)
+                    role.Sensor.SensorType != BeldazaPointSensorType.RemoteSensor)
                 {
                     var lastTimeSerieBorder = this.DiagramBuffer.GetUpperBoundaryForPointData(role);
                     DateTime innerStart = start;
@@ -172,11 +172,11 @@ namespace Beldaza.Core.Diagrams.Data
             var boDenIds = new HashSet<int?>();
             switch (type)
             {
-                case BeldazaGroundMeasurementType.Rain:
+                case BeldazaGroundMeasurementType.Rainfall:
                     boDenIds.Add(0);
                     boDenIds.Add(2);
                     break;
-                case BeldazaGroundMeasurementType.Runoff:
+                case BeldazaGroundMeasurementType.Discharge:
                     boDenIds.Add(1);
                     break;
                 default:

@@ -14,7 +14,7 @@ namespace Beldaza.Core.Diagrams.Data
         protected override IEnumerable<IBeldazaDiagram> CollectValidDiagrams()
         {
             // Only time diagrams count, whether or not they are enabled.
-            return Diagrams.Where(d => d.DiagramDefinition.Type == BeldazaDiagramType.Time);
+            return Diagrams.Where(d => d.DiagramDefinition.Type == BeldazaDiagramType.TimeDiagram);
         }
     }
 }

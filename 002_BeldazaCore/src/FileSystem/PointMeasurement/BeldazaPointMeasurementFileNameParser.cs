@@ -12,7 +12,7 @@ namespace Beldaza.Core.FileSystem.PointMeasurement
     {
         protected BeldazaPointMeasurementFileNameParser()
         {
-            DynamicSource = DynamicDataSource.Undefined;
+            DynamicSource = DynamicDataSource.Unknown;
             TimeZone = RaingaugeDataTimeZone.Unspecified;
             RegionInfo = RegionInfo.CurrentRegion;
         }

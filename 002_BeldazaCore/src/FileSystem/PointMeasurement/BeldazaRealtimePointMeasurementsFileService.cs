@@ -19,16 +19,16 @@ namespace Beldaza.Core.FileSystem.PointMeasurement
             {
                 case RaingaugeDataSourceType.Dat:
                     FileEnumerator = new BeldazaYearStructuredFileEnumerator();
-                    FileNameParser = new BeldazaDadPointMeasurementFileNameParser { DynamicSource = DynamicDataSource.Realtime };
+                    FileNameParser = new BeldazaDadPointMeasurementFileNameParser { DynamicSource = DynamicDataSource.RealTime };
                     break;
                 case RaingaugeDataSourceType.Md:
                     FileEnumerator = new BeldazaRootFileEnumerator();
-                    FileNameParser = new BeldazaMdPointMeasurementFileNameParser { DynamicSource = DynamicDataSource.Realtime, TimeZone = timeZone };
+                    FileNameParser = new BeldazaMdPointMeasurementFileNameParser { DynamicSource = DynamicDataSource.RealTime, TimeZone = timeZone };
                     break;
                 case RaingaugeDataSourceType.UvfCumulative:
                 case RaingaugeDataSourceType.Uvf:
                     FileEnumerator = new BeldazaRootFileEnumerator();
-                    FileNameParser = new BeldazaUvfPointMeasurementFileNameParser { DynamicSource = DynamicDataSource.Realtime, TimeZone = timeZone };
+                    FileNameParser = new BeldazaUvfPointMeasurementFileNameParser { DynamicSource = DynamicDataSource.RealTime, TimeZone = timeZone };
                     break;
 
                 default:

@@ -21,7 +21,7 @@ namespace Beldaza.Core.FileSystem.Raster
             get { return new[] {FILE_SEARCH_PATTERN}; }
         }
 
-        public override Interfaces.IBeldazaFileName GetFileName(string filePath)
+        public override FenteLio.IBeldazaFileName GetFileName(string filePath)
         {
             var timestamp = GetFileTimestampFromNameImpl(filePath);
 

@@ -17,7 +17,7 @@ namespace Beldaza.Core.FileSystem.Raster
 
         protected BeldazaRasterFileNameParser()
         {
-            DynamicSource = DynamicDataSource.Undefined;
+            DynamicSource = DynamicDataSource.Unknown;
         }
 
         public DynamicDataSource DynamicSource

@@ -95,15 +95,15 @@ namespace Beldaza.Core.Model.PointSensors
 			[DebuggerStepThrough]
 			get
 			{
-				// A null column reads as None. Setting None stores null back in the column.
+				// A null column reads as RemoteSensor. Setting RemoteSensor stores null back in the column.
 				var value = Row.GetNullableRowValue<BeldazaPointSensorType>(BeldazaPointSensorColumnNames.SensorType);
-				return value ?? BeldazaPointSensorType.None;
+				return value ?? BeldazaPointSensorType.RemoteSensor;
 			}
 
 			[DebuggerStepThrough]
 			set
 			{
-				if (value == BeldazaPointSensorType.None)
+				if (value == BeldazaPointSensorType.RemoteSensor)
 				{
 					SetRowValue<BeldazaPointSensorType?>(BeldazaPointSensorColumnNames.SensorType, null);
 					MeasurementType = BeldazaGroundMeasurementType.Rainfall;
@@ -209,7 +209,7 @@ namespace Beldaza.Core.Model.PointSensors
 						return AUTOMATIC_WEATHER_STATION_SENSOR_SUFFIX;						
 					}
 
-				// Any sensor type without a suffix, including None, throws here, so every setter
+				// Any sensor type without a suffix throws here, so every setter
 				// that calls UpdateName throws for such a type.
 				default:
 					{

@@ -63,7 +63,7 @@ namespace Beldaza.Core.Model.PointSensors
 				if (parameters.ImportGroundSensors)
 					AddSinglePointSensorToDataset(pointSensor, parameters.GroundSensorType, parameters.GroundMeasurementType, allowedDomain);
 				if (parameters.ImportRemoteSensors)
-					AddSinglePointSensorToDataset(pointSensor, BeldazaPointSensorType.Remote, BeldazaGroundMeasurementType.Automatic, allowedDomain);
+					AddSinglePointSensorToDataset(pointSensor, BeldazaPointSensorType.RemoteSensor, BeldazaGroundMeasurementType.Rainfall, allowedDomain);
 			}
 		}
 

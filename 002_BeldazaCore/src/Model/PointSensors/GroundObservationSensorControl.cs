@@ -27,13 +27,13 @@ namespace Beldaza.Core.Model.PointSensors
 
             m_mediator.BindDomainComboboxToProperty(cmbGroundMeasurementType,
                                                 (combo, item) => combo.SelectedDomainValue = (int?)item.MeasurementType, 
-                                                (combo, item) => item.MeasurementType = (BeldazaGroundMeasurementType?)(int?)combo.SelectedDomainValue ?? BeldazaGroundMeasurementType.Smp
+                                                (combo, item) => item.MeasurementType = (BeldazaGroundMeasurementType?)(int?)combo.SelectedDomainValue ?? BeldazaGroundMeasurementType.Rainfall
                                                 );
             
             // Unlike the measurement-type binding, this getter casts SensorType to a non-nullable
             // int.
             m_mediator.BindDomainComboboxToProperty(cmbSensorType, (combo, item) => combo.SelectedDomainValue = (int)item.SensorType,
-                                                (combo, item) => item.SensorType = (BeldazaPointSensorType?)(int?)combo.SelectedDomainValue ?? BeldazaPointSensorType.Ground);
+                                                (combo, item) => item.SensorType = (BeldazaPointSensorType?)(int?)combo.SelectedDomainValue ?? BeldazaPointSensorType.RainGauge);
 
             // Ties the "select on map" toggle to this receiver, which fills nmX and nmY from a
             // picked map point.
@@ -51,8 +51,8 @@ namespace Beldaza.Core.Model.PointSensors
             cmbSensorType.Domain = DataDomain.Dataset.Element.Fields.FindEsriField("SensorType").Domain;
             // Defaults are selected before the mediator initializes, so an empty combo is never
             // the starting state.
-            cmbGroundMeasurementType.SelectedDomainValue = BeldazaGroundMeasurementType.Smp;
-            cmbSensorType.SelectedDomainValue = BeldazaPointSensorType.Ground;            
+            cmbGroundMeasurementType.SelectedDomainValue = BeldazaGroundMeasurementType.Rainfall;
+            cmbSensorType.SelectedDomainValue = BeldazaPointSensorType.RainGauge;            
             m_mediator.Initialize();            
 
         }

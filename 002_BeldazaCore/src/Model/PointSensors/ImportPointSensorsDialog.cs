@@ -85,10 +85,10 @@ namespace Beldaza.Core.Model.PointSensors
         {
             List<MeasurementType> measurementTypes = new List<MeasurementType>()
                                                          {
-                                                             new MeasurementType(){Value = BeldazaGroundMeasurementType.Accumulation, DisplayName = "R [mm]"},
-                                                             new MeasurementType(){Value = BeldazaGroundMeasurementType.InstantaneousRate, DisplayName = "RH [mm/h]"},
+                                                             new MeasurementType(){Value = BeldazaGroundMeasurementType.Rainfall, DisplayName = "R [mm]"},
+                                                             new MeasurementType(){Value = BeldazaGroundMeasurementType.Intensity, DisplayName = "RH [mm/h]"},
                                                              new MeasurementType(){Value = BeldazaGroundMeasurementType.Temperature, DisplayName = "T [°C]"},
-                                                             new MeasurementType(){Value = BeldazaGroundMeasurementType.ReflectivitySquared, DisplayName = "Z [dBZ]"},
+                                                             new MeasurementType(){Value = BeldazaGroundMeasurementType.Reflectivity, DisplayName = "Z [dBZ]"},
                                                          };
 
             cmbGroundMeasurementVariable.DataSource = measurementTypes;
@@ -99,7 +99,7 @@ namespace Beldaza.Core.Model.PointSensors
             // changes the text shown.
             List<GroundDeviceType> deviceTypes = new List<GroundDeviceType>()
                                                      {
-                                                         new GroundDeviceType(){Value = BeldazaPointSensorType.Raingauge, DisplayName = BeldazaPointSensorType.Raingauge.ToString()},
+                                                         new GroundDeviceType(){Value = BeldazaPointSensorType.RainGauge, DisplayName = BeldazaPointSensorType.RainGauge.ToString()},
                                                          new GroundDeviceType(){Value = BeldazaPointSensorType.Disdrometer, DisplayName = BeldazaPointSensorType.Disdrometer.ToString()},
                                                          new GroundDeviceType(){Value = BeldazaPointSensorType.AutomaticWeatherStation, DisplayName = BeldazaPointSensorType.AutomaticWeatherStation.ToString()}
                                                      };

@@ -60,7 +60,7 @@ namespace Beldaza.Core.Model.ScatterDiagram
       get
       {
         var enumValue = Row.GetNullableRowValue<BeldazaDiagramValueSource>("Source");
-        return enumValue == null ? BeldazaDiagramValueSource.CatchmentCalculation : (BeldazaDiagramValueSource)enumValue;
+        return enumValue == null ? BeldazaDiagramValueSource.Catchment : (BeldazaDiagramValueSource)enumValue;
       }
       [DebuggerStepThrough]
       set

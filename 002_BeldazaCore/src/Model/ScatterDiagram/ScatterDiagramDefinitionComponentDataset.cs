@@ -104,7 +104,7 @@ namespace Beldaza.Core.Model.ScatterDiagram
         var component = Dataset.CreateNewItem();
         component.DiagramId = diagramDefinition.ID;
         component.SensorId = sensorId;
-        component.ValueSource = BeldazaDiagramValueSource.Sensor;
+        component.ValueSource = BeldazaDiagramValueSource.PointSensor;
         Dataset.Items.Add(component);
       }
       protected void AddCatchmentComponent(IScatterDiagramDefinition diagramDefinition, string catchmentId)
@@ -112,7 +112,7 @@ namespace Beldaza.Core.Model.ScatterDiagram
         var component = Dataset.CreateNewItem();
         component.DiagramId = diagramDefinition.ID;
         component.SensorId = catchmentId;
-        component.ValueSource = BeldazaDiagramValueSource.CatchmentCalculation;
+        component.ValueSource = BeldazaDiagramValueSource.Catchment;
         Dataset.Items.Add(component);
       }
       #endregion
@@ -149,7 +149,7 @@ namespace Beldaza.Core.Model.ScatterDiagram
           i => i.Row.RowStatus != SmartRowStatus.Deleted))
         {
           // Catchment rows play no part in a disdrometer chart.
-          if (component.ValueSource != BeldazaDiagramValueSource.Sensor)
+          if (component.ValueSource != BeldazaDiagramValueSource.PointSensor)
             continue;
           var sensor = sensorDataset.Items.GetById(component.SensorId);
           if (sensor == null)
@@ -186,7 +186,7 @@ namespace Beldaza.Core.Model.ScatterDiagram
         foreach (var sensorId in diagramDefinition.GroundPointSensorIds)
           AddPointSensorComponent(diagramDefinition, sensorId);
 
-        // Raster sensors are stored with the same Sensor source as ground sensors; reading splits
+        // Raster sensors are stored with the same PointSensor source as ground sensors; reading splits
         // them by the sensor's SensorType.
         foreach (var sensorId in diagramDefinition.RasterPointSensorIds)
           AddPointSensorComponent(diagramDefinition, sensorId);
@@ -203,7 +203,7 @@ namespace Beldaza.Core.Model.ScatterDiagram
         foreach (var component in Dataset.EditableItems.Where(
           i => i.Row.RowStatus != SmartRowStatus.Deleted))
         {
-          if (component.ValueSource == BeldazaDiagramValueSource.CatchmentCalculation)
+          if (component.ValueSource == BeldazaDiagramValueSource.Catchment)
             diagramDefinition.CatchmentIds.Add(component.SensorId);
           else
           {
@@ -213,13 +213,13 @@ namespace Beldaza.Core.Model.ScatterDiagram
 
             // Raster sensors are kept whatever their measurement type; only ground sensors are
             // filtered.
-            if (sensor.SensorType == BeldazaPointSensorType.Raster)
+            if (sensor.SensorType == BeldazaPointSensorType.RemoteSensor)
               diagramDefinition.RasterPointSensorIds.Add(component.SensorId);
             else
             {
-              // Ground sensors other than Total or Intensity are dropped from the definition when
+              // Ground sensors other than Rainfall or Intensity are dropped from the definition when
               // it is read.
-              if (sensor.MeasurementType != BeldazaGroundMeasurementType.Total && sensor.MeasurementType != BeldazaGroundMeasurementType.Intensity)
+              if (sensor.MeasurementType != BeldazaGroundMeasurementType.Rainfall && sensor.MeasurementType != BeldazaGroundMeasurementType.Intensity)
                 continue;
               diagramDefinition.GroundPointSensorIds.Add(component.SensorId);
             }

@@ -52,12 +52,12 @@ namespace Beldaza.Core.Model.TimeDiagram
         }
 
         /// <summary>
-        /// An empty Source reads as Results, so the point is treated as a catchment value.
+        /// An empty Source reads as Catchment, so the point is treated as a catchment value.
         /// </summary>
         public BeldazaDiagramValueSource ValueSource
         {
             [DebuggerStepThrough]
-            get { return Row.GetNullableRowValue<BeldazaDiagramValueSource>("Source") ?? BeldazaDiagramValueSource.Results; }
+            get { return Row.GetNullableRowValue<BeldazaDiagramValueSource>("Source") ?? BeldazaDiagramValueSource.Catchment; }
             [DebuggerStepThrough]
             set { SetRowValue("Source", value); }
         }

@@ -49,17 +49,17 @@ namespace Beldaza.Core.Model.TimeDiagram
         }
 
         /// <summary>
-        /// Results points count as catchments, PointMeasurements as point sensors; other sources
+        /// Catchment points count as catchments, PointSensor points as point sensors; other sources
         /// are not recorded.
         /// </summary>
         private void UpdateListOfItemsInvolved(IBeldazaTimeDiagramPoint diagramPoint)
         {
-            if (diagramPoint.ValueSource == BeldazaDiagramValueSource.Results && 
+            if (diagramPoint.ValueSource == BeldazaDiagramValueSource.Catchment && 
                 !m_catchmentIds.Contains(diagramPoint.SensorId))
             {
                 m_catchmentIds.Add(diagramPoint.SensorId);
             }
-            if (diagramPoint.ValueSource == BeldazaDiagramValueSource.PointMeasurements &&
+            if (diagramPoint.ValueSource == BeldazaDiagramValueSource.PointSensor &&
                 !m_pointSensorIds.Contains(diagramPoint.SensorId))
             {
                 m_pointSensorIds.Add(diagramPoint.SensorId);

@@ -21,7 +21,7 @@ namespace Beldaza.Core.Model.TimeDiagram
         {
             CatchmentIds = new SimpleSmartBindingList<string>();
             PointSensorIds = new SimpleSmartBindingList<string>();
-            Type = BeldazaDiagramType.Linear;
+            Type = BeldazaDiagramType.TimeDiagram;
         }
 
         #region ITimeDiagramDefinitionLight Members

@@ -37,13 +37,13 @@ namespace Beldaza.Core.Model.TimeDiagram
 		}
 
 		/// <summary>
-		/// An empty Source column reads as Results, so older or partial rows are treated as
+		/// An empty Source column reads as Catchment, so older or partial rows are treated as
 		/// computed values.
 		/// </summary>
 		public BeldazaDiagramValueSource ValueSource
 		{
             [DebuggerStepThrough]
-            get { return Row.GetNullableRowValue<BeldazaDiagramValueSource>("Source") ?? BeldazaDiagramValueSource.Results; }
+            get { return Row.GetNullableRowValue<BeldazaDiagramValueSource>("Source") ?? BeldazaDiagramValueSource.Catchment; }
             [DebuggerStepThrough]
 			set { SetRowValue("Source", value); }
 		}

@@ -74,11 +74,11 @@ namespace Beldaza.Core.Model.TimeDiagram
       var component = CreateNewItem();
       component.DiagramId = diagramDefinition.ID;
       component.SensorId = sensorId;
-      component.ValueSource = BeldazaDiagramValueSource.Sensor;
+      component.ValueSource = BeldazaDiagramValueSource.PointSensor;
       Items.Add(component);
     }
     /// <summary>
-    /// The catchment id goes into the SensorId column; ValueSource CatchmentCalculation is what
+    /// The catchment id goes into the SensorId column; ValueSource Catchment is what
     /// marks the row as a catchment.
     /// </summary>
     private void AddCatchmentSensorComponent(ITimeDiagramDefinition diagramDefinition, string sensorId)
@@ -86,7 +86,7 @@ namespace Beldaza.Core.Model.TimeDiagram
       var component = CreateNewItem();
       component.DiagramId = diagramDefinition.ID;
       component.SensorId = sensorId;
-      component.ValueSource = BeldazaDiagramValueSource.CatchmentCalculation;
+      component.ValueSource = BeldazaDiagramValueSource.Catchment;
       Items.Add(component);
     }
     public void ReadDiagramComponents(IBeldazaDiagramDefinition diagramDefinition, IBeldazaPointSensorDataset sensorDataset)
@@ -108,7 +108,7 @@ namespace Beldaza.Core.Model.TimeDiagram
         i => i.Row.RowStatus != SmartRowStatus.Deleted))
       {
         // Catchment ids are taken as stored, without any lookup.
-        if (component.ValueSource == BeldazaDiagramValueSource.CatchmentCalculation)
+        if (component.ValueSource == BeldazaDiagramValueSource.Catchment)
           diagramDefinition.CatchmentIds.Add(component.SensorId);
         else
         {
@@ -116,7 +116,7 @@ namespace Beldaza.Core.Model.TimeDiagram
           // time chart, is dropped silently and does not appear in the definition.
           var sensor = sensorDataset.Items.GetById(component.SensorId);
           if (sensor == null ||
-            (sensor.MeasurementType != BeldazaGroundMeasurementType.Total &&
+            (sensor.MeasurementType != BeldazaGroundMeasurementType.Rainfall &&
              sensor.MeasurementType != BeldazaGroundMeasurementType.Interval &&
              sensor.MeasurementType != BeldazaGroundMeasurementType.Intensity &&
               sensor.MeasurementType != BeldazaGroundMeasurementType.Reflectivity))

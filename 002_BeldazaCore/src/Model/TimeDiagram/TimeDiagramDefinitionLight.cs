@@ -15,7 +15,7 @@ namespace Beldaza.Core.Model.TimeDiagram
     {
       CatchmentIds = new SimpleSmartBindingList<string>();
       PointSensorIds = new SimpleSmartBindingList<string>();
-      Type = BeldazaDiagramType.Time;
+      Type = BeldazaDiagramType.TimeDiagram;
     }
     #endregion
 

@@ -62,7 +62,7 @@ namespace Beldaza.Core.Rain.Animatable
             if (!base.IsCreatedFileAcceptable(e)) return false;
             var animationStart = Definition.GetAnimatableStart();
             var animationEnd = Definition.GetAnimatableEnd();
-            return (e.FileName.DynamicSource == DynamicDataSource.Realtime && e.FileName.FileTimestamp >= animationStart) ||
+            return (e.FileName.DynamicSource == DynamicDataSource.RealTime && e.FileName.FileTimestamp >= animationStart) ||
                    (e.FileName.DynamicSource == DynamicDataSource.Forecast && e.FileName.FileTimestamp >= animationStart && e.FileName.FileTimestamp > LastRealtimeDate && e.FileName.FileTimestamp <= animationEnd);
         }
         #endregion
@@ -135,7 +135,7 @@ namespace Beldaza.Core.Rain.Animatable
         {
             // Keeps only the maximum, so realtime files that arrive out of order never move the
             // cutoff back.
-            if (fileName.DynamicSource == DynamicDataSource.Realtime &&
+            if (fileName.DynamicSource == DynamicDataSource.RealTime &&
                 fileName.FileTimestamp > LastRealtimeDate)
             {
                 LastRealtimeDate = fileName.FileTimestamp;

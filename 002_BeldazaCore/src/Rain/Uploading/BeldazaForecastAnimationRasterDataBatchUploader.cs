@@ -23,7 +23,7 @@ namespace Beldaza.Core.Rain.Uploading
 
             // Only real-time files move the mark, and only forward, so out-of-order or forecast
             // files never lower it.
-            if (fileName.DynamicSource == DynamicDataSource.RealTimeData)
+            if (fileName.DynamicSource == DynamicDataSource.RealTime)
             {
                 if (fileName.FileTimestamp > LastRealtimeDate)
                     LastRealtimeDate = fileName.FileTimestamp;

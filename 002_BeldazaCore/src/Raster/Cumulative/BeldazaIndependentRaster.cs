@@ -9,7 +9,7 @@ namespace Beldaza.Core.Raster.Cumulative
     /// <summary>
     /// Encapsulates a raster which is not dependent on the current time of the animation / time settings.
     /// </summary>
-    public class BeldazaIndependentRaster : BeldazaRaster, IBeldazaIndependentRaster
+    public class BeldazaIndependentRaster : BeldazaRaster, IBeldazaIndependentRaster, IBeldazaRasterEdit
     {
         #region IBeldazaIndependentRaster implementation
 

@@ -10,7 +10,7 @@ namespace Beldaza.Core.Raster.Cumulative
     /// <summary>
     /// Encapsulates a cumulative raster for one way time series.
     /// </summary>
-    public class BeldazaSimpleAccumulatedRaster : BeldazaRaster, IBeldazaAccumulatedRaster, IBeldazaAccumulatedRaster2
+    public class BeldazaSimpleAccumulatedRaster : BeldazaRaster, IBeldazaAccumulatedRaster, IBeldazaAccumulatedRaster2, IBeldazaRasterEdit
     {
         #region IBeldazaAccumulatedRaster implementation
 

@@ -143,9 +143,9 @@ namespace MelvoMex.Dataset.Collections
     {
       // Only a row marked deleted may be replaced by a new row with the same oid; it is revived as
       // Updated and shown again.
-      if (existingRowProvider.Row.RowStatus == SmartRowStatus.Inactual) {
+      if (existingRowProvider.Row.RowStatus == SmartRowStatus.Deleted) {
         existingRowProvider.Row.FromSmartRow(newRowProvider.Row);
-        existingRowProvider.Row.RowStatus = SmartRowStatus.Updated;
+        existingRowProvider.Row.RowStatus = SmartRowStatus.Modified;
         AddRowProviderToObservableList(existingRowProvider);
       } else {
         throw new ArgumentException("There is a row with the same oid in collection");
@@ -226,7 +226,7 @@ namespace MelvoMex.Dataset.Collections
       try
       {
         // Deleted rows stay in the inner list until they are written back but are never shown.
-        if (rowProvider.Row.RowStatus != SmartRowStatus.Inactual)
+        if (rowProvider.Row.RowStatus != SmartRowStatus.Deleted)
         {
           m_visualizationDataSource.Add(rowProvider);
         }
@@ -242,7 +242,7 @@ namespace MelvoMex.Dataset.Collections
       IsSynchronizingWithObservable = true;
       try
       {
-        if (rowProvider.Row.RowStatus != SmartRowStatus.Inactual)
+        if (rowProvider.Row.RowStatus != SmartRowStatus.Deleted)
         {
           m_visualizationDataSource.Insert(position, rowProvider);
         }
@@ -310,13 +310,13 @@ namespace MelvoMex.Dataset.Collections
     {
       // A New row was never stored, so it is dropped; a stored row is only marked Inactual, so
       // ApplyAllRows can delete it from the table.
-      if (rowProvider.Row.RowStatus == SmartRowStatus.New)
+      if (rowProvider.Row.RowStatus == SmartRowStatus.Created)
       {
          RemoveItemFromCollectionLists(rowProvider);
       }
       else
       {
-        rowProvider.Row.RowStatus = SmartRowStatus.Inactual;
+        rowProvider.Row.RowStatus = SmartRowStatus.Deleted;
       }
     }
 
@@ -430,7 +430,7 @@ namespace MelvoMex.Dataset.Collections
     public void ApplyAllRows()
     {
       IDatabaseElement element = Element;
-      ISmartRowProviderCollection<T> deletedRows = CollectRowsOfStatus(SmartRowStatus.Inactual);
+      ISmartRowProviderCollection<T> deletedRows = CollectRowsOfStatus(SmartRowStatus.Deleted);
       IQueryFilter deletedRowsFilter = deletedRows.MakeStandardQuery();
       if (deletedRowsFilter != null)
       {
@@ -447,12 +447,12 @@ namespace MelvoMex.Dataset.Collections
         {
           // Marking the row New first makes Remove drop it from the lists instead of marking it
           // Inactual again.
-          deletedRow.Row.RowStatus = SmartRowStatus.New;
+          deletedRow.Row.RowStatus = SmartRowStatus.Created;
           Remove(deletedRow);
         }
       }
 
-      ISmartRowProviderCollection<T> updatedRows = CollectRowsOfStatus(SmartRowStatus.Updated);
+      ISmartRowProviderCollection<T> updatedRows = CollectRowsOfStatus(SmartRowStatus.Modified);
       IQueryFilter updatedRowsFilter = updatedRows.MakeStandardQuery();
       if (updatedRowsFilter != null)
       {
@@ -473,14 +473,14 @@ namespace MelvoMex.Dataset.Collections
 
         foreach (T updatedRow in updatedRows)
         {
-          updatedRow.Row.RowStatus = SmartRowStatus.Actual;
+          updatedRow.Row.RowStatus = SmartRowStatus.Unchanged;
         }
       }
 
       PostUpdateAction();
 
       // Apply inserts
-      var insertedRows = CollectRowsOfStatus(SmartRowStatus.New);
+      var insertedRows = CollectRowsOfStatus(SmartRowStatus.Created);
       if (insertedRows.Count > 0)
       {
         using (SmartRowCursor insertCursor = SmartRowCursor.MakeInsertCursor(element.EsriTable))
@@ -498,7 +498,7 @@ namespace MelvoMex.Dataset.Collections
 
         foreach (T insertedRow in insertedRows)
         {
-          insertedRow.Row.RowStatus = SmartRowStatus.Actual;
+          insertedRow.Row.RowStatus = SmartRowStatus.Unchanged;
         }
       }
     }
@@ -510,7 +510,7 @@ namespace MelvoMex.Dataset.Collections
     public bool CheckIfCollectionHasBeenUpdated()
     {
       // True when any row is New, Updated or Inactual, meaning there are unsaved changes.
-      return this.Any(rowProvider => rowProvider.Row.RowStatus != SmartRowStatus.Actual);
+      return this.Any(rowProvider => rowProvider.Row.RowStatus != SmartRowStatus.Unchanged);
     }
 
     public IBindingList DataSource

@@ -64,7 +64,7 @@ namespace MelvoMex.Dataset.Parameters
         private bool IsNameDuplicatedWithStored(T item)
         {
             // A new row has no stored OID, so any stored row with the same ID is a clash.
-            if (item.Row.RowStatus == SmartRowStatus.New)
+            if (item.Row.RowStatus == SmartRowStatus.Created)
             {
                 if (CollectStoredIds().Contains(item.Row.ID))
                 {

@@ -45,11 +45,11 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
     private IEnumerable<IBeldazaPointSensorRoleInDiagram>
       GetRemotePointSensorRolesParticipatingInScatterDiagrams()
     {
-      // A role counts as remote when its sensor type is PointSensorTypeIncFile, and it is skipped
+      // A role counts as remote when its sensor type is RemoteSensor, and it is skipped
       // unless it belongs to at least one scatter diagram.
       return DiagramUpdateDefinition.PointSensorRoles.Where(r =>
               r.ScatterDiagrams.Count > 0 &&
-              r.Sensor.SensorType == BeldazaPointSensorType.PointSensorTypeIncFile);
+              r.Sensor.SensorType == BeldazaPointSensorType.RemoteSensor);
     }
 
     /// <summary>
@@ -60,7 +60,7 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
     {
       return DiagramUpdateDefinition.PointSensorRoles.Where(r =>
               r.ScatterDiagrams.Count > 0 &&
-              r.Sensor.SensorType != BeldazaPointSensorType.PointSensorTypeIncFile);
+              r.Sensor.SensorType != BeldazaPointSensorType.RemoteSensor);
     }
 
     public override void ProcessRaster(IRaster raster, DateTime timestamp)

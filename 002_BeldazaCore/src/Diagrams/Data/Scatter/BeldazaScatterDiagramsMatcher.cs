@@ -70,14 +70,14 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
 
         // Only disdrometer and ground-vs-raster definitions get a matcher here, and only the
         // ground-vs-raster one uses the aggregation interval.
-        if (diagram.DiagramDefinition.Type == BeldazaDiagramType.BeldazaScatterDisdrometerDiagram)
+        if (diagram.DiagramDefinition.Type == BeldazaDiagramType.ScatterDisdrometer)
         {
           matcher = new BeldazaScatterDisdrometerDiagramMatcher
                       {
                           Definition = (IScatterDisdrometerDiagramDefinitionLight)diagram.DiagramDefinition
                       };
         }
-        else if (diagram.DiagramDefinition.Type == BeldazaDiagramType.BeldazaScatterGroundVsRasterDiagram)
+        else if (diagram.DiagramDefinition.Type == BeldazaDiagramType.ScatterGroundVsRaster)
         {
           matcher = new BeldazaScatterGroundVsRasterDiagramMatcher
                       {

@@ -65,14 +65,14 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
 
 		public override void AddPointSensorValue(IBeldazaPointSensorRoleInDiagram sensorRole, DateTime timestamp, double value)
 		{
-			if (sensorRole.Sensor.SensorType == BeldazaPointSensorType.Remote)
+			if (sensorRole.Sensor.SensorType == BeldazaPointSensorType.RemoteSensor)
 			{
 				m_rasterSensorValuesBySensorId[sensorRole.Id].Add(timestamp, value);
 			}
 			else
 			{
 				// Ground precipitation is divided by 60 before aggregation, e.g. 12 becomes 0.2.
-				if (sensorRole.Sensor.MeasurementType == BeldazaGroundMeasurementType.Precipitation) { value /= 60d; }
+				if (sensorRole.Sensor.MeasurementType == BeldazaGroundMeasurementType.Intensity) { value /= 60d; }
 				m_groundSensorValuesBySensorId[sensorRole.Id].Add(timestamp, value);
 			}
 			CheckForMatchesAfterAddingAtTimestamp(timestamp);

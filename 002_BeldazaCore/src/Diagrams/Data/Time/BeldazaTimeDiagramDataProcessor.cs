@@ -24,13 +24,13 @@ namespace Beldaza.Core.Diagrams.Data.Time
 		protected List<IBeldazaPointSensorRoleInDiagram> GetRemotePointSensorRolesParticipatingInTimeDiagrams()
 		{
 			return DiagramUpdateDefinition.PointSensorRoles.Where(
-				r => r.TimeDiagrams.Count > 0 && r.Sensor.SensorType == BeldazaPointSensorType.Remote).ToList();
+				r => r.TimeDiagrams.Count > 0 && r.Sensor.SensorType == BeldazaPointSensorType.RemoteSensor).ToList();
 		}
 
 		protected IEnumerable<IBeldazaPointSensorRoleInDiagram> GetGroundPointSensorParticipatingInTimeDiagrams()
 		{
 			return DiagramUpdateDefinition.PointSensorRoles.Where(
-				r => r.TimeDiagrams.Count > 0 && r.Sensor.SensorType != BeldazaPointSensorType.Remote);
+				r => r.TimeDiagrams.Count > 0 && r.Sensor.SensorType != BeldazaPointSensorType.RemoteSensor);
 		}
 
 		protected void StoreTimeDiagramPoints(IEnumerable<IBeldazaTimeDiagramPoint> diagramPoints)

@@ -37,7 +37,7 @@ namespace Beldaza.Core.Diagrams.Data.Time
 					SensorId = pointSensorRole.Id,
 					Timestamp = serieValue.Timestamp,
 					Value = valueToBeAdd,
-					ValueSource = BeldazaDiagramValueSource.Sensor
+					ValueSource = BeldazaDiagramValueSource.PointSensor
 				});
 			}
 			// The final total is stored so the next batch and AddSingleValue go on from it.
@@ -53,7 +53,7 @@ namespace Beldaza.Core.Diagrams.Data.Time
 				SensorId = pointSensorRole.Id,
 				Timestamp = diagramPoint.Timestamp,
 				Value = diagramPoint.Measurement,
-				ValueSource = BeldazaDiagramValueSource.Sensor
+				ValueSource = BeldazaDiagramValueSource.PointSensor
 			}).Cast<IBeldazaTimeDiagramPoint>().ToList();
 		}
 
@@ -86,7 +86,7 @@ namespace Beldaza.Core.Diagrams.Data.Time
 				SensorId = pointSensorRole.Id,
 				Timestamp = timestamp,
 				Value = value,
-				ValueSource = BeldazaDiagramValueSource.Sensor
+				ValueSource = BeldazaDiagramValueSource.PointSensor
 			};
 		}
 

@@ -64,15 +64,15 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 		private BeldazaGroundMeasurementType ParseMeasurementTypeString(string measurementTypeAsString)
 		{
 			if (measurementTypeAsString == "R")
-				return BeldazaGroundMeasurementType.Raingauge;
+				return BeldazaGroundMeasurementType.Rainfall;
 			if (measurementTypeAsString == "RH")
-				return BeldazaGroundMeasurementType.AirHumidity;
+				return BeldazaGroundMeasurementType.Intensity;
 			if ((measurementTypeAsString == "T") || (measurementTypeAsString == "TL"))
-				return BeldazaGroundMeasurementType.AirTemperature;
+				return BeldazaGroundMeasurementType.Temperature;
 			if (measurementTypeAsString == "Z")
-				return BeldazaGroundMeasurementType.WaterLevel;
+				return BeldazaGroundMeasurementType.Reflectivity;
 			if (measurementTypeAsString == "SY")
-				return BeldazaGroundMeasurementType.SoilHumidity;
+				return BeldazaGroundMeasurementType.Discharge;
 
 			// An unknown type code aborts reading the whole header.
 			throw new ArgumentOutOfRangeException("measurementTypeAsString");

@@ -8,8 +8,8 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 		public BeldazaRaingaugeFileHeaderColumnBuffer()
 		{
 			// A new buffer starts as a rain gauge, so a station name with no type code before it
-			// is read as Raingauge.
-			SensorNameEdit = new BeldazaGroundSensorName(string.Empty, BeldazaGroundMeasurementType.Raingauge);
+			// is read as Rainfall.
+			SensorNameEdit = new BeldazaGroundSensorName(string.Empty, BeldazaGroundMeasurementType.Rainfall);
 		}
 
 		public IBeldazaGroundSensorNameEdit SensorNameEdit { get; set; }
@@ -32,7 +32,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 			{
 				SensorName = (IBeldazaGroundSensorName) SensorNameEdit
 			};
-			SensorNameEdit = new BeldazaGroundSensorName(string.Empty, BeldazaGroundMeasurementType.Raingauge);
+			SensorNameEdit = new BeldazaGroundSensorName(string.Empty, BeldazaGroundMeasurementType.Rainfall);
 			return headerColumn;
 		}
 	}

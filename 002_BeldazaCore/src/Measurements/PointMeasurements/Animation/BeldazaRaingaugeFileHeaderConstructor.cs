@@ -75,7 +75,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
             }
             if (measurementTypeAsString == "RH")
             {
-                return BeldazaGroundMeasurementType.Humidity;
+                return BeldazaGroundMeasurementType.Intensity;
             }
             if (measurementTypeAsString == "T" || measurementTypeAsString == "TL")
             {
@@ -83,7 +83,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
             }
             if (measurementTypeAsString == "Z")
             {
-                return BeldazaGroundMeasurementType.Potential;
+                return BeldazaGroundMeasurementType.Reflectivity;
             }
             if (measurementTypeAsString == "SY")
             {

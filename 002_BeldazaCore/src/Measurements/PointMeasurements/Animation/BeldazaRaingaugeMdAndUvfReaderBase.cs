@@ -60,7 +60,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 			foreach (var filter in Filter)
 			{
 				if (filter.SensorName.StationName.Equals(fileNameStationColumnName, System.StringComparison.InvariantCultureIgnoreCase) &&
-				    filter.SensorName.MeasurementType == BeldazaGroundMeasurementType.Raingauge)
+				    filter.SensorName.MeasurementType == BeldazaGroundMeasurementType.Rainfall)
 				{
 					groundSensorName = filter.SensorName;
 					break;

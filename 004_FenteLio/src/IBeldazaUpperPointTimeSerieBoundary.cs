@@ -1,0 +1,13 @@
+using System;
+
+namespace FenteLio
+{
+    /// <summary>
+    /// The latest time up to which a ground sensor's values have been read.
+    /// </summary>
+    public interface IBeldazaUpperPointTimeSerieBoundary
+    {
+        IBeldazaGroundSensorName SensorName { get; }
+        DateTime MaxDate { get; set; }
+    }
+}

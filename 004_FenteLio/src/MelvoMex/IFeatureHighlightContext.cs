@@ -1,0 +1,9 @@
+namespace FenteLio.MelvoMex
+{
+    /// <summary>
+    /// Flashes features and geometries on the map.
+    /// </summary>
+    public interface IFeatureHighlightContext
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FenteLio.MelvoMex
+{
+    /// <summary>
+    /// A named, renamable item backed by a smart row.
+    /// </summary>
+    public interface ISmartParameter : IDistinguishable, IRenamable, ISmartRowProvider
+    {
+    }
+}
