@@ -1,7 +1,7 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.Geometry: the geometry classes). ArcMap and its ArcObjects API are a host
-// program that is not rebuilt here. The classes keep their coordinates and parts; the geometric operations
-// (relational and topological operators, area, simplify, densify, projection) are the data core's work and
-// throw NotImplementedException until it is written.
+// program that is not rebuilt here. The classes keep their coordinates and parts (copies of the points handed
+// in, as ArcObjects keeps vertices); the geometric operations hand on to NetTopologySuite and ProjNET through
+// Geometry.Operators.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,7 +26,12 @@ namespace ESRI.ArcGIS.Geometry
         public void AddPoint(IPoint point)
         {
             if (Parts.Count == 0) Parts.Add(new List<IPoint>());
-            Parts[Parts.Count - 1].Add(point);
+            Parts[Parts.Count - 1].Add(Copy(point));
+        }
+
+        public static IPoint Copy(IPoint point)
+        {
+            return new PointClass { X = point.X, Y = point.Y, Z = point.Z };
         }
 
         public IEnvelope GetEnvelope(ISpatialReference spatialReference)
@@ -78,7 +83,7 @@ namespace ESRI.ArcGIS.Geometry
             var copy = new GeometryParts();
             foreach (var part in Parts)
             {
-                copy.Parts.Add(part.Select(p => (IPoint)((IClone)p).Clone()).ToList());
+                copy.Parts.Add(part.Select(Copy).ToList());
             }
             return copy;
         }
@@ -105,9 +110,9 @@ namespace ESRI.ArcGIS.Geometry
             var from = segment.FromPoint;
             if (part.Count == 0 || part[part.Count - 1].X != from.X || part[part.Count - 1].Y != from.Y)
             {
-                part.Add(from);
+                part.Add(Copy(from));
             }
-            part.Add(segment.ToPoint);
+            part.Add(Copy(segment.ToPoint));
         }
 
         public void SetRectangle(IEnvelope envelope)
@@ -192,17 +197,26 @@ namespace ESRI.ArcGIS.Geometry
             return point != null && point.IsEmpty == IsEmpty && point.X == X && point.Y == Y && point.Z == Z;
         }
 
-        public void Project(ISpatialReference newReferenceSystem) { throw new NotImplementedException(); }
-        public void SnapToSpatialReference() { throw new NotImplementedException(); }
-        public bool Contains(IGeometry other) { throw new NotImplementedException(); }
-        public bool Within(IGeometry other) { throw new NotImplementedException(); }
-        public bool Disjoint(IGeometry other) { throw new NotImplementedException(); }
-        public IGeometry Boundary { get { throw new NotImplementedException(); } }
-        public IGeometry Buffer(double distance) { throw new NotImplementedException(); }
-        public IGeometry Difference(IGeometry other) { throw new NotImplementedException(); }
-        public IGeometry Intersect(IGeometry other, esriGeometryDimension resultDimension) { throw new NotImplementedException(); }
-        public IGeometry Union(IGeometry other) { throw new NotImplementedException(); }
-        public void ConstructUnion(IEnumGeometry geometries) { throw new NotImplementedException(); }
+        public void Project(ISpatialReference newReferenceSystem)
+        {
+            if (!IsEmpty) NtsBridge.Project(new IPoint[] { this }, SpatialReference, newReferenceSystem);
+            SpatialReference = newReferenceSystem;
+        }
+
+        public void SnapToSpatialReference()
+        {
+            if (!IsEmpty) NtsBridge.Snap(new IPoint[] { this }, SpatialReference);
+        }
+
+        public bool Contains(IGeometry other) { return NtsBridge.Contains(this, other); }
+        public bool Within(IGeometry other) { return NtsBridge.Within(this, other); }
+        public bool Disjoint(IGeometry other) { return NtsBridge.Disjoint(this, other); }
+        public IGeometry Boundary { get { return NtsBridge.Boundary(this); } }
+        public IGeometry Buffer(double distance) { return NtsBridge.Buffer(this, distance); }
+        public IGeometry Difference(IGeometry other) { return NtsBridge.Difference(this, other); }
+        public IGeometry Intersect(IGeometry other, esriGeometryDimension resultDimension) { return NtsBridge.Intersect(this, other, resultDimension); }
+        public IGeometry Union(IGeometry other) { return NtsBridge.Union(this, other); }
+        public void ConstructUnion(IEnumGeometry geometries) { throw new NotSupportedException("A point is no union of geometries."); }
         public void Simplify() { }
         public bool IsKnownSimple { get; set; }
     }
@@ -308,11 +322,37 @@ namespace ESRI.ArcGIS.Geometry
                 && envelope.XMax == XMax && envelope.YMax == YMax;
         }
 
-        public void Project(ISpatialReference newReferenceSystem) { throw new NotImplementedException(); }
-        public void SnapToSpatialReference() { throw new NotImplementedException(); }
-        public bool Contains(IGeometry other) { throw new NotImplementedException(); }
-        public bool Within(IGeometry other) { throw new NotImplementedException(); }
-        public bool Disjoint(IGeometry other) { throw new NotImplementedException(); }
+        /// <summary>Projects the outline (20 steps an edge) and keeps the envelope of the result.</summary>
+        public void Project(ISpatialReference newReferenceSystem)
+        {
+            if (!m_isEmpty)
+            {
+                var outline = new List<IPoint>();
+                for (int i = 0; i < 20; i++)
+                {
+                    double t = i / 20.0;
+                    outline.Add(new PointClass { X = XMin + t * Width, Y = YMin });
+                    outline.Add(new PointClass { X = XMax, Y = YMin + t * Height });
+                    outline.Add(new PointClass { X = XMax - t * Width, Y = YMax });
+                    outline.Add(new PointClass { X = XMin, Y = YMax - t * Height });
+                }
+                NtsBridge.Project(outline, SpatialReference, newReferenceSystem);
+                PutCoords(outline.Min(p => p.X), outline.Min(p => p.Y), outline.Max(p => p.X), outline.Max(p => p.Y));
+            }
+            SpatialReference = newReferenceSystem;
+        }
+
+        public void SnapToSpatialReference()
+        {
+            if (m_isEmpty) return;
+            var corners = new IPoint[] { new PointClass { X = XMin, Y = YMin }, new PointClass { X = XMax, Y = YMax } };
+            NtsBridge.Snap(corners, SpatialReference);
+            PutCoords(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
+        }
+
+        public bool Contains(IGeometry other) { return NtsBridge.Contains(this, other); }
+        public bool Within(IGeometry other) { return NtsBridge.Within(this, other); }
+        public bool Disjoint(IGeometry other) { return NtsBridge.Disjoint(this, other); }
     }
 
     public class LineClass : ILine, IClone
@@ -350,8 +390,8 @@ namespace ESRI.ArcGIS.Geometry
 
         public void PutCoords(IPoint from, IPoint to)
         {
-            FromPoint = from;
-            ToPoint = to;
+            FromPoint = GeometryParts.Copy(from);
+            ToPoint = GeometryParts.Copy(to);
         }
 
         public IClone Clone()
@@ -367,18 +407,35 @@ namespace ESRI.ArcGIS.Geometry
             return line != null && ((IClone)FromPoint).IsEqual((IClone)line.FromPoint) && ((IClone)ToPoint).IsEqual((IClone)line.ToPoint);
         }
 
-        public void Project(ISpatialReference newReferenceSystem) { throw new NotImplementedException(); }
-        public void SnapToSpatialReference() { throw new NotImplementedException(); }
+        public void Project(ISpatialReference newReferenceSystem)
+        {
+            if (!IsEmpty) NtsBridge.Project(new[] { FromPoint, ToPoint }, SpatialReference, newReferenceSystem);
+            SpatialReference = newReferenceSystem;
+        }
+
+        public void SnapToSpatialReference()
+        {
+            if (!IsEmpty) NtsBridge.Snap(new[] { FromPoint, ToPoint }, SpatialReference);
+        }
 
         public void QueryPointAndDistance(esriSegmentExtension extension, IPoint inPoint, bool asRatio, IPoint outPoint,
             ref double distanceAlongCurve, ref double distanceFromCurve, ref bool bRightSide)
         {
-            throw new NotImplementedException();
+            if (IsEmpty) return;
+            NtsBridge.QueryPointAndDistance(new[] { new List<IPoint> { FromPoint, ToPoint } }, inPoint, asRatio, outPoint,
+                ref distanceAlongCurve, ref distanceFromCurve, ref bRightSide);
         }
 
+        /// <summary>The tangent at a distance along the line: a line of the given length from that point in the line's direction.</summary>
         public void QueryTangent(esriSegmentExtension extension, double distanceAlongCurve, bool asRatio, double length, ILine tangent)
         {
-            throw new NotImplementedException();
+            double lineLength = Length;
+            double dx = lineLength == 0 ? 0 : (ToPoint.X - FromPoint.X) / lineLength;
+            double dy = lineLength == 0 ? 0 : (ToPoint.Y - FromPoint.Y) / lineLength;
+            double along = asRatio ? distanceAlongCurve * lineLength : distanceAlongCurve;
+            var from = new PointClass { X = FromPoint.X + dx * along, Y = FromPoint.Y + dy * along, SpatialReference = SpatialReference };
+            var to = new PointClass { X = from.X + dx * length, Y = from.Y + dy * length, SpatialReference = SpatialReference };
+            tangent.PutCoords(from, to);
         }
     }
 
@@ -406,7 +463,9 @@ namespace ESRI.ArcGIS.Geometry
 
         public IPoint get_Point(int i)
         {
-            return m_parts.GetPoint(i);
+            var point = GeometryParts.Copy(m_parts.GetPoint(i));
+            point.SpatialReference = SpatialReference;
+            return point;
         }
 
         public void AddPoint(IPoint inPoint)
@@ -422,21 +481,41 @@ namespace ESRI.ArcGIS.Geometry
         /// <summary>The parts as geometries (rings of a polygon, paths of a polyline, points of a multipoint).</summary>
         public virtual int GeometryCount { get { return m_parts.Parts.Count; } }
 
+        /// <summary>One part as a geometry: a path (as a one-part polyline) or a point; polygons give their rings.</summary>
         public virtual IGeometry get_Geometry(int index)
         {
-            throw new NotImplementedException();
+            if (GeometryType == esriGeometryType.esriGeometryMultipoint)
+            {
+                return get_Point(index);
+            }
+            var path = new PolylineClass { SpatialReference = SpatialReference };
+            path.m_parts.Parts.Add(m_parts.Parts[index].Select(GeometryParts.Copy).ToList());
+            return path;
         }
 
         public virtual void AddGeometry(IGeometry inGeometry)
         {
             var source = inGeometry as PartsGeometry;
-            if (source == null)
+            var point = inGeometry as IPoint;
+            var line = inGeometry as ILine;
+            if (source != null)
             {
-                throw new NotImplementedException();
+                foreach (var part in source.m_parts.Parts)
+                {
+                    m_parts.Parts.Add(part.Select(GeometryParts.Copy).ToList());
+                }
             }
-            foreach (var part in source.m_parts.Parts)
+            else if (point != null)
             {
-                m_parts.Parts.Add(new List<IPoint>(part));
+                m_parts.Parts.Add(new List<IPoint> { GeometryParts.Copy(point) });
+            }
+            else if (line != null)
+            {
+                m_parts.Parts.Add(new List<IPoint> { GeometryParts.Copy(line.FromPoint), GeometryParts.Copy(line.ToPoint) });
+            }
+            else
+            {
+                throw new NotSupportedException("A " + inGeometry.GeometryType + " is no part of a " + GeometryType + ".");
             }
         }
 
@@ -470,7 +549,11 @@ namespace ESRI.ArcGIS.Geometry
             m_parts.SetRectangle(inEnvelope);
         }
 
-        public void SetCircle(IPoint cp, double circleRadius) { throw new NotImplementedException(); }
+        public void SetCircle(IPoint cp, double circleRadius)
+        {
+            m_parts.Parts.Clear();
+            m_parts.Parts.Add(NtsBridge.Circle(cp, circleRadius));
+        }
 
         public void Move(double dx, double dy)
         {
@@ -501,18 +584,70 @@ namespace ESRI.ArcGIS.Geometry
         {
         }
 
-        public void Project(ISpatialReference newReferenceSystem) { throw new NotImplementedException(); }
-        public void SnapToSpatialReference() { throw new NotImplementedException(); }
-        public bool Contains(IGeometry other) { throw new NotImplementedException(); }
-        public bool Within(IGeometry other) { throw new NotImplementedException(); }
-        public bool Disjoint(IGeometry other) { throw new NotImplementedException(); }
-        public IGeometry Boundary { get { throw new NotImplementedException(); } }
-        public IGeometry Buffer(double distance) { throw new NotImplementedException(); }
-        public IGeometry Difference(IGeometry other) { throw new NotImplementedException(); }
-        public IGeometry Intersect(IGeometry other, esriGeometryDimension resultDimension) { throw new NotImplementedException(); }
-        public IGeometry Union(IGeometry other) { throw new NotImplementedException(); }
-        public void ConstructUnion(IEnumGeometry geometries) { throw new NotImplementedException(); }
-        public void Simplify() { throw new NotImplementedException(); }
+        public void Project(ISpatialReference newReferenceSystem)
+        {
+            NtsBridge.Project(m_parts.Points, SpatialReference, newReferenceSystem);
+            SpatialReference = newReferenceSystem;
+        }
+
+        public void SnapToSpatialReference()
+        {
+            NtsBridge.Snap(m_parts.Points, SpatialReference);
+        }
+
+        public bool Contains(IGeometry other) { return NtsBridge.Contains(this, other); }
+        public bool Within(IGeometry other) { return NtsBridge.Within(this, other); }
+        public bool Disjoint(IGeometry other) { return NtsBridge.Disjoint(this, other); }
+        public IGeometry Boundary { get { return NtsBridge.Boundary(this); } }
+        public IGeometry Buffer(double distance) { return NtsBridge.Buffer(this, distance); }
+        public IGeometry Difference(IGeometry other) { return NtsBridge.Difference(this, other); }
+        public IGeometry Intersect(IGeometry other, esriGeometryDimension resultDimension) { return NtsBridge.Intersect(this, other, resultDimension); }
+        public IGeometry Union(IGeometry other) { return NtsBridge.Union(this, other); }
+
+        public void ConstructUnion(IEnumGeometry geometries)
+        {
+            var union = (PartsGeometry)NtsBridge.FromNts(NtsBridge.UnionOf(geometries), NtsBridge.ResultType(this), SpatialReference);
+            m_parts = union.m_parts;
+        }
+
+        public void Simplify()
+        {
+            NtsBridge.Simplify(this);
+            IsKnownSimple = true;
+        }
+
+        public void QueryPointAndDistance(esriSegmentExtension extension, IPoint inPoint, bool asRatio, IPoint outPoint,
+            ref double distanceAlongCurve, ref double distanceFromCurve, ref bool bRightSide)
+        {
+            NtsBridge.QueryPointAndDistance(m_parts.Parts, inPoint, asRatio, outPoint, ref distanceAlongCurve, ref distanceFromCurve, ref bRightSide);
+        }
+
+        public void Densify(double maxSegmentLength, double maxDeviation)
+        {
+            NtsBridge.Densify(m_parts, maxSegmentLength);
+        }
+
+        /// <summary>Sets the coordinates of the first or the last vertex.</summary>
+        internal void SetEnd(bool first, IPoint point)
+        {
+            if (IsEmpty)
+            {
+                m_parts.AddPoint(point);
+                return;
+            }
+            var target = first ? m_parts.Parts[0][0] : m_parts.Parts[m_parts.Parts.Count - 1][m_parts.Parts[m_parts.Parts.Count - 1].Count - 1];
+            target.X = point.X;
+            target.Y = point.Y;
+        }
+
+        internal IPoint GetEnd(bool first)
+        {
+            if (IsEmpty) return new PointClass { SpatialReference = SpatialReference };
+            var last = m_parts.Parts[m_parts.Parts.Count - 1];
+            var point = GeometryParts.Copy(first ? m_parts.Parts[0][0] : last[last.Count - 1]);
+            point.SpatialReference = SpatialReference;
+            return point;
+        }
     }
 
     public class PolylineClass : PartsGeometry, IPolyline
@@ -532,27 +667,14 @@ namespace ESRI.ArcGIS.Geometry
 
         public IPoint FromPoint
         {
-            get { return IsEmpty ? new PointClass() : m_parts.Parts[0][0]; }
-            set { throw new NotImplementedException(); }
+            get { return GetEnd(true); }
+            set { SetEnd(true, value); }
         }
 
         public IPoint ToPoint
         {
-            get
-            {
-                if (IsEmpty) return new PointClass();
-                var last = m_parts.Parts[m_parts.Parts.Count - 1];
-                return last[last.Count - 1];
-            }
-            set { throw new NotImplementedException(); }
-        }
-
-        public void Densify(double maxSegmentLength, double maxDeviation) { throw new NotImplementedException(); }
-
-        public void QueryPointAndDistance(esriSegmentExtension extension, IPoint inPoint, bool asRatio, IPoint outPoint,
-            ref double distanceAlongCurve, ref double distanceFromCurve, ref bool bRightSide)
-        {
-            throw new NotImplementedException();
+            get { return GetEnd(false); }
+            set { SetEnd(false, value); }
         }
     }
 
@@ -573,21 +695,22 @@ namespace ESRI.ArcGIS.Geometry
 
         public IPoint FromPoint
         {
-            get { return IsEmpty ? new PointClass() : m_parts.GetPoint(0); }
-            set { throw new NotImplementedException(); }
+            get { return GetEnd(true); }
+            set { SetEnd(true, value); }
         }
 
         public IPoint ToPoint
         {
-            get { return IsEmpty ? new PointClass() : m_parts.GetPoint(PointCount - 1); }
-            set { throw new NotImplementedException(); }
+            get { return GetEnd(false); }
+            set { SetEnd(false, value); }
         }
 
-        public bool IsExterior { get { throw new NotImplementedException(); } }
+        /// <summary>A ring runs clockwise when it is an exterior ring.</summary>
+        public bool IsExterior { get { return Area > 0; } }
 
-        public double Area { get { throw new NotImplementedException(); } }
+        public double Area { get { return m_parts.Parts.Sum(NtsBridge.RingArea); } }
 
-        public IPoint Centroid { get { throw new NotImplementedException(); } }
+        public IPoint Centroid { get { return NtsBridge.Centroid(this); } }
 
         public void Close()
         {
@@ -600,12 +723,6 @@ namespace ESRI.ArcGIS.Geometry
         public void ReverseOrientation()
         {
             foreach (var part in m_parts.Parts) part.Reverse();
-        }
-
-        public void QueryPointAndDistance(esriSegmentExtension extension, IPoint inPoint, bool asRatio, IPoint outPoint,
-            ref double distanceAlongCurve, ref double distanceFromCurve, ref bool bRightSide)
-        {
-            throw new NotImplementedException();
         }
     }
 
@@ -625,20 +742,25 @@ namespace ESRI.ArcGIS.Geometry
 
         public IPoint FromPoint
         {
-            get { return IsEmpty ? new PointClass() : m_parts.GetPoint(0); }
-            set { throw new NotImplementedException(); }
+            get { return GetEnd(true); }
+            set { SetEnd(true, value); }
         }
 
         public IPoint ToPoint
         {
-            get { return IsEmpty ? new PointClass() : m_parts.GetPoint(PointCount - 1); }
-            set { throw new NotImplementedException(); }
+            get { return GetEnd(false); }
+            set { SetEnd(false, value); }
         }
 
         public override IGeometry get_Geometry(int index)
         {
+            return RingOf(m_parts.Parts[index]);
+        }
+
+        private RingClass RingOf(List<IPoint> part)
+        {
             var ring = new RingClass { SpatialReference = SpatialReference };
-            ring.m_parts.Parts.Add(m_parts.Parts[index]);
+            ring.m_parts.Parts.Add(part.Select(GeometryParts.Copy).ToList());
             return ring;
         }
 
@@ -653,28 +775,48 @@ namespace ESRI.ArcGIS.Geometry
             }
         }
 
-        public int ExteriorRingCount { get { throw new NotImplementedException(); } }
+        private IEnumerable<List<IPoint>> ExteriorRings
+        {
+            get { return m_parts.Parts.Where(p => NtsBridge.RingArea(p) > 0); }
+        }
 
-        public IGeometryCollection ExteriorRingBag { get { throw new NotImplementedException(); } }
+        public int ExteriorRingCount { get { return ExteriorRings.Count(); } }
 
-        public IGeometryCollection get_InteriorRingBag(IRing exteriorRing) { throw new NotImplementedException(); }
+        public IGeometryCollection ExteriorRingBag
+        {
+            get
+            {
+                var bag = new GeometryBagClass { SpatialReference = SpatialReference };
+                foreach (var ring in ExteriorRings) bag.AddGeometry(RingOf(ring));
+                return bag;
+            }
+        }
+
+        /// <summary>The holes (counter-clockwise rings) that lie in the given exterior ring and in no smaller one.</summary>
+        public IGeometryCollection get_InteriorRingBag(IRing exteriorRing)
+        {
+            var bag = new GeometryBagClass { SpatialReference = SpatialReference };
+            var exteriors = ExteriorRings.ToList();
+            var owner = exteriors.FirstOrDefault(r => RingOf(r).IsEqual((IClone)exteriorRing));
+            if (owner == null) return bag;
+            foreach (var hole in m_parts.Parts.Where(p => NtsBridge.RingArea(p) < 0))
+            {
+                var holeRing = RingOf(hole);
+                var container = exteriors.Where(r => RingOf(r).Contains(holeRing)).OrderBy(NtsBridge.RingArea).FirstOrDefault();
+                if (container == owner) bag.AddGeometry(holeRing);
+            }
+            return bag;
+        }
 
         public void SimplifyEx(bool splitOnNonSimpleVertices, bool allowReorder, bool ensureMinimalNumberOfVertices)
         {
-            throw new NotImplementedException();
+            Simplify();
         }
 
-        public void Densify(double maxSegmentLength, double maxDeviation) { throw new NotImplementedException(); }
+        /// <summary>The sum of the rings' areas: exterior rings count positive, holes negative.</summary>
+        public double Area { get { return m_parts.Parts.Sum(NtsBridge.RingArea); } }
 
-        public double Area { get { throw new NotImplementedException(); } }
-
-        public IPoint Centroid { get { throw new NotImplementedException(); } }
-
-        public void QueryPointAndDistance(esriSegmentExtension extension, IPoint inPoint, bool asRatio, IPoint outPoint,
-            ref double distanceAlongCurve, ref double distanceFromCurve, ref bool bRightSide)
-        {
-            throw new NotImplementedException();
-        }
+        public IPoint Centroid { get { return NtsBridge.Centroid(this); } }
     }
 
     public class MultipointClass : PartsGeometry, IMultipoint
@@ -737,8 +879,16 @@ namespace ESRI.ArcGIS.Geometry
             return ReferenceEquals(this, other);
         }
 
-        public void Project(ISpatialReference newReferenceSystem) { throw new NotImplementedException(); }
-        public void SnapToSpatialReference() { throw new NotImplementedException(); }
+        public void Project(ISpatialReference newReferenceSystem)
+        {
+            foreach (var geometry in m_geometries) geometry.Project(newReferenceSystem);
+            SpatialReference = newReferenceSystem;
+        }
+
+        public void SnapToSpatialReference()
+        {
+            foreach (var geometry in m_geometries) geometry.SnapToSpatialReference();
+        }
     }
 
     /// <summary>The geometry environment singleton: geometry factory and bridge.</summary>
@@ -747,7 +897,7 @@ namespace ESRI.ArcGIS.Geometry
         public IGeometry CreateGeometryFromEnumerator(IEnumGeometry enumGeometry)
         {
             var source = enumGeometry as ESRI.ArcGIS.Geodatabase.EnumFeatureGeometryClass;
-            if (source == null) throw new NotImplementedException();
+            if (source == null) throw new NotSupportedException("The geometries are not bound to a feature class.");
             var bag = new GeometryBagClass();
             foreach (var geometry in source.Geometries())
             {
@@ -769,7 +919,7 @@ namespace ESRI.ArcGIS.Geometry
                 case esriGeometryType.esriGeometryRing: outGeometry = new RingClass(); break;
                 case esriGeometryType.esriGeometryLine: outGeometry = new LineClass(); break;
                 case esriGeometryType.esriGeometryBag: outGeometry = new GeometryBagClass(); break;
-                default: throw new NotImplementedException();
+                default: throw new NotSupportedException("No empty " + geometryType + ".");
             }
         }
 
@@ -790,7 +940,7 @@ namespace ESRI.ArcGIS.Geometry
         public void SetPoints(IPointCollection4 pPointCollection, ref IPoint[] points)
         {
             var geometry = pPointCollection as PartsGeometry;
-            if (geometry == null) throw new NotImplementedException();
+            if (geometry == null) throw new NotSupportedException("The point collection is not a stand-in geometry.");
             geometry.m_parts.Parts.Clear();
             foreach (var point in points) geometry.AddPoint(point);
         }
