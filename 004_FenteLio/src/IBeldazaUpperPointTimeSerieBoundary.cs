@@ -7,7 +7,6 @@ namespace FenteLio
     /// </summary>
     public interface IBeldazaUpperPointTimeSerieBoundary
     {
-        IBeldazaGroundSensorName SensorName { get; }
         DateTime MaxDate { get; set; }
     }
 }

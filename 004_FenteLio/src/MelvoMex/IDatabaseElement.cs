@@ -30,15 +30,12 @@ namespace FenteLio.MelvoMex
         string DatabaseName { get; }
         string LayerName { get; }
         ElementGeometryType GeometryType { get; }
-        ISmartApplicationContext Application { get; }
         IWorkspace Workspace { get; }
         ITable EsriTable { get; }
-        int RowCount { get; }
         IElementFields Fields { get; }
         bool IsFeatureClass { get; }
         IFeatureClass EsriFeatureClass { get; }
         int FeatureCount { get; }
-        bool IsEmpty { get; }
         ISpatialReference EsriSpatialReference { get; }
 
         /// <summary>

@@ -8,7 +8,6 @@ namespace FenteLio.MelvoMex
     public interface IElementField
     {
         IFieldDescription FieldDescription { get; }
-        IElementFields Fields { get; }
 
         /// <summary>
         /// Finds the field in the attached table.
@@ -24,7 +23,5 @@ namespace FenteLio.MelvoMex
         /// </summary>
         int EsriIndex { get; }
         IField EsriField { get; }
-        object DefaultValue { get; }
-        ElementFieldType FieldType { get; }
     }
 }
