@@ -37,8 +37,8 @@ namespace ESRI.ArcGIS.Geodatabase
             set
             {
                 Type = value;
-                // As in a geodatabase, the object id and the shape are not edited by hand.
-                Editable = value != esriFieldType.esriFieldTypeOID && value != esriFieldType.esriFieldTypeGeometry;
+                // As in a geodatabase, the object id is not edited by hand (the shape is).
+                Editable = value != esriFieldType.esriFieldTypeOID;
                 if (value == esriFieldType.esriFieldTypeOID) IsNullable = false;
             }
         }
@@ -184,8 +184,17 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public IndexedProperty<int, object> Value { get; private set; }
 
+        /// <summary>Adds a code; its value takes the domain's field type, as the rows' values of such a field have it.</summary>
         public void AddCode(object value, string name)
         {
+            try
+            {
+                value = Convert.ChangeType(value, Table.ColumnType(FieldType), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
+            {
+                throw new COMException("The value " + value + " does not fit the domain's field type " + FieldType + ".");
+            }
             if (m_codes.Exists(c => Equals(c.Key, value)))
             {
                 throw new COMException("The coded value already exists in the domain.");
