@@ -17,6 +17,16 @@ namespace ESRI.ArcGIS.ArcMapUI
 
     public delegate void IDocumentEvents_ActiveViewChangedEventHandler();
 
+    /// <summary>The events a map document raises.</summary>
+    public interface IDocumentEvents_Event
+    {
+        event IDocumentEvents_NewDocumentEventHandler NewDocument;
+        event IDocumentEvents_OpenDocumentEventHandler OpenDocument;
+        event IDocumentEvents_CloseDocumentEventHandler CloseDocument;
+        event IDocumentEvents_BeforeCloseDocumentEventHandler BeforeCloseDocument;
+        event IDocumentEvents_ActiveViewChangedEventHandler ActiveViewChanged;
+    }
+
     public interface IMxApplication
     {
     }

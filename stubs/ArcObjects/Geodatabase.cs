@@ -311,6 +311,20 @@ namespace ESRI.ArcGIS.Geodatabase
         string AliasName { get; }
     }
 
+    public delegate void IObjectClassEvents_OnChangeEventHandler(IObject obj);
+
+    public delegate void IObjectClassEvents_OnCreateEventHandler(IObject obj);
+
+    public delegate void IObjectClassEvents_OnDeleteEventHandler(IObject obj);
+
+    /// <summary>The events an object class raises when one of its rows is stored, created or deleted.</summary>
+    public interface IObjectClassEvents_Event
+    {
+        event IObjectClassEvents_OnChangeEventHandler OnChange;
+        event IObjectClassEvents_OnCreateEventHandler OnCreate;
+        event IObjectClassEvents_OnDeleteEventHandler OnDelete;
+    }
+
     public interface IFeatureClass : IObjectClass
     {
         string ShapeFieldName { get; }

@@ -1,7 +1,6 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.Geoprocessing, ESRI.ArcGIS.Geoprocessor and the tool namespaces). ArcMap
 // and its ArcObjects API are a host program that is not rebuilt here: only the types and members that the
-// project's code uses. The tools are plain parameter objects; running them (MakeFeatureLayer, Intersect,
-// Project, RasterToGeodatabase) is the data core's work.
+// project's code uses. The tools are plain parameter objects; the geoprocessor runs them (Geoprocessing.Tools.cs).
 using System;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
@@ -31,20 +30,50 @@ namespace ESRI.ArcGIS.Geoprocessing
     /// <summary>Geoprocessing helpers: opens a tool's output (a layer name or a dataset path) and drops a layer.</summary>
     public class GPUtilitiesClass
     {
+        /// <summary>The layer of that name that a tool made, or the dataset at that path.</summary>
         public object OpenFromString(string catalogPath)
         {
-            throw new NotImplementedException();
+            return GpTools.Open(catalogPath);
         }
 
         public void RemoveInternalLayer(string layerName)
         {
-            throw new NotImplementedException();
+            GpTools.RemoveLayer(layerName);
+        }
+    }
+
+    /// <summary>The result of a tool run: its status and messages (severity 0 informative, 1 warning, 2 error).</summary>
+    internal sealed class GeoProcessorResult : IGeoProcessorResult
+    {
+        private readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, string>> m_messages;
+
+        public GeoProcessorResult(esriJobStatus status, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, string>> messages)
+        {
+            Status = status;
+            m_messages = messages;
+        }
+
+        public esriJobStatus Status { get; private set; }
+
+        public int MaxSeverity
+        {
+            get { return m_messages.Count == 0 ? 0 : System.Linq.Enumerable.Max(m_messages, m => m.Key); }
+        }
+
+        /// <summary>The messages of the given severity and above (a value above 2 asks for the errors).</summary>
+        public string GetMessages(int severity)
+        {
+            int minimum = System.Math.Min(severity, 2);
+            return string.Join(System.Environment.NewLine,
+                System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(m_messages, m => m.Key >= minimum), m => m.Value));
         }
     }
 }
 
 namespace ESRI.ArcGIS.Geoprocessor
 {
+    using ESRI.ArcGIS.Geoprocessing;
+
     /// <summary>A geoprocessing tool with its parameters.</summary>
     public interface IGPProcess
     {
@@ -57,9 +86,13 @@ namespace ESRI.ArcGIS.Geoprocessor
 
         public bool OverwriteOutput { get; set; }
 
+        /// <summary>
+        /// Runs a tool and gives its result. As ArcObjects' managed geoprocessor does, a tool that fails raises a
+        /// COMException (E_FAIL) whose message holds the tool's messages.
+        /// </summary>
         public object Execute(IGPProcess process, ITrackCancel trackCancel)
         {
-            throw new NotImplementedException();
+            return GpTools.Execute(process, OverwriteOutput, trackCancel);
         }
     }
 }
