@@ -176,7 +176,7 @@ namespace MelvoMex
         var extent = this.Extent;
         // The point is copied before projection so the caller's geometry keeps its own spatial
         // reference.
-        var projectedPoint = value.CreateCopy().Project(this.Map.SpatialReference);
+        var projectedPoint = GeometryUtils.Project(value.CreateCopy(), this.Map.SpatialReference);
         extent.CenterAt(projectedPoint);
         // Assigning through the property applies its null and empty checks, and the view only
         // moves on that assignment.
@@ -298,7 +298,7 @@ namespace MelvoMex
         }
       }
       // If no layer passes the filters, returnEnvelope is still null at this point.
-      return returnEnvelope.Project(this.Map.SpatialReference);
+      return GeometryUtils.Project(returnEnvelope, this.Map.SpatialReference);
     }
 
     public void FireSelectionChangedEvent()
@@ -333,7 +333,7 @@ namespace MelvoMex
         throw new ArgumentNullException("point");
       }
       // A copy is projected so the caller's point is left unchanged.
-      point = point.CreateCopy().Project(Map.SpatialReference);
+      point = GeometryUtils.Project(point.CreateCopy(), Map.SpatialReference);
       int x, y;
       // When arcmap's spatial reference is undefined and arrcmap's Units is not the same with the unites of the spatial reference.
       if (point.SpatialReference != null && point.SpatialReference is IUnknownCoordinateSystem &&

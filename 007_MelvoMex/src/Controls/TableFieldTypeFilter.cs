@@ -8,5 +8,6 @@ namespace MelvoMex.Controls
         All,
         NonShape,
         NonSystem,
+        TextAndNumbers,
     }
 }

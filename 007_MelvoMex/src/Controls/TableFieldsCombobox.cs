@@ -40,8 +40,8 @@ namespace MelvoMex.Controls
         }
 
         /// <summary>
-        /// Filter NonSystem hides OID and geometry fields, NonShape hides only geometry, and All
-        /// keeps every field.
+        /// Filter NonSystem hides OID and geometry fields, NonShape hides only geometry,
+        /// TextAndNumbers keeps only text and numeric fields, and All keeps every field.
         /// </summary>
         private void FillValues()
         {
@@ -54,6 +54,9 @@ namespace MelvoMex.Controls
                 if ((Filter == TableFieldTypeFilter.NonSystem) && ((field.Type == esriFieldType.esriFieldTypeOID) || (field.Type == esriFieldType.esriFieldTypeGeometry)))
                     continue;
                 if ((Filter == TableFieldTypeFilter.NonShape) && (field.Type == esriFieldType.esriFieldTypeGeometry))
+                    continue;
+                if ((Filter == TableFieldTypeFilter.TextAndNumbers) && (field.Type != esriFieldType.esriFieldTypeString) && (field.Type != esriFieldType.esriFieldTypeSmallInteger)
+                    && (field.Type != esriFieldType.esriFieldTypeInteger) && (field.Type != esriFieldType.esriFieldTypeSingle) && (field.Type != esriFieldType.esriFieldTypeDouble))
                     continue;
 
                 AddNamedItem(field.AliasName, field);

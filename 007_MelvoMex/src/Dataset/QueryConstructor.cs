@@ -23,7 +23,7 @@ namespace MelvoMex.Dataset
         /// Joins the OID field, the shape field (feature classes only) and the database names of
         /// the given internal fields with commas, without a leading comma.
         /// </summary>
-        public static string MakeFieldsList(IDatabaseElement element, bool addOid, bool addShape, params string[] internalFieldNames)
+        public static string MakeFieldsList(this IDatabaseElement element, bool addOid, bool addShape, params string[] internalFieldNames)
         {
             string result = string.Empty;
             if (addOid)

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using ESRI.ArcGIS.Geodatabase;
 using FenteLio.MelvoMex;
-using MelvoMex.Config;
-using MelvoMex.Resources;
 using MelvoMex.Utils;
 
 namespace MelvoMex.Dataset

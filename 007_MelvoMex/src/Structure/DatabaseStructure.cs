@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ESRI.ArcGIS.Geodatabase;
 using FenteLio;
 using FenteLio.MelvoMex;
-using MelvoMex.GpLibrary;
 using MelvoMex.Structure.Description;
 using MelvoMex.Utils;
 using ESRI.ArcGIS.Geometry;

@@ -10,7 +10,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
 using MelvoMex.Properties;
 using FenteLio.MelvoMex;
-using FenteLio.Utils;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.SystemUI;
 
@@ -19,7 +18,7 @@ namespace MelvoMex.Utils
     /// <summary>
     /// Class contains common general methods
     /// </summary>
-    public sealed class CommonUtils
+    public static class CommonUtils
     {
         // ***** Members
 
@@ -296,7 +295,7 @@ namespace MelvoMex.Utils
         /// <param name="obj1">Object to check</param>
         /// <param name="obj2">Object to check</param>
         /// <returns>True if objects are the same. False otherwise</returns>
-        public static bool AreObjectsEqual(object obj1, object obj2)
+        public static bool AreObjectsEqual(this object obj1, object obj2)
         {
             // DBNull is folded into null, so a database null equals a plain null.
             object obj11 = obj1 == null ? null : (Convert.IsDBNull(obj1) ? null : obj1);
@@ -549,7 +548,7 @@ namespace MelvoMex.Utils
         /// Method to release one COM object
         /// </summary>
         /// <param name="comObject">COM object to release</param>
-        public static void ReleaseComObject(object comObject)
+        public static void ReleaseComObject(this object comObject)
         {
             if (comObject != null && Marshal.IsComObject(comObject))
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using FenteLio.MelvoMex;
-using FenteLio.Utils;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Display;
@@ -237,7 +236,7 @@ namespace MelvoMex.Utils
         /// <param name="value">object to convert</param>
         /// <param name="defaultValue">default value, of type T</param>
         /// <returns>object of specified type, converted from argument value, or default, if conversion is not possible</returns>
-        public static T ToType<T>(object value, T defaultValue) {
+        public static T ToType<T>(this object value, T defaultValue) {
             try {
                 // Blob streams are turned into a byte array first, so T can be byte[].
                 if (value is IMemoryBlobStream)
@@ -285,7 +284,7 @@ namespace MelvoMex.Utils
         /// <typeparam name="T">value type constraint</typeparam>
         /// <param name="value">value to convert</param>
         /// <returns>Nullable instance of T, or null if conversion is not possible</returns>
-        public static T? ToNullableType<T>(object value) where T: struct {
+        public static T? ToNullableType<T>(this object value) where T: struct {
             try {
                 if(value == null)
                     return null;

@@ -971,7 +971,7 @@ namespace MelvoMex.Utils
         /// <summary>
         /// Gets values of the selected field.
         /// </summary>
-        public static IList<T> GetValuesFromTable<T>(ITable table, IQueryFilter queryFilter, int fieldIndex, bool ignoreNullValue)
+        public static IList<T> GetValuesFromTable<T>(this ITable table, IQueryFilter queryFilter, int fieldIndex, bool ignoreNullValue = true)
         {
             var values = new List<T>();
 

@@ -30,7 +30,7 @@ namespace MelvoMex.Utils
         /// <summary>
         /// Tests a geometry to see if it is NULL or of zero length.
         /// </summary>
-        public static bool IsNullOrEmpty(IGeometry geometry)
+        public static bool IsNullOrEmpty(this IGeometry geometry)
         {
             return geometry == null || geometry.IsEmpty;
         }
@@ -111,7 +111,7 @@ namespace MelvoMex.Utils
             return geometry;
         }
 
-        public static TGeometry CreateCopy<TGeometry>(TGeometry geometry) where TGeometry : IGeometry
+        public static TGeometry CreateCopy<TGeometry>(this TGeometry geometry) where TGeometry : IGeometry
         {
             IClone clone = geometry as IClone;
 
@@ -197,7 +197,7 @@ namespace MelvoMex.Utils
         /// <summary>
         /// Returns the center point of an envelope.
         /// </summary>
-        public static IPoint GetCenterPoint(IEnvelope envelope)
+        public static IPoint GetCenterPoint(this IEnvelope envelope)
         {
             return ((IArea)envelope).Centroid;
         }

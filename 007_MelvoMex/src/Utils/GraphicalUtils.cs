@@ -167,7 +167,7 @@ namespace MelvoMex.Utils
 			return ColorTranslator.ToOle(color);
 		}
 
-		public static System.Drawing.Color Convert(IColor esriColor)
+		public static System.Drawing.Color Convert(this IColor esriColor)
 		{
 			// Only the RGB value is read, so the transparency of the source colour is lost.
 			return System.Drawing.ColorTranslator.FromOle(esriColor.RGB);

@@ -20,12 +20,39 @@ namespace MelvoMex.Utils
         #region Private fields
 
         /// <summary>
-        /// No code shown here assigns this field or subscribes to it, so the On methods are reached
-        /// only from elsewhere.
+        /// The document whose events are routed to the On methods until Release.
         /// </summary>
         private IDocument m_document;
 
         #endregion
+
+        public SmartDocumentEvents(IDocument document)
+        {
+            m_document = document;
+            var documentEvents = m_document as IDocumentEvents_Event;
+            if (documentEvents != null)
+            {
+                documentEvents.NewDocument += OnNewDocument;
+                documentEvents.OpenDocument += OnOpenDocument;
+                documentEvents.CloseDocument += OnCloseDocument;
+                documentEvents.BeforeCloseDocument += OnBeforeCloseDocument;
+                documentEvents.ActiveViewChanged += OnActiveViewChanged;
+            }
+        }
+
+        public void Release()
+        {
+            var documentEvents = m_document as IDocumentEvents_Event;
+            if (documentEvents != null)
+            {
+                documentEvents.NewDocument -= OnNewDocument;
+                documentEvents.OpenDocument -= OnOpenDocument;
+                documentEvents.CloseDocument -= OnCloseDocument;
+                documentEvents.BeforeCloseDocument -= OnBeforeCloseDocument;
+                documentEvents.ActiveViewChanged -= OnActiveViewChanged;
+            }
+            m_document = null;
+        }
 
         #region Private methods
         
