@@ -363,7 +363,7 @@ namespace ESRI.ArcGIS.Geodatabase
 
         internal void Save()
         {
-            if (Workspace.Kind == WorkspaceKind.InMemory || IsDeleted)
+            if (!Workspace.OnDisk || IsDeleted)
             {
                 IsDirty = false;
                 return;
@@ -395,7 +395,7 @@ namespace ESRI.ArcGIS.Geodatabase
             Workspace.CheckWritable();
             IsDeleted = true;
             Workspace.Remove(this);
-            if (Workspace.Kind != WorkspaceKind.InMemory)
+            if (Workspace.OnDisk)
             {
                 string file = TableStorage.FileOf(Workspace, Name);
                 if (File.Exists(file)) File.Delete(file);

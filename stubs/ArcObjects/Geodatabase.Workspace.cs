@@ -6,6 +6,7 @@
 // One workspace object stands for one folder in the process, and it keeps the datasets it has read: everything in
 // the process sees their rows at once. The files are written on Flush, when an update cursor is read to its end,
 // on schema changes, when an edit operation or edit session ends, by the geoprocessing tools, and at process exit.
+// Scratch workspaces (temporary folders, deleted at exit) and in-memory ones keep their tables in memory only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -150,7 +151,7 @@ namespace ESRI.ArcGIS.Geodatabase
             {
                 workspaces = Opened.Values.ToList();
             }
-            foreach (var workspace in workspaces.Where(w => !w.IsScratch))
+            foreach (var workspace in workspaces.Where(w => w.OnDisk))
             {
                 try
                 {
@@ -166,6 +167,12 @@ namespace ESRI.ArcGIS.Geodatabase
         internal WorkspaceKind Kind { get; private set; }
 
         internal bool IsScratch { get; private set; }
+
+        /// <summary>Whether tables are written to files: not in memory, nor in scratch workspaces (temporary, deleted at exit).</summary>
+        internal bool OnDisk
+        {
+            get { return Kind != WorkspaceKind.InMemory && !IsScratch; }
+        }
 
         private readonly IndexedProperty<esriDatasetType, string, bool> m_nameExists;
 
@@ -291,7 +298,7 @@ namespace ESRI.ArcGIS.Geodatabase
         internal Table FindTable(string name)
         {
             Table table;
-            string file = Kind == WorkspaceKind.InMemory || name == null ? null : TableStorage.FileOf(this, name);
+            string file = !OnDisk || name == null ? null : TableStorage.FileOf(this, name);
             if (m_tables.TryGetValue(name ?? string.Empty, out table) && !table.IsDeleted)
             {
                 if (file == null || table.IsDirty || (File.Exists(file) && File.GetLastWriteTimeUtc(file) == table.FileTime))

@@ -16,7 +16,10 @@ namespace ESRI.ArcGIS.Geometry
     /// <summary>Conversions between the stand-in's geometries and NetTopologySuite's, and the operations on them.</summary>
     internal static class NtsBridge
     {
-        public static readonly GeometryFactory Factory = new GeometryFactory();
+        /// <summary>Floating precision, and the newer (faster, more robust) overlay for intersections and unions.</summary>
+        public static readonly GeometryFactory Factory = new NetTopologySuite.NtsGeometryServices(
+            NetTopologySuite.NtsGeometryServices.Instance.DefaultCoordinateSequenceFactory, new PrecisionModel(), 0,
+            GeometryOverlay.NG, new CoordinateEqualityComparer()).CreateGeometryFactory();
 
         // ---- to NetTopologySuite ----
 

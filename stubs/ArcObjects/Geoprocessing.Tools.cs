@@ -260,6 +260,64 @@ namespace ESRI.ArcGIS.Geoprocessing
             return parts.Count == 1 ? parts[0] : NtsBridge.Factory.BuildGeometry(parts).Union();
         }
 
+        /// <summary>
+        /// The overlay of a convex polygon and an axis-parallel rectangle, clipped edge by edge (a raster cell with a
+        /// grid cell: the common case, and far quicker than a general overlay); null where the shapes are not such.
+        /// </summary>
+        private static Nts.Geometry ClipToRectangle(Nts.Geometry rectangle, Nts.Geometry convex)
+        {
+            var polygon = convex as Nts.Polygon;
+            if (!rectangle.IsRectangle || polygon == null || polygon.NumInteriorRings > 0) return null;
+            var ring = polygon.Shell.Coordinates;
+            int sign = 0;
+            for (int i = 0; i + 2 < ring.Length + 1 && i < ring.Length - 1; i++)
+            {
+                var p = ring[i];
+                var q = ring[i + 1];
+                var r = ring[(i + 2) % (ring.Length - 1)];
+                double cross = (q.X - p.X) * (r.Y - q.Y) - (q.Y - p.Y) * (r.X - q.X);
+                if (cross == 0) continue;
+                if (sign == 0) sign = Math.Sign(cross);
+                else if (sign != Math.Sign(cross)) return null;
+            }
+            var envelope = rectangle.EnvelopeInternal;
+            var points = ring.Take(ring.Length - 1).ToList();
+            points = Clip(points, c => c.X >= envelope.MinX, (p, q) => Cut(p, q, (envelope.MinX - p.X) / (q.X - p.X)));
+            points = Clip(points, c => c.X <= envelope.MaxX, (p, q) => Cut(p, q, (envelope.MaxX - p.X) / (q.X - p.X)));
+            points = Clip(points, c => c.Y >= envelope.MinY, (p, q) => Cut(p, q, (envelope.MinY - p.Y) / (q.Y - p.Y)));
+            points = Clip(points, c => c.Y <= envelope.MaxY, (p, q) => Cut(p, q, (envelope.MaxY - p.Y) / (q.Y - p.Y)));
+            if (points.Count < 3) return NtsBridge.Factory.CreatePolygon();
+            points.Add(points[0].Copy());
+            var clipped = NtsBridge.Factory.CreatePolygon(points.ToArray());
+            return clipped.Area > 0 ? (Nts.Geometry)clipped : NtsBridge.Factory.CreatePolygon();
+        }
+
+        private static List<Nts.Coordinate> Clip(List<Nts.Coordinate> points, Func<Nts.Coordinate, bool> inside,
+            Func<Nts.Coordinate, Nts.Coordinate, Nts.Coordinate> cut)
+        {
+            var result = new List<Nts.Coordinate>();
+            for (int i = 0; i < points.Count; i++)
+            {
+                var current = points[i];
+                var previous = points[(i + points.Count - 1) % points.Count];
+                if (inside(current))
+                {
+                    if (!inside(previous)) result.Add(cut(previous, current));
+                    result.Add(current);
+                }
+                else if (inside(previous))
+                {
+                    result.Add(cut(previous, current));
+                }
+            }
+            return result;
+        }
+
+        private static Nts.Coordinate Cut(Nts.Coordinate p, Nts.Coordinate q, double t)
+        {
+            return new Nts.Coordinate(p.X + t * (q.X - p.X), p.Y + t * (q.Y - p.Y));
+        }
+
         private static void RunIntersect(Intersect tool, bool overwrite, Func<bool> proceed)
         {
             var inputs = SplitInputs(tool.in_features).Select(Resolve).ToList();
@@ -318,7 +376,8 @@ namespace ESRI.ArcGIS.Geoprocessing
                 {
                     var b = second[candidate];
                     if (!prepared.Intersects(b.Value)) continue;
-                    var piece = PartsOfDimension(a.Value.Intersection(b.Value), dimension);
+                    var piece = dimension == 2 ? ClipToRectangle(a.Value, b.Value) ?? ClipToRectangle(b.Value, a.Value) : null;
+                    if (piece == null || piece.IsEmpty) piece = PartsOfDimension(a.Value.Intersection(b.Value), dimension);
                     if (piece == null) continue;
                     var row = (Row)output.CreateRowBuffer();
                     row.m_values[output.ShapeIndex] = piece;
