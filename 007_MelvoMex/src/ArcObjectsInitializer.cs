@@ -32,9 +32,9 @@ namespace MelvoMex
         /// <summary>	Frees all licenses.																		</summary>
         public void FreeAllLicenses()
         {
-            // Releases the COM reference held since construction. A second call passes null, and
-            // Marshal.ReleaseComObject throws on null.
-            Marshal.ReleaseComObject(this.m_initializer);
+            // Releases the COM reference held since construction; a second call passes null,
+            // which the release helper ignores.
+            MelvoMex.Utils.CommonUtils.ReleaseComObject(this.m_initializer);
             this.m_initializer = null;
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using ESRI.ArcGIS.DataSourcesGDB;
+using ESRI.ArcGIS.DataSourcesRaster;
 using ESRI.ArcGIS.Geodatabase;
 using FenteLio.MelvoMex;
 
@@ -32,8 +34,7 @@ namespace MelvoMex.Dataset
         {
             if (m_rasterWorkspaceFactory == null)
             {
-                var type = Type.GetTypeFromProgID("esriDataSourcesRaster.RasterWorkspaceFactory");
-                m_rasterWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_rasterWorkspaceFactory = new RasterWorkspaceFactoryClass();
             }
             return m_rasterWorkspaceFactory;
         }
@@ -43,8 +44,7 @@ namespace MelvoMex.Dataset
         {
             if (m_fileGdbWorkspaceFactory == null)
             {
-                var type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-                m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileGdbWorkspaceFactory = new FileGDBWorkspaceFactoryClass();
             }
             else
             {
@@ -56,8 +56,7 @@ namespace MelvoMex.Dataset
                 }
                 catch
                 {
-                    var type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-                    m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                    m_fileGdbWorkspaceFactory = new FileGDBWorkspaceFactoryClass();
                 }
             }
 
@@ -69,8 +68,7 @@ namespace MelvoMex.Dataset
         {
             if (m_fileGdbScratchWorkspaceFactory == null)
             {
-                var type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBScratchWorkspaceFactory");
-                m_fileGdbScratchWorkspaceFactory = (IScratchWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileGdbScratchWorkspaceFactory = new FileGDBScratchWorkspaceFactoryClass();
             }
             else
             {
@@ -82,8 +80,7 @@ namespace MelvoMex.Dataset
                 }
                 catch
                 {
-                    var type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBScratchWorkspaceFactory");
-                    m_fileGdbScratchWorkspaceFactory = (IScratchWorkspaceFactory)Activator.CreateInstance(type);
+                    m_fileGdbScratchWorkspaceFactory = new FileGDBScratchWorkspaceFactoryClass();
                 }
             }
 
@@ -95,8 +92,7 @@ namespace MelvoMex.Dataset
         {
             if (m_fileMdbWorkspaceFactory == null)
             {
-                var type = Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory");
-                m_fileMdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileMdbWorkspaceFactory = new AccessWorkspaceFactoryClass();
             }
             return m_fileMdbWorkspaceFactory;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.SystemUI;
@@ -77,7 +78,7 @@ namespace MelvoMex.Utils
 
             // The toolbar or menu definition class is created again to read its caption in the
             // current UI culture.
-            var obj = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(commandBarGuid)));
+            var obj = Activator.CreateInstance(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(t => t.GUID == new Guid(commandBarGuid)));
 
             if(obj == null)
                 throw new InvalidOperationException("Can't create underlying prototype object");

@@ -24,7 +24,7 @@ namespace MelvoMex.Utils
         /// </summary>
         public static IGeometryEnvironment GetGeometryEnvironment()
         {
-            return (IGeometryEnvironment)Activator.CreateInstance(Type.GetTypeFromProgID(GEOMETRY_ENVIRONMENT_PROG_ID));
+            return new GeometryEnvironmentClass();
         }
 
         /// <summary>
@@ -1247,7 +1247,7 @@ namespace MelvoMex.Utils
 
         public static ISpatialReferenceFactory GetSpatialReferenceFactory()
         {
-            return (ISpatialReferenceFactory)Activator.CreateInstance(Type.GetTypeFromProgID(SPATIAL_REFERENCE_ENVIRONMENT_PROG_ID));
+            return new SpatialReferenceEnvironmentClass();
         }
 
         public static Double GetSpatialReferencePrecision(ISpatialReference spatialReference)
@@ -1802,7 +1802,7 @@ namespace MelvoMex.Utils
                     try
                     {
                         // A new environment object is requested on every access; if creation
-                        // through the ProgID fails, the class is instantiated directly.
+                        // fails, the class is instantiated directly.
                         return GetGeometryEnvironment();
                     }
                     catch

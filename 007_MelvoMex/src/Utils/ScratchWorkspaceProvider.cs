@@ -1,4 +1,5 @@
 using System; 
+using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.Geodatabase; 
 
 namespace MelvoMex.Utils
@@ -52,9 +53,9 @@ namespace MelvoMex.Utils
 		/// </summary>
 		public FileScratchWorkspaceProvider()
 		{
-			// Creates the file-geodatabase scratch factory by ProgID, replacing the factory the
-			// base constructor already obtained.
-			m_scratchWorkspaceFactory = (IScratchWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBScratchWorkspaceFactory"));
+			// Creates the file-geodatabase scratch factory, replacing the factory the base
+			// constructor already obtained.
+			m_scratchWorkspaceFactory = new FileGDBScratchWorkspaceFactoryClass();
 		}
 	}
 }

@@ -1,11 +1,13 @@
 using System;
+using ESRI.ArcGIS.DataSourcesFile;
+using ESRI.ArcGIS.DataSourcesGDB;
+using ESRI.ArcGIS.DataSourcesRaster;
 using ESRI.ArcGIS.Geodatabase;
 
 namespace MelvoMex.Utils
 {
     /// <summary>
-    /// Caches one instance per workspace factory type, created through its COM ProgID on first
-    /// request.
+    /// Caches one instance per workspace factory type, created on first request.
     /// </summary>
     public class WorkspaceFactoryContext : IWorkspaceFactoryContext
     {
@@ -54,10 +56,7 @@ namespace MelvoMex.Utils
         {
             if (m_fileMdbWorkspaceFactory == null)
             {
-                // The ProgID is resolved at run time, so a missing registration throws here on
-                // first call rather than at load.
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory");
-                m_fileMdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileMdbWorkspaceFactory = new AccessWorkspaceFactoryClass();
             }
 
             return m_fileMdbWorkspaceFactory;
@@ -67,8 +66,7 @@ namespace MelvoMex.Utils
         {
             if (m_shapefileWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesFile.ShapefileWorkspaceFactory");
-                m_shapefileWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_shapefileWorkspaceFactory = new ShapefileWorkspaceFactoryClass();
             }
 
             return m_shapefileWorkspaceFactory;
@@ -78,8 +76,7 @@ namespace MelvoMex.Utils
         {
             if (m_fileGdbWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-                m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileGdbWorkspaceFactory = new FileGDBWorkspaceFactoryClass();
             }
             else
             {
@@ -91,8 +88,7 @@ namespace MelvoMex.Utils
                 }
                 catch
                 {
-                    Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-                    m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                    m_fileGdbWorkspaceFactory = new FileGDBWorkspaceFactoryClass();
                 }
             }
 
@@ -103,8 +99,7 @@ namespace MelvoMex.Utils
         {
             if (m_rasterWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesRaster.RasterWorkspaceFactory");
-                m_rasterWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_rasterWorkspaceFactory = new RasterWorkspaceFactoryClass();
             }
 
             return m_rasterWorkspaceFactory;
@@ -114,8 +109,7 @@ namespace MelvoMex.Utils
         {
             if (m_scratchWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.ScratchWorkspaceFactory");
-                m_scratchWorkspaceFactory = (IScratchWorkspaceFactory2)Activator.CreateInstance(type);
+                m_scratchWorkspaceFactory = new ScratchWorkspaceFactoryClass();
 
                 // on first creation it is needed to make somtething like this
                 var workspace = m_scratchWorkspaceFactory.DefaultScratchWorkspace;
@@ -128,8 +122,7 @@ namespace MelvoMex.Utils
         {
             if (m_inMemoryWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.InMemoryWorkspaceFactory");
-                m_inMemoryWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_inMemoryWorkspaceFactory = new InMemoryWorkspaceFactoryClass();
             }
 
             return m_inMemoryWorkspaceFactory;
