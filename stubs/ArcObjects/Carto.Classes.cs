@@ -100,9 +100,29 @@ namespace ESRI.ArcGIS.Carto
         public string EndTimeFieldName { get; set; }
         public ITimeReference TimeReference { get; set; }
 
+        /// <summary>From the earliest start time to the latest end time (the start time where no end field is set) of the features.</summary>
         public ITimeExtent GetFullTimeExtent()
         {
-            throw new NotImplementedException();
+            var extent = new TimeExtentClass { Empty = true };
+            if (FeatureClass == null || string.IsNullOrEmpty(StartTimeFieldName)) return extent;
+            int start = FeatureClass.FindField(StartTimeFieldName);
+            int end = string.IsNullOrEmpty(EndTimeFieldName) ? start : FeatureClass.FindField(EndTimeFieldName);
+            DateTime? first = null, last = null;
+            var cursor = FeatureClass.Search(null, false);
+            for (var feature = cursor.NextFeature(); feature != null; feature = cursor.NextFeature())
+            {
+                var from = feature.get_Value(start) as DateTime?;
+                var to = feature.get_Value(end) as DateTime? ?? from;
+                if (from.HasValue && (!first.HasValue || from < first)) first = from;
+                if (to.HasValue && (!last.HasValue || to > last)) last = to;
+            }
+            if (first.HasValue)
+            {
+                extent.Empty = false;
+                extent.StartTime = TimeClass.Of(first.Value);
+                extent.EndTime = TimeClass.Of(last.Value);
+            }
+            return extent;
         }
     }
 
@@ -199,38 +219,17 @@ namespace ESRI.ArcGIS.Carto
         }
     }
 
-    public class GdbRasterCatalogLayerClass : ILayer, IGdbRasterCatalogLayer, IRasterCatalogLayer, IRasterCatalogDisplayProps,
-        ILayerEffects, IDataLayer2
+    /// <summary>A layer of a raster catalog: a feature layer over the catalog (as in ArcObjects), with raster renderers.</summary>
+    public class GdbRasterCatalogLayerClass : FeatureLayerClass, IGdbRasterCatalogLayer, IRasterCatalogLayer, IRasterCatalogDisplayProps
     {
-        private ITable m_catalog;
-
-        public GdbRasterCatalogLayerClass()
-        {
-            Visible = true;
-        }
-
-        public string Name { get; set; }
-        public bool Visible { get; set; }
-        public short Transparency { get; set; }
         public IArray Renderers { get; set; }
-        public IRasterRenderer Renderer { get; set; }
+        public new IRasterRenderer Renderer { get; set; }
         public bool RedrawDisplay { get; set; }
-        public bool Valid { get { return m_catalog != null; } }
-
-        public IEnvelope AreaOfInterest
-        {
-            get { return m_catalog == null ? null : ((IGeoDataset)m_catalog).Extent; }
-        }
 
         public void Setup(ITable pCatalog)
         {
-            m_catalog = pCatalog;
+            FeatureClass = (IFeatureClass)pCatalog;
             Name = ((IDataset)pCatalog).Name;
-        }
-
-        public void Disconnect()
-        {
-            m_catalog = null;
         }
     }
 

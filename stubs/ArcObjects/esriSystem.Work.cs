@@ -31,14 +31,69 @@ namespace ESRI.ArcGIS.esriSystem
         }
     }
 
-    /// <summary>Natural breaks (Jenks) classification of a histogram.</summary>
+    /// <summary>Natural breaks (Jenks) classification of a histogram: ascending values with their frequencies.</summary>
     public class NaturalBreaksClass : IClassifyGEN
     {
-        public object ClassBreaks { get { throw new NotImplementedException(); } }
+        private double[] m_breaks = new double[0];
 
+        /// <summary>The lowest value, then the upper bound of each class.</summary>
+        public object ClassBreaks { get { return m_breaks; } }
+
+        /// <summary>Finds the breaks that minimise the variance within the classes (fewer classes where there are fewer values).</summary>
         public void Classify(object doubleArrayValues, object longArrayFrequencies, ref int numClasses)
         {
-            throw new NotImplementedException();
+            var values = (double[])doubleArrayValues;
+            var weights = (long[])longArrayFrequencies;
+            int n = values.Length;
+            int k = Math.Min(numClasses, n);
+            if (n == 0 || k < 1)
+            {
+                m_breaks = new double[0];
+                return;
+            }
+            var lower = new int[n + 1, k + 1];
+            var variance = new double[n + 1, k + 1];
+            for (int j = 1; j <= k; j++)
+            {
+                lower[1, j] = 1;
+                for (int i = 2; i <= n; i++) variance[i, j] = double.PositiveInfinity;
+            }
+            for (int l = 2; l <= n; l++)
+            {
+                double sum = 0, squares = 0, weight = 0, v = 0;
+                for (int m = 1; m <= l; m++)
+                {
+                    int i3 = l - m + 1;
+                    double value = values[i3 - 1], w = weights[i3 - 1];
+                    squares += w * value * value;
+                    sum += w * value;
+                    weight += w;
+                    v = weight > 0 ? squares - sum * sum / weight : 0;
+                    int i4 = i3 - 1;
+                    if (i4 == 0) continue;
+                    for (int j = 2; j <= k; j++)
+                    {
+                        if (variance[l, j] >= v + variance[i4, j - 1])
+                        {
+                            lower[l, j] = i3;
+                            variance[l, j] = v + variance[i4, j - 1];
+                        }
+                    }
+                }
+                lower[l, 1] = 1;
+                variance[l, 1] = v;
+            }
+            var breaks = new double[k + 1];
+            breaks[0] = values[0];
+            breaks[k] = values[n - 1];
+            for (int count = k, last = n; count >= 2; count--)
+            {
+                int index = lower[last, count] - 2;
+                breaks[count - 1] = values[Math.Max(0, index)];
+                last = lower[last, count] - 1;
+            }
+            m_breaks = breaks;
+            numClasses = k;
         }
     }
 }

@@ -353,10 +353,27 @@ namespace ESRI.ArcGIS.esriSystem
             return new TimeDurationClass(ToDateTime(this) - ToDateTime(otherTime));
         }
 
+        internal static TimeClass Of(DateTime time)
+        {
+            return new TimeClass
+            {
+                Year = (short)time.Year, Month = (short)time.Month, Day = (short)time.Day,
+                Hour = (short)time.Hour, Minute = (short)time.Minute, Second = (short)time.Second
+            };
+        }
+
         private static DateTime ToDateTime(ITime time)
         {
             return new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
         }
+    }
+
+    /// <summary>A span of time from a start to an end.</summary>
+    public class TimeExtentClass : ITimeExtent
+    {
+        public bool Empty { get; set; }
+        public ITime StartTime { get; set; }
+        public ITime EndTime { get; set; }
     }
 
     /// <summary>A time reference: the time zone that the map shows its times in.</summary>
