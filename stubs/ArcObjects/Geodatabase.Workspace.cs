@@ -122,13 +122,14 @@ namespace ESRI.ArcGIS.Geodatabase
         /// <summary>The workspace of a folder, the same object for the same folder in the whole process.</summary>
         internal static Workspace Open(string path, WorkspaceKind kind, IWorkspaceFactory factory, bool scratch = false)
         {
-            string key = kind == WorkspaceKind.InMemory ? "memory:" + path : System.IO.Path.GetFullPath(path).TrimEnd('/', '\\');
+            string fullPath = kind == WorkspaceKind.InMemory ? path : System.IO.Path.GetFullPath(path).TrimEnd('/', '\\');
+            string key = kind + ":" + fullPath;
             lock (Opened)
             {
                 Workspace workspace;
-                if (!Opened.TryGetValue(key, out workspace) || workspace.Kind != kind)
+                if (!Opened.TryGetValue(key, out workspace))
                 {
-                    workspace = new Workspace(kind == WorkspaceKind.InMemory ? path : key, kind, factory, scratch);
+                    workspace = new Workspace(fullPath, kind, factory, scratch);
                     Opened[key] = workspace;
                 }
                 return workspace;
@@ -138,9 +139,10 @@ namespace ESRI.ArcGIS.Geodatabase
         /// <summary>Forgets a folder's workspace (after the folder was created anew or deleted).</summary>
         internal static void Forget(string path)
         {
+            string fullPath = System.IO.Path.GetFullPath(path).TrimEnd('/', '\\');
             lock (Opened)
             {
-                Opened.Remove(System.IO.Path.GetFullPath(path).TrimEnd('/', '\\'));
+                foreach (WorkspaceKind kind in Enum.GetValues(typeof(WorkspaceKind))) Opened.Remove(kind + ":" + fullPath);
             }
         }
 
