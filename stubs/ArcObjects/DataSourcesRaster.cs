@@ -1,6 +1,6 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.DataSourcesRaster: interfaces). ArcMap and its ArcObjects API are a host
 // program that is not rebuilt here: only the types and members that the project's code uses. Raster datasets
-// (ESRI ASCII grids) and their pixel access come with the data core.
+// (ESRI ASCII grids) and their pixel access are in DataSourcesRaster.Grid.cs.
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 

@@ -1,6 +1,6 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.Geodatabase: classes that work on tables through their interfaces).
 // ArcMap and its ArcObjects API are a host program that is not rebuilt here. Workspaces, tables, feature
-// classes, rows and cursors themselves come with the data core.
+// classes, rows and cursors themselves are in Geodatabase.Workspace.cs, Geodatabase.Table.cs, Geodatabase.Rows.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -157,7 +157,10 @@ namespace ESRI.ArcGIS.Geodatabase
         }
     }
 
-    /// <summary>A spatial index of a feature class (no caller in the code runs a query on it).</summary>
+    /// <summary>
+    /// A spatial index of a feature class. The code asks no query of it (IIndexQuery2 has no member here), so
+    /// building it has nothing to keep.
+    /// </summary>
     public class FeatureIndexClass : IFeatureIndex2, IIndexQuery2
     {
         public IFeatureClass FeatureClass { get; set; }
@@ -165,7 +168,6 @@ namespace ESRI.ArcGIS.Geodatabase
 
         public void Index(ITrackCancel trackCancel, IEnvelope envelope)
         {
-            throw new NotImplementedException();
         }
     }
 }

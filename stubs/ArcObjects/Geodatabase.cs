@@ -1,6 +1,7 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.Geodatabase: interfaces and enums). ArcMap and its ArcObjects API are a
 // host program that is not rebuilt here: only the types and members that the project's code uses, under ESRI's
-// names. The plain classes are in Geodatabase.Classes.cs; those that need the data core in Geodatabase.Data.cs.
+// names. The plain classes are in Geodatabase.Classes.cs and Geodatabase.Data.cs; the data core in Geodatabase.Workspace.cs,
+// Geodatabase.Table.cs, Geodatabase.Rows.cs, Geodatabase.Storage.cs and DataSourcesRaster.Grid.cs.
 using System.Collections;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
