@@ -85,6 +85,8 @@ namespace MelvoMex.Utils
         public void Clear()
         {
             m_internalHistogram.Clear();
+            m_maxValue = double.MinValue;
+            m_minValue = double.MaxValue;
             m_values = null;
             m_frequencies = null;
         }

@@ -186,7 +186,7 @@ namespace MelvoMex.Utils
         /// <param name="defaultValue">The default value.</param>
         /// <param name="isNullable">if set to <c>true</c> [is nullable].</param>
         /// <returns></returns>
-        public static IField CreateField(string name, string aliasName, esriFieldType fieldType, int fieldLength, object defaultValue, bool isNullable)
+        public static IField CreateField(string name, string aliasName, esriFieldType fieldType, int fieldLength, object defaultValue = null, bool isNullable = true)
         {
             var field = new FieldClass() as IFieldEdit;
 

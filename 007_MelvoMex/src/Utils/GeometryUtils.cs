@@ -1775,7 +1775,7 @@ namespace MelvoMex.Utils
         /// <summary>
         /// Determines if geometry/polyline/polygon is totally contained within the given spatial reference domain.
         /// </summary>
-        public static Boolean IsShapeCompatibleWithSpatialReference(IGeometry geometry, ISpatialReference spatialReference)
+        public static Boolean IsShapeCompatibleWithSpatialReference(this IGeometry geometry, ISpatialReference spatialReference)
         {
             if (spatialReference != null && geometry != null && !geometry.IsEmpty)
             {
