@@ -75,7 +75,7 @@ namespace Beldaza.Core.ApplicationManagement
                 lblLicenseVersion.Text = m_extension.License.LicenseVersion;
 
                 // Only internal environments get the test update dialog.
-                if (ItwhHelper.BeldazaIntern())
+                if (EvdaniaHelper.BeldazaIntern())
                 {
                     btnTestUpdateChecker.Visible = true;
                 }

@@ -25,7 +25,7 @@ namespace Beldaza.Core.ApplicationManagement
 
         /// <summary>
         /// The feed URL follows only major and minor of the file version, so every patch of one
-        /// release reads the same feed.
+        /// release reads the same feed. The setting UpdateUrlTemplate gives the feed's address.
         /// </summary>
         public He7UpdateChecker()
         {
@@ -33,7 +33,8 @@ namespace Beldaza.Core.ApplicationManagement
             int versionMajor = myFileVersionInfo.FileMajorPart;
             int versionMinor = myFileVersionInfo.FileMinorPart;
             string suffix = string.Empty;
-            m_url = string.Format(UrlTemplate, versionMajor, versionMinor, suffix);
+            string urlTemplate = Properties.Settings.Default.UpdateUrlTemplate;
+            m_url = string.Format(string.IsNullOrEmpty(urlTemplate) ? UrlTemplate : urlTemplate, versionMajor, versionMinor, suffix);
         }
 
         public void ForceCheckForUpdates()

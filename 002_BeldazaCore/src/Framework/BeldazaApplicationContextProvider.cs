@@ -34,12 +34,12 @@ namespace Beldaza.Core.Framework
         }
 
         /// <summary>
-        /// Creates an AppRef COM object to reach the running host application; returns null if the
+        /// Creates an AppRef object to reach the running host application; returns null if the
         /// object does not implement IApplication.
         /// </summary>
         public static IApplication GetCurrentApplication()
         {
-            return Activator.CreateInstance(Type.GetTypeFromCLSID(typeof(AppRefClass).GUID)) as IApplication;
+            return new AppRefClass() as IApplication;
         }
     }
 }

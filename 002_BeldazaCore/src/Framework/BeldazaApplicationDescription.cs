@@ -11,7 +11,10 @@ namespace Beldaza.Core.Framework
     {
         private const string APPLICATION_DATA_SUBPATH = @"contoso\BELDAZA\";
 
-        public const string NAMESPACE = @"www.contoso.example/beldaza/2012/06";
+        /// <summary>
+        /// XML namespace of the settings file beldaza.xml, for its writer and its readers.
+        /// </summary>
+        public const string NAMESPACE = @"www.ixlavo.de/beldaza/2012/06";
 
         string IBeldazaApplicationDescription.ApplicationName
         {
@@ -36,8 +39,8 @@ namespace Beldaza.Core.Framework
         public static string ApplicationDataSubpath
         {
             // The version is appended to the subpath, so every major.minor release reads and
-            // writes its own settings folder.
-            get { return APPLICATION_DATA_SUBPATH + ApplicationVersion; }
+            // writes its own settings folder. The separators are those of the system (Mono: '/').
+            get { return (APPLICATION_DATA_SUBPATH + ApplicationVersion).Replace('\\', System.IO.Path.DirectorySeparatorChar); }
         }
 
         public string ApplicationDescription

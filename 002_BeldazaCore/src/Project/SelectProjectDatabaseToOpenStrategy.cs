@@ -4,6 +4,7 @@ using Beldaza.Core.Project;
 using Beldaza.Core.Properties;
 using Beldaza.Core.Utils;
 using ESRI.ArcGIS.CatalogUI;
+using FenteLio;
 using MelvoMex.Utils;
 
 namespace Beldaza.Core.Project

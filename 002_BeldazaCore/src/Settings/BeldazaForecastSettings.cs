@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using FenteLio;
-using FenteLio.Lib;
 using Beldaza.Core.Settings.Xml;
 
 namespace Beldaza.Core.Settings

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
-using FenteLio.Lib;
 using System.Xml.Serialization;
 using MelvoMex.Utils;
 using Beldaza.Core.Settings.Xml;

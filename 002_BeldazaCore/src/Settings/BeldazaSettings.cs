@@ -1,5 +1,4 @@
 using System;
-using Itwh.BaseStructures.Xml;
 using Beldaza.Core.Framework;
 using Beldaza.Core.Settings.Xml;
 using FenteLio;

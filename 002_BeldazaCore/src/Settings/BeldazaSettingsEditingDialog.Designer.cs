@@ -717,7 +717,7 @@ namespace Beldaza.Core.Settings
             // 
             // nmRowCount
             // 
-            this.nmRowCount.DataType = MelvoMex.Controls.SmartNumericControl.NumericType.Int16;
+            this.nmRowCount.DataType = MelvoMex.Controls.SmartNumericControl.NumericType.Short;
             resources.ApplyResources(this.nmRowCount, "nmRowCount");
             this.nmRowCount.Max = ((short)(32767));
             this.nmRowCount.Min = ((short)(-32768));
@@ -727,7 +727,7 @@ namespace Beldaza.Core.Settings
             // 
             // nmColCount
             // 
-            this.nmColCount.DataType = MelvoMex.Controls.SmartNumericControl.NumericType.Int16;
+            this.nmColCount.DataType = MelvoMex.Controls.SmartNumericControl.NumericType.Short;
             resources.ApplyResources(this.nmColCount, "nmColCount");
             this.nmColCount.Max = ((short)(32767));
             this.nmColCount.Min = ((short)(-32768));

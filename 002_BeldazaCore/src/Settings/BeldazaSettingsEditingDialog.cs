@@ -10,8 +10,6 @@ using MelvoMex.Utils;
 using MelvoMex.Gui;
 using ESRI.ArcGIS.Framework;
 using Beldaza.Core.Utils;
-using Beldaza.Core.AppLogging;
-using MelvoMex.Settings.Input;
 using MelvoMex;
 using Beldaza.Core.Help;
 using Beldaza.Core.Settings.Cryptography;

@@ -10,7 +10,6 @@ using MelvoMex.Dataset;
 using MelvoMex.Structure;
 using MelvoMex.Structure.Description;
 using MelvoMex.Utils;
-using Beldaza.Core.Structure.Properties;
 using Beldaza.Core.Utils;
 
 namespace Beldaza.Core.Structure

@@ -1,6 +1,7 @@
 using System;
 using Beldaza.Core.Framework;
 using Beldaza.Core.Settings;
+using Beldaza.Core.Settings.Cryptography;
 using FenteLio;
 using System.Net;
 using System.Xml;
@@ -29,7 +30,7 @@ namespace Beldaza.Core.Web
                 XmlNamespaceManager nsmgr = new XmlNamespaceManager(document.NameTable);
                 // This namespace URI must match the one the settings file is written with, or
                 // every SelectSingleNode call returns null and construction fails.
-                nsmgr.AddNamespace("beldaza", "www.ixlavo.de/beldaza/2012/06");
+                nsmgr.AddNamespace("beldaza", BeldazaApplicationDescription.NAMESPACE);
                 document.Load(m_dataRepo.GetSettingsFilePath());
                 XmlNode nodeSetting = document.SelectSingleNode("/beldaza:Beldaza", nsmgr);
 
@@ -86,7 +87,9 @@ namespace Beldaza.Core.Web
 
                     // Credentials are always attached, even when the username and password are
                     // both empty.
-                    proxy.Credentials = new NetworkCredential(m_proxySettings.ProxyUsername, m_proxySettings.ProxyPassword);
+                    // The settings hold the credentials encrypted (see the settings dialog).
+                    var textCryptoProvider = new BeldazaTextCryptographyProvider();
+                    proxy.Credentials = new NetworkCredential(textCryptoProvider.DecryptAES(m_proxySettings.ProxyUsername), textCryptoProvider.DecryptAES(m_proxySettings.ProxyPassword));
 
                     return proxy;
                 }

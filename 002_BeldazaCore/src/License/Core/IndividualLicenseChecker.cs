@@ -197,7 +197,7 @@ namespace Beldaza.Core.License.Core
             // concurrent module, whose token is tracked so that disposing it frees the seat.
             if(typeString == YES_NO_MODULE_TYPE_STRING)
             {
-                if (m_licenseProtector.Validate(moduleName).Code == SmartLicenseProtectorStatusCode.ModuleNotPurchased)
+                if (m_licenseProtector.Validate(moduleName).Code == SmartLicenseProtectorStatusCode.ModuleIsNo)
                 {
                     definition.Description = Resources.MODULE_IS_NOT_ACCESSIBLE;
                     return TokenFactory.CreateForbiddingToken(definition);
@@ -573,7 +573,7 @@ namespace Beldaza.Core.License.Core
 
             public bool CanUseOnlineActivation
             {
-                get { return SupportedRegistrationTypes!=null && SupportedRegistrationTypes.Contains(RegistrationType.Internet); }
+                get { return SupportedRegistrationTypes!=null && SupportedRegistrationTypes.Contains(RegistrationType.Online); }
             }
 
             public bool CanUseEmailActivation
@@ -583,7 +583,7 @@ namespace Beldaza.Core.License.Core
 
 
             /// <summary>
-            /// Maps Email to 1 and Internet to 0; any other default registration type throws.
+            /// Maps Email to 1 and Online to 0; any other default registration type throws.
             /// </summary>
             public int GetDefaultActivationCode()
             {
@@ -591,7 +591,7 @@ namespace Beldaza.Core.License.Core
                 {
                     return 1;
                 }
-                if (DefaultRegistrationType == RegistrationType.Internet)
+                if (DefaultRegistrationType == RegistrationType.Online)
                 {
                     return 0;
                 }

@@ -116,14 +116,14 @@ namespace Beldaza.Core.License.Core
             internal ISmartLicenseProtectorStatus ErrorStatus { get; set; }
 
             /// <summary>
-            /// A missing status reads as Succeeded, so allowed tokens report no user-deactivated,
+            /// A missing status reads as Passed, so allowed tokens report no user-deactivated,
             /// tampered or expired state.
             /// </summary>
             internal SmartLicenseProtectorStatusCode ErrorCode
             {
                 get
                 {
-                    return ErrorStatus == null ? SmartLicenseProtectorStatusCode.Succeeded : ErrorStatus.Code;
+                    return ErrorStatus == null ? SmartLicenseProtectorStatusCode.Passed : ErrorStatus.Code;
                 }
             }
 
@@ -134,12 +134,12 @@ namespace Beldaza.Core.License.Core
 
             public bool IsTampered
             {
-                get { return ErrorCode == SmartLicenseProtectorStatusCode.LicenseIsTampered; }
+                get { return ErrorCode == SmartLicenseProtectorStatusCode.LicenseTampered; }
             }
 
             public bool IsExpired
             {
-                get { return ErrorCode == SmartLicenseProtectorStatusCode.LicenseIsExpired; }
+                get { return ErrorCode == SmartLicenseProtectorStatusCode.LicenseExpired; }
             }
 
             #endregion

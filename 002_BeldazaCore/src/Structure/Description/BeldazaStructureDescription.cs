@@ -1,8 +1,5 @@
 using System.Xml.Serialization;
-using Beldaza.Core.Core;
-using Beldaza.Core.Core.XML;
 using Beldaza.Core.Properties;
-using MelvoMex.ArcGis;
 using MelvoMex.Structure.Description;
 using MelvoMex.Utils;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
-using Beldaza.Core.Core;
 using MelvoMex.Structure.Description;
 using MelvoMex.Utils;
 using XmlDeserializer = MelvoMex.Utils.UsualXmlDeserializer<Beldaza.Core.Structure.Description.BeldazaStructureDescription>;

@@ -432,6 +432,12 @@ namespace Beldaza.LicenseProtector
         /// <summary>
         /// To many model users.
         /// </summary>
-        TooManyModelUsers = 11
+        TooManyModelUsers = 11,
+
+        /// <summary>
+        /// Applying a key removed the serial number; the key counts as applied. No engine status
+        /// maps to it.
+        /// </summary>
+        SerialNumberRemoved = 12
     }
 }
