@@ -19,8 +19,13 @@ using Nts = NetTopologySuite.Geometries;
 namespace ESRI.ArcGIS.Geodatabase
 {
     /// <summary>A table of a workspace.</summary>
-    internal class Table : ITable, IObjectClass, IDataset, ISchemaLock, ISubtypes
+    internal class Table : ITable, IObjectClass, IDataset, ISchemaLock, ISubtypes, IObjectClassEvents_Event
     {
+        /// <summary>Raised with the row that was inserted, stored or deleted (TableContentCombobox refreshes on them).</summary>
+        public event IObjectClassEvents_OnChangeEventHandler OnChange;
+        public event IObjectClassEvents_OnCreateEventHandler OnCreate;
+        public event IObjectClassEvents_OnDeleteEventHandler OnDelete;
+
         protected Table(Workspace workspace, string name, esriDatasetType type, FieldsClass fields)
         {
             Workspace = workspace;
@@ -317,6 +322,7 @@ namespace ESRI.ArcGIS.Geodatabase
             Store(dataRow, buffer, oid);
             Data.Rows.Add(dataRow);
             MarkDirty();
+            if (OnCreate != null) OnCreate(MakeRow(dataRow));
             return oid;
         }
 
@@ -329,6 +335,7 @@ namespace ESRI.ArcGIS.Geodatabase
             }
             Store(dataRow, row, row.OID);
             MarkDirty();
+            if (OnChange != null) OnChange(MakeRow(dataRow));
         }
 
         private void Store(DataRow dataRow, IRowBuffer buffer, int oid)
@@ -349,8 +356,10 @@ namespace ESRI.ArcGIS.Geodatabase
 
         internal virtual void Delete(DataRow dataRow)
         {
+            var deleted = OnDelete != null ? MakeRow(dataRow) : null;
             dataRow.Delete();
             MarkDirty();
+            if (deleted != null) OnDelete(deleted);
         }
 
         internal void RejectChanges()
