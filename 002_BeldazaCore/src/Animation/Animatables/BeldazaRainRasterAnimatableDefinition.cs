@@ -1,5 +1,6 @@
 using Beldaza.Core.FileSystem.Raster;
 using Beldaza.Core.Rain.Animatable;
+using Beldaza.Core.Validation;
 using FenteLio;
 
 namespace Beldaza.Core.Animation.Animatables

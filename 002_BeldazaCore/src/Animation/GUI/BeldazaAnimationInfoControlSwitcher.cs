@@ -1,4 +1,3 @@
-using Beldaza.Core.Forecasting;
 using FenteLio;
 
 namespace Beldaza.Core.Animation.GUI

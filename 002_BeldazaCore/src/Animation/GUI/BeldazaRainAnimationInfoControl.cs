@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Beldaza.Core.Forecasting;
 using Beldaza.Core.Properties;
 using Beldaza.Core.Raster.Rendering;
 using FenteLio;

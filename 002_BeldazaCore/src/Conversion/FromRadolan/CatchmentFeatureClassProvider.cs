@@ -47,7 +47,7 @@ namespace Beldaza.Core.Conversion.FromRadolan
             cursor.Flush();
             // The insert cursor is flushed and released at once so the COM object does not keep
             // holding the scratch feature class.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(cursor);
+            CommonUtils.ReleaseComObject(cursor);
             return rasterFeatureClass;
         }
     }

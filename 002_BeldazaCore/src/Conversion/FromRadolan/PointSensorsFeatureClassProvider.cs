@@ -49,7 +49,7 @@ namespace Beldaza.Core.Conversion.FromRadolan
                 }
 
             cursor.Flush();
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(cursor);
+            CommonUtils.ReleaseComObject(cursor);
             return pointSensorFeatureClass;
         }
     }

@@ -273,7 +273,7 @@ namespace Beldaza.Core.Conversion.FromRadolan
                 progressBar.Step();
             }
 
-            Marshal.ReleaseComObject(fc);
+            CommonUtils.ReleaseComObject(fc);
             return mappings;
         }
 

@@ -79,7 +79,7 @@ namespace Beldaza.Core.Conversion.FromRadolan
             }
             // Flush must come before the release, or buffered features are dropped.
             polygonFeatureCursor.Flush();
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(polygonFeatureCursor);
+            CommonUtils.ReleaseComObject(polygonFeatureCursor);
 
             return featureClass;
         }

@@ -5,14 +5,12 @@ using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using Beldaza.Core.Animation;
 using Beldaza.Core.Animation.Animatables;
-using Beldaza.Core.EndlessWatch.ExtremalSeriesRasterStore;
 using Beldaza.Core.FileSystem.Raster;
 using Beldaza.Core.Raster.Cumulative;
 using Beldaza.Core.Rain.Uploading;
 using FenteLio;
 using FenteLio.MelvoMex;
 using MelvoMex;
-using MelvoMex.Dataset.RasterDataset;
 using MelvoMex.ProgressBar;
 using MelvoMex.Utils;
 

@@ -1,6 +1,5 @@
 using System;
 using Beldaza.Core.Animation.Animatables;
-using Beldaza.Core.Animation.Extensions;
 using FenteLio;
 using Beldaza.Core.Raster.Cumulative;
 using MelvoMex.ProgressBar;

@@ -4,7 +4,6 @@ using Beldaza.Core.Raster.Cumulative;
 using FenteLio;
 using FenteLio.MelvoMex;
 using MelvoMex;
-using MelvoMex.Dataset.RasterDataset;
 using MelvoMex.Utils;
 using AnimationMode = FenteLio.AnimationMode;
 

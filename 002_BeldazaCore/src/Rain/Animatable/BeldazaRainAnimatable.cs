@@ -9,7 +9,6 @@ using FenteLio;
 using FenteLio.MelvoMex;
 using MelvoMex.Dataset;
 using MelvoMex.Editing;
-using MelvoMex.Geodatabase;
 using MelvoMex.Utils;
 
 namespace Beldaza.Core.Rain.Animatable

@@ -46,11 +46,9 @@ namespace Beldaza.Core.Rain.Animatable
                 case AnimationMode.Realtime:
                     return new BeldazaRealtimeRainRasterAnimatableDefinition { SettingsEngine = Application.Settings };
                 case AnimationMode.Forecast:
-                    // The choice here is inverted: when the presentation is not Cumulative the
-                    // cumulative definition is returned, and when it is Cumulative the plain
-                    // forecast definition is returned. Keep it as is unless both definition
-                    // classes are checked.
-                    return Settings.General.Presentation != DataPresentation.Cumulative
+                    // The cumulative presentation covers the forecast rasters alone; the animated
+                    // view reaches back into the realtime rasters too.
+                    return Settings.General.Presentation == DataPresentation.Cumulative
                                ? (IBeldazaAnimatableDefinition)
                                  new BeldazaForecastCumulativeRainRasterAnimatableDefinition { SettingsEngine = Application.Settings }
                                : new BeldazaForecastRainRasterAnimatableDefinition { SettingsEngine = Application.Settings };

@@ -6,7 +6,6 @@ using Beldaza.Core.Animation;
 using FenteLio;
 using Beldaza.Core.Structure.Description;
 using FenteLio.MelvoMex;
-using MelvoMex.ArcGis;
 
 
 namespace Beldaza.Core.Rain.Uploading

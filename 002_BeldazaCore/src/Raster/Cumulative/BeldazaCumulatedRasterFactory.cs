@@ -23,10 +23,12 @@ namespace Beldaza.Core.Raster.Cumulative
         public IBeldazaAccumulatedRaster CreateAccumulatedRaster(
             IBeldazaSettingsVersion settings)
         {
-            // Both two-way modes need the time-cut implementation; every other mode accumulates
-            // one way only.
+            // Both two-way modes and the moving realtime and forecast windows, whose animatables
+            // drop old data, need the time-cut implementation; historic accumulates one way only.
             if (settings.General.AnimationMode == AnimationMode.TwoWayCummulative
-                || settings.General.AnimationMode == AnimationMode.TwoWayThenCummulative)
+                || settings.General.AnimationMode == AnimationMode.TwoWayThenCummulative
+                || settings.General.AnimationMode == AnimationMode.Realtime
+                || settings.General.AnimationMode == AnimationMode.Forecast)
             {
                 return new BeldazaTimeCutAccumulatedRaster();
             }

@@ -8,7 +8,6 @@ using FenteLio;
 using FenteLio.MelvoMex;
 using MelvoMex.Editing;
 using MelvoMex.Gui;
-using MelvoMex.Raster;
 using MelvoMex.Utils;
 
 namespace Beldaza.Core.Raster.Cumulative

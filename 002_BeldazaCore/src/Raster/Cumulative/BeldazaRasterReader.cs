@@ -4,7 +4,6 @@ using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
-using MelvoMex.Raster;
 using MelvoMex.Utils;
 
 namespace Beldaza.Core.Raster.Cumulative

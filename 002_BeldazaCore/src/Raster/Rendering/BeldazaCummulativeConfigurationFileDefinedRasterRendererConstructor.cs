@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
-using Beldaza.Core.Wrappers;
 using FenteLio;
 using MelvoMex.Gui;
 

@@ -2,7 +2,6 @@ using System;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
-using Beldaza.Core.Wrappers;
 using FenteLio.MelvoMex;
 using FenteLio;
 

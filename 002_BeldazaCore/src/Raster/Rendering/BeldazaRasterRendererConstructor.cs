@@ -1,7 +1,6 @@
 using System;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.esriSystem;
-using Beldaza.Core.Wrappers;
 using FenteLio;
 
 namespace Beldaza.Core.Raster.Rendering

@@ -228,7 +228,7 @@ namespace Beldaza.Core.Raster.Cumulative.ExternalCumulativeRasterGeneration
                 throw new ValidationException(string.Format(Resources.CANT_CREATE_FILE_CORRESPONDING_METADATA_FILE_ALREADY_EXISTS, outputFilePath, metadataPath));
             }
 
-            var fileNames = FileServiceFactory.CreateRasterService(Settings, AnimationMode.NotAnimated)
+            var fileNames = FileServiceFactory.CreateRasterService(Settings, AnimationMode.Historic)
                 .GetChronologicallyOrderedFiles(start, end).ToList();
             if (fileNames.Count < 1)
             {
