@@ -210,10 +210,4 @@ namespace ESRI.ArcGIS.Framework
             public void HideDialog() { }
         }
     }
-
-    /// <summary>The running ArcMap application's class id; the host application is not rebuilt here.</summary>
-    [Guid("510B256A-8434-59AA-8055-FE3418993154")]
-    public class AppRefClass
-    {
-    }
 }
