@@ -11,7 +11,6 @@ using MelvoMex.Dataset;
 using MelvoMex.Editing;
 using MelvoMex.ProgressBar;
 using MelvoMex.Utils;
-using Win32Api;
 
 namespace Beldaza.Core.Diagrams.Animation
 {

@@ -1,6 +1,7 @@
 using Beldaza.Core.Measurements.PointMeasurements.Animation;
 using Beldaza.Core.Properties;
 using Beldaza.Core.Rain.Animatable;
+using Beldaza.Core.Validation;
 using FenteLio;
 using MelvoMex.Gui;
 

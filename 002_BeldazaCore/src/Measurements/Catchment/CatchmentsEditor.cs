@@ -5,7 +5,6 @@ using ESRI.ArcGIS.CatalogUI;
 using ESRI.ArcGIS.Catalog;
 using ESRI.ArcGIS.Geodatabase;
 using MelvoMex.Controls;
-using MelvoMex.DataUtilities.Table;
 using MelvoMex.Utils;
 using FenteLio;
 

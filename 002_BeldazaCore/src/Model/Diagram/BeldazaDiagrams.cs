@@ -6,7 +6,6 @@ using Beldaza.Core.Diagrams.Construction;
 using Beldaza.Core.Model.DiagramDefinition;
 using FenteLio;
 using FenteLio.MelvoMex;
-using MelvoMex.Config;
 using MelvoMex.Dataset.Collections;
 
 namespace Beldaza.Core.Model.Diagram

@@ -2,7 +2,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
-using Beldaza.Core.Model.RainSensors;
 using FenteLio;
 using MelvoMex.Dataset;
 using FenteLio.MelvoMex;

@@ -11,6 +11,7 @@ using MelvoMex.Gui;
 using MelvoMex.Utils;
 
 using Beldaza.Core.Properties;
+using Beldaza.Core.Structure.Description;
 
 namespace Beldaza.Core.Model.PointSensors
 {
@@ -96,7 +97,7 @@ namespace Beldaza.Core.Model.PointSensors
 			get
 			{
 				// A null column reads as RemoteSensor. Setting RemoteSensor stores null back in the column.
-				var value = Row.GetNullableRowValue<BeldazaPointSensorType>(BeldazaPointSensorColumnNames.SensorType);
+				var value = Row.GetNullableRowValue<BeldazaPointSensorType>(StructureConstants.PointSensors.SENSOR_TYPE);
 				return value ?? BeldazaPointSensorType.RemoteSensor;
 			}
 
@@ -105,12 +106,12 @@ namespace Beldaza.Core.Model.PointSensors
 			{
 				if (value == BeldazaPointSensorType.RemoteSensor)
 				{
-					SetRowValue<BeldazaPointSensorType?>(BeldazaPointSensorColumnNames.SensorType, null);
+					SetRowValue<BeldazaPointSensorType?>(StructureConstants.PointSensors.SENSOR_TYPE, null);
 					MeasurementType = BeldazaGroundMeasurementType.Rainfall;
 				}
 				else
 				{
-					SetRowValue(BeldazaPointSensorColumnNames.SensorType, value);
+					SetRowValue(StructureConstants.PointSensors.SENSOR_TYPE, value);
 				}
 				
 				UpdateName();

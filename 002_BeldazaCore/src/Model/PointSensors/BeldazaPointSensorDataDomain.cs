@@ -3,6 +3,8 @@ using FenteLio;
 using FenteLio.MelvoMex;
 using MelvoMex.Dataset.DataDomain;
 using Beldaza.Core.Properties;
+using Beldaza.Core.Model.Catchments;
+using Beldaza.Core.Model.PointMeasurementCatchment;
 
 namespace Beldaza.Core.Model.PointSensors
 {
@@ -10,6 +12,10 @@ namespace Beldaza.Core.Model.PointSensors
     #region Saving, Deleting
     {
         private static readonly string DEFAULT_NAME_BASE = Resources.DEFAULT_STATION_NAME_BASE;
+
+        public ISmartDependentSpecificObjectDataset<IBeldazaPointMeasurementCatchment> CatchmentAssociationDataset { get; private set; }
+
+        public ISmartUniqueIdRowProviderDataset<IBeldazaCatchment> CatchmentDataset { get; private set; }
 
         /// <summary>
         /// The names constructor must point at the dataset created here, or name generation and
@@ -20,6 +26,9 @@ namespace Beldaza.Core.Model.PointSensors
             base.CreateEssentialComponents();
             Dataset = new BeldazaPointSensorDataset(Structure);
             UniqueNamesConstructor.Dataset = Dataset;
+            CatchmentAssociationDataset = new BeldazaPointMeasurementCatchmentDataset(Structure);
+            AddDependentDataset(CatchmentAssociationDataset);
+            CatchmentDataset = new BeldazaCatchmentDataset(Structure);
         }
 
         /// <summary>

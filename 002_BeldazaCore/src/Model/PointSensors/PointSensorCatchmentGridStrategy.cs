@@ -4,15 +4,10 @@ using System.Windows.Forms;
 using Beldaza.Core.Model.PointMeasurementCatchment;
 using Beldaza.Core.Properties;
 using FenteLio;
-using FenteLio.Mt;
 using FenteLio.MelvoMex;
 using MelvoMex.Controls;
-using MelvoMex.Dataset.Constructors;
-using MelvoMex.Gui.Common;
 using MelvoMex.Gui.Grid;
-using MelvoMex.Providers;
 using MelvoMex.Utils;
-using MelvoMex.Utils.Logging;
 
 namespace Beldaza.Core.Model.PointSensors
 {

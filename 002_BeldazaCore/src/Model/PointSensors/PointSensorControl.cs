@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Beldaza.Core.Forms;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
 using FenteLio.MelvoMex;

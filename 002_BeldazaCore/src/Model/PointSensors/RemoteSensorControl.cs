@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Geometry;
-using Beldaza.Core.Forms;
 using FenteLio;
 using Beldaza.Core.Properties;
 using MelvoMex.Gui;

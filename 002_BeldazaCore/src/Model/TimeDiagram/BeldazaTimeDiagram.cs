@@ -1,7 +1,6 @@
 using Beldaza.Core.Model.Diagram;
 using FenteLio;
 using FenteLio.MelvoMex;
-using MelvoMex.Utils.CollectionUtils;
 
 namespace Beldaza.Core.Model.TimeDiagram
 {

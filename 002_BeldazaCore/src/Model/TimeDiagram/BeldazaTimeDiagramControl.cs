@@ -7,7 +7,6 @@ using MelvoMex.Dataset.Parameters;
 using MelvoMex.Gui;
 using System.ComponentModel;
 using System.Windows.Forms;
-using MelvoMex.Gui.Mediators;
 
 namespace Beldaza.Core.Model.TimeDiagram
 {

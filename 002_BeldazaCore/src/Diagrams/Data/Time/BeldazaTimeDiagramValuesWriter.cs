@@ -135,7 +135,7 @@ namespace Beldaza.Core.Diagrams.Data.Time
 			IDatabaseElement tableElement = Structure["TimeDiagramValues"];
 			// One row wrapper is reused for every cursor row, so AddExpiredPoint must not keep a
 			// reference to it past the call.
-			IBeldazaTimeDiagramPoint diagramPointRow = new BeldazaTimeDiagramPoint(tableElement.CreateNewRow());
+			BeldazaTimeDiagramPoint diagramPointRow = new BeldazaTimeDiagramPoint(tableElement.CreateNewRow());
 			using (var cursor = SmartRowCursor.MakeSearchCursor(tableElement.EsriTable, removalFilter, true))
 			{
 				foreach (IRow row in cursor.Rows)
@@ -150,7 +150,7 @@ namespace Beldaza.Core.Diagrams.Data.Time
 		private void ApplyDeaggregation(ExpiredValuesDeaggregation deaggregation, IQueryFilter updateFilter)
 		{
 			IDatabaseElement tableElement = Structure["TimeDiagramValues"];
-			IBeldazaTimeDiagramPoint diagramPointRow = new BeldazaTimeDiagramPoint(tableElement.CreateNewRow());
+			BeldazaTimeDiagramPoint diagramPointRow = new BeldazaTimeDiagramPoint(tableElement.CreateNewRow());
 			using (var cursor = SmartRowCursor.MakeUpdateCursor(tableElement.EsriTable, updateFilter))
 			{
 				foreach (IRow row in cursor.Rows)

@@ -22,6 +22,8 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 
         public IList<IBeldazaPointSensor> Sensors { get; set; }
 
+        public IBeldazaSettingsVersion Settings { get; set; }
+
         #endregion
 
         #region Public methods
@@ -71,7 +73,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
         private IBeldazaRaingaugeFileContent ReadFileContent(string filePath, IList<BeldazaUpperPointTimeSerieBoundary> upperBoundaries)
         {
             IBeldazaRaingaugeFileReader fileReader;
-            fileReader = BeldazaRaingaugeFileReaderFactory.Default.CreateFileReader();
+            fileReader = BeldazaRaingaugeFileReaderFactory.Default.CreateFileReader(filePath, Settings.RaingaugeData.SourceType, Settings.RaingaugeData.TimeZone);
 
             foreach (BeldazaUpperPointTimeSerieBoundary boundary in upperBoundaries)
             {

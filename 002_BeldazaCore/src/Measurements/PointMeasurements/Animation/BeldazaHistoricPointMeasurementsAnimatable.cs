@@ -1,6 +1,5 @@
 using Beldaza.Core.Animation;
 using Beldaza.Core.Animation.Animatables;
-using Beldaza.Core.Measurements.Rain;
 using FenteLio;
 
 namespace Beldaza.Core.Measurements.PointMeasurements.Animation

@@ -117,7 +117,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
         private IBeldazaRaingaugeFileContent ReadFileContent(IBeldazaFileName fileName)
         {
             IBeldazaRaingaugeFileReader fileReader;
-            fileReader = BeldazaRaingaugeFileReaderFactory.Default.CreateFileReader();
+            fileReader = BeldazaRaingaugeFileReaderFactory.Default.CreateFileReader(fileName.FilePath, Settings.RaingaugeData.SourceType, Settings.RaingaugeData.TimeZone);
 
             // Every file is filtered to the whole animation period with no check for earlier rows,
             // so uploading the same file twice inserts duplicate rows.

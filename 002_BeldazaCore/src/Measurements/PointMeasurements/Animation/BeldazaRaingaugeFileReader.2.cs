@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Beldaza.Core.Measurements.PointMeasurements.Animation;
-using Beldaza.Core.Providers;
 using FenteLio;
 
 namespace Beldaza.Core.Measurements.PointMeasurements.Animation

@@ -1,5 +1,5 @@
 using System;
-using Evdania.ImportExport.MD;
+using Itwh.ImportExport.MD;
 using FenteLio;
 using System.Diagnostics.Contracts;
 
@@ -10,9 +10,9 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 	/// </summary>
 	class BeldazaRaingaugeMdFileReader : BeldazaRaingaugeMdAndUvfReaderBase
 	{
-		protected override Evdania.ImportExport.IRegenImporter GetRegenImporter(string filePath)
+		protected override Itwh.ImportExport.IRegenImporter GetRegenImporter(string filePath)
 		{
-			return new ImportEvdaniaRegenMdCore(filePath);
+			return new ImportItwhRegenMdCore(filePath);
 		}
 
 	    protected override string GetStationName(string filePath)

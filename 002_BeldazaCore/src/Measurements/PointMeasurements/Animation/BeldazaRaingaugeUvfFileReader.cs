@@ -10,9 +10,9 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 	{
 	    public bool InterpretValuesAsSum { get; set; }
 
-	    protected override Evdania.ImportExport.IRegenImporter GetRegenImporter(string filePath)
+	    protected override Itwh.ImportExport.IRegenImporter GetRegenImporter(string filePath)
 		{
-	        return new Evdania.ImportExport.UVF.ImportEvdaniaRegenUvfCore (filePath, InterpretValuesAsSum);
+	        return new Itwh.ImportExport.UVF.ImportItwhRegenUvfCore(filePath, InterpretValuesAsSum);
 		}
 
         protected override string GetStationName(string filePath)

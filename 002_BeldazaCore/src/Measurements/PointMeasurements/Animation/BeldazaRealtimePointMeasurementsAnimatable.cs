@@ -4,14 +4,11 @@ using System.Linq;
 using System.Threading;
 using ESRI.ArcGIS.Geodatabase;
 using Beldaza.Core.Animation.Animatables;
-using Beldaza.Core.Providers;
-using Beldaza.Core.Userstate.Settings;
 using FenteLio;
 using FenteLio.MelvoMex;
 using MelvoMex.Dataset;
 using MelvoMex.Editing;
 using MelvoMex.Utils;
-using MelvoMex.Utils.Logging;
 
 
 namespace Beldaza.Core.Measurements.PointMeasurements.Animation
@@ -40,7 +37,8 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
             base.Initialize();
             DynamicUpdater = new BeldazaDynamicPointTimeSerieUpdater
                                  {
-                                     TargetElement = Structure["PointSensorTimeSeries"]
+                                     TargetElement = Structure["PointSensorTimeSeries"],
+                                     Settings = Application.Settings.StoredSettings
                                  };
         }
 

@@ -169,11 +169,11 @@ namespace Beldaza.Core.Model.ScatterDiagram.GroundVsRaster
             var index = Structure["PointSensors"];
             cmbRasterSensor.CaptionFieldIndex = index.Fields.FindEsriIndex("Name");
             cmbRasterSensor.ValueFieldIndex = index.Fields.FindEsriIndex("Name");
-            // Raster point sensors are the rows whose SensorType is Generic or null.
+            // Raster point sensors are the rows whose SensorType is RemoteSensor or null.
             cmbRasterSensor.AddFilter(new TableFieldIsNullOrEqualsFilter<int>
             {
                 FieldIndex = index.Fields.FindEsriIndex("SensorType"),
-                Value = (int)SensorType.Generic
+                Value = (int)BeldazaPointSensorType.RemoteSensor
             });
             cmbRasterSensor.Table = index.EsriTable;
         }
@@ -188,12 +188,12 @@ namespace Beldaza.Core.Model.ScatterDiagram.GroundVsRaster
             cmbGroundSensor.AddFilter(new TableFieldListFilter<int>
             {
                 FieldIndex = index.Fields.FindEsriIndex("SensorType"),
-                Values = new [] {(int)SensorType.RainGauge, (int) SensorType.Disdrometer }
+                Values = new [] {(int)BeldazaPointSensorType.RainGauge, (int) BeldazaPointSensorType.Disdrometer }
             });
             cmbGroundSensor.AddFilter(new TableFieldListFilter<int>
             {
                 FieldIndex = index.Fields.FindEsriIndex("MeasurementType"),
-                Values = new[] { (int)MeasurementType.Rain, (int)MeasurementType.Discharge }
+                Values = new[] { (int)BeldazaGroundMeasurementType.Rainfall, (int)BeldazaGroundMeasurementType.Discharge }
             });
             cmbGroundSensor.Table = index.EsriTable;
         }
