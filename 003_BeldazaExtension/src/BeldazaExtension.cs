@@ -663,6 +663,17 @@ public partial class BeldazaExtension : ArcGisExtension, IExtension, IExtensionC
     }
 
     /// <summary>
+    /// Hooks the handlers below to the host's document events
+    /// </summary>
+    private void SetUpDocumentEvent()
+    {
+        m_documentEvents = Application.ApplicationContext.CreateDocumentEvents();
+        m_documentEvents.NewDocument += OnNewDocument;
+        m_documentEvents.OpenDocument += OnOpenDocument;
+        m_documentEvents.BeforeCloseDocument += OnBeforeCloseDocument;
+    }
+
+    /// <summary>
     /// Application new project request handler
     /// </summary>
     private void OnNewDocument()
@@ -707,7 +718,7 @@ public partial class BeldazaExtension : ArcGisExtension, IExtension, IExtensionC
     /// </summary>
     private void UpdateExistingToolbars()
     {
-        ICommandBar mainBar = Application.ApplicationContext.GetCommandItem("esriArcMapUI.MxMenuBar", useRefs: true, clone: true) as ICommandBar;
+        ICommandBar mainBar = Application.ApplicationContext.GetCommandItem("esriArcMapUI.MxMenuBar", noRecurse: true, noCreate: true, subtype: -1) as ICommandBar;
         if (mainBar != null)
         {
             UID helpSearchUid = new UIDClass { Value = "esriArcMapUI.MxHelpMenu" };

@@ -1,6 +1,4 @@
 using System.Runtime.InteropServices;
-using Beldaza.Extension.Controls.Command;
-using Beldaza.Extension.ArcMapIntegration;
 using FenteLio;
 
 namespace Beldaza.Extension.Controls {

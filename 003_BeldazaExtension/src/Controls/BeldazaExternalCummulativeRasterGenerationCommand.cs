@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Beldaza.Core.Raster.Cumulative.ExternalCumulativeRasterGeneration;
-using Beldaza.Extension.Ext;
 using Beldaza.Extension.Properties;
 using MelvoMex.Gui;
 using ISmartApplicationContext = FenteLio.MelvoMex.ISmartApplicationContext;

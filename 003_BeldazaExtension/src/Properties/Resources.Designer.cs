@@ -231,6 +231,15 @@ namespace Beldaza.Extension.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to EXPORT.
+        /// </summary>
+        public static string BELDAZA_EXPORT_COMMAND_CAPTION {
+            get {
+                return ResourceManager.GetString("BELDAZA_EXPORT_COMMAND_CAPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to EXPORT RAIN SERIES.
         /// </summary>
         public static string BELDAZA_EXPORT_RAIN_SERIES_COMMAND_CAPTION {

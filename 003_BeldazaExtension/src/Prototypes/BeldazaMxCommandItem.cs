@@ -65,7 +65,7 @@ namespace Beldaza.Extension.Prototypes
 
         public string Caption { get; protected set; }
 
-        public string Category { get; protected set; }
+        public string Category { get { return m_category; } protected set { m_category = value; } }
 
         public string Message { get; protected set; }
 
