@@ -23,24 +23,38 @@ namespace Beldaza.Core.Utils.Time
             }
 
             // Always take standard time, to achieve this taking the timezone of berlin germany
-            TimeSpan shift = TimeZoneInfo.FindSystemTimeZoneById("Central European Standard Time").GetUtcOffset(refDateTime);
+            TimeZoneInfo centralEuropeanTime = FindCentralEuropeanTimeZone();
+            TimeSpan shift = centralEuropeanTime.GetUtcOffset(refDateTime);
 
             // Adjust daylight savings
-            if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(refDateTime))
+            if (centralEuropeanTime.IsDaylightSavingTime(refDateTime))
             {
-                // The hour is taken off only when the local machine's own time zone is in DST at
-                // refDateTime, so results depend on the host's zone settings.
                 if (timeZone == RaingaugeDataTimeZone.BerlinLT ||
                     (refDateTime.Year >= 1950 && refDateTime.Year <= 1979 /* EVDANIA Only! Years between 1950-1979 there are no daylight savings */
                      && (regionInfo != null && regionInfo.ThreeLetterISORegionName == "DEU")))
                 {
-                    // For example, with a CET base shift of +1h in summer, the shift becomes 0h,
-                    // and the input time passes through unchanged.
+                    // For example, the summer shift of +2h becomes the standard +1h.
                     shift -= TimeSpan.FromHours(1);
                 }
             }
 
             return shift;
+        }
+
+        /// <summary>
+        /// Windows names the zone "Central European Standard Time", other systems (Mono) by its
+        /// place, "Europe/Berlin".
+        /// </summary>
+        private static TimeZoneInfo FindCentralEuropeanTimeZone()
+        {
+            try
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById("Central European Standard Time");
+            }
+            catch (TimeZoneNotFoundException)
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById("Europe/Berlin");
+            }
         }
 
         /// <summary>
