@@ -204,13 +204,13 @@ namespace Beldaza.Core.Diagrams.Data
 		}
 
 		/// <summary>
-		/// Only sensors that feed a time diagram and measure Intensity count as aggregatable here.
+		/// Only sensors that feed a time diagram and are aggregatable (rainfall) count here.
 		/// </summary>
 		public IEnumerable<IBeldazaPointSensorRoleInDiagram> GetAggregatablePointSensorsTakingPartInTimeDiagram()
 		{
 			return
 				PointSensorRolesById.Values.Where(
-				r => r.TimeDiagrams.Any() && r.Sensor.MeasurementType == BeldazaGroundMeasurementType.Intensity);
+				r => r.TimeDiagrams.Any() && r.IsAggregatable);
 		}
 
 		public IEnumerable<IBeldazaCatchmentRoleInDiagram> GetCatchmentsTakingPartInTimeDiagram()

@@ -76,9 +76,8 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
                             double a, b;
                             regression_series[diagram.ID].Data = CalculateRegression(dataByDiagramId[diagram.ID], out a, out b);
 
-                            // Regression rows are removed by DiagramId "regression", while the new
-                            // ones are inserted as "regression_" plus the diagram name.
-                            RemoveRegression();
+                            // The diagram's old regression rows are replaced by the new ones.
+                            RemoveRegression(regression_series[diagram.ID].Name);
                             InsertDiagramPoints(regression_series[diagram.ID].GetPoints());
 
                             // The label shows a with Z raised to b, each rounded to two places,
@@ -198,13 +197,12 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
 
             } return new double[0, 0];
         }
-        public void RemoveRegression()
+        public void RemoveRegression(string regressionId)
         {
             IDatabaseElement tbl = Structure["ScatterDiagramValues"];
 
-            // Clears every row whose DiagramId is exactly "regression".
             var filter = GdbUtils.CreateQueryFilter(string.Empty,
-                               QueryConstructor.FieldEquals("DiagramId", "regression"));
+                               QueryConstructor.FieldEquals("DiagramId", regressionId));
             GdbUtils.ClearTable(tbl.EsriTable, filter);
         }
 
@@ -229,7 +227,7 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
         public void CreateHelperSeries()
         {
             // These rows carry DateTime.MinValue timestamps, so they are removed by RemoveExpired
-            // and by ResetValues like any other row.
+            // and by ResetValues like any other row, and written again after an expiry.
             InsertDiagramPoints(m_boundary.GetPoints());
             InsertDiagramPoints(m_drizzle.GetPoints());
             InsertDiagramPoints(m_drizzle_rain.GetPoints());

@@ -155,6 +155,7 @@ namespace Beldaza.Core.Diagrams.Data.Scatter
     {
       m_scatterDiagramMatcher.RemoveExpired(threshold);
       m_pointDiagramWriter.RemoveExpired(threshold);
+      m_pointDiagramWriter.CreateHelperSeries();
     }
 
     public override void Reset()

@@ -82,14 +82,14 @@ namespace Beldaza.Core.Diagrams.Data.Time
 
 		#region aggregated values update
 		/// <summary>
-		/// Returns null when no catchment or aggregatable sensor takes part in a time diagram; in
-		/// that case nothing is deleted at all.
+		/// When no catchment or aggregatable sensor takes part in a time diagram, the expired rows
+		/// are deleted and nothing is deaggregated.
 		/// </summary>
 		public ExpiredValuesDeaggregation RemoveExpired(DateTime threshold)
 		{
 			IDatabaseElement diagramTimeseries = Structure["TimeDiagramValues"];
 			string aggregatableItemsQuery = GetAggregatableItemsQuery();
-			if (string.IsNullOrEmpty(aggregatableItemsQuery)) { return null; }
+			if (string.IsNullOrEmpty(aggregatableItemsQuery)) { GdbUtils.ClearTable(diagramTimeseries.EsriTable, GdbUtils.CreateQueryFilter(string.Empty, QueryConstructor.DateFieldIsOlderThanDate(diagramTimeseries, "Timestamp", threshold))); return new ExpiredValuesDeaggregation(); }
 
 			string expiredValuesQuery = QueryConstructor.DateFieldIsOlderThanDate(diagramTimeseries, "Timestamp", threshold);
 			IQueryFilter collectionFilter = GdbUtils.CreateQueryFilter(string.Empty, QueryConstructor.And(expiredValuesQuery, aggregatableItemsQuery));

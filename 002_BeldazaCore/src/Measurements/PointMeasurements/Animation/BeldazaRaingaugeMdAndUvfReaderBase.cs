@@ -84,6 +84,9 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 			List<ItwhKeyValuePair<string, long>> spaltenbelegung;
 
 			regenImporter.ReadFile(adapter, regenschreiberAdapter, out spaltenbelegung);
+			adapter.Dateibeginn = TimeConverter.GetUtcTime(adapter.Dateibeginn, TimeZone, RegionInfo);
+			adapter.Dateiende = TimeConverter.GetUtcTime(adapter.Dateiende, TimeZone, RegionInfo);
+			adapter.Regenbeginn = TimeConverter.GetUtcTime(adapter.Regenbeginn, TimeZone, RegionInfo);
 
 			// The later of the window start and the file start. If rain begins after that point, a
 			// zero at that point anchors the series.
@@ -101,8 +104,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 
 			foreach (var rainItem in adapter.Niederschlag)
 			{
-				// File times are converted to UTC before being compared with the window. The
-				// anchor points built from Dateibeginn and Dateiende are not converted.
+				// File times are converted to UTC before being compared with the window.
 				var timestamp = TimeConverter.GetUtcTime(rainItem.Key, TimeZone, RegionInfo);
 				if (!interval.Contains(timestamp)) continue;
 
