@@ -13,7 +13,7 @@ namespace MelvoMex.Gui
     /// Binds one control to one property path of the current item. ControlSetter pushes item values
     /// into the control, and ControlGetter pulls control values back into the item.
     /// </summary>
-    public abstract class SingleControlBinding<TControl, T> : ISmartControlBinding<T> 
+    public abstract class SingleControlBinding<TControl, T> : ISmartControlBinding<T>, ISmartControlBindingImpl
         where TControl : Control
         where T : class
     {
