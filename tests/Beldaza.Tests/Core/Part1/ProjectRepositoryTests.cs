@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using Beldaza.Core;
+using Beldaza.Core.Project;
+using Beldaza.Core.Settings;
+using ESRI.ArcGIS.Geometry;
+using FenteLio;
+using Xunit;
+
+namespace Beldaza.Tests.Core.Part1
+{
+    /// <summary>
+    /// Creating and opening a project, as the project manager asks the repository after its file
+    /// dialogs: the project database is deployed from the structure description and opened again.
+    /// </summary>
+    public class ProjectRepositoryTests : IDisposable
+    {
+        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "p1-project-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void ProjectIsCreatedAndOpenedAgain()
+        {
+            var settings = new BeldazaSettings();
+            settings.StoredSettings.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
+            var application = new BeldazaApplication(settings);
+            var location = new BeldazaProjectLocation { DatabasePath = Path.Combine(m_folder, "project.gdb") };
+
+            IBeldazaProject created = application.ProjectRepository.CreateNewProject(location);
+            IBeldazaProject opened = application.ProjectRepository.OpenProject(location);
+
+            Assert.True(Directory.Exists(location.DatabasePath));
+            Assert.NotSame(created, opened);
+            foreach (var name in new[] { "Raster", "PointSensors", "Catchments", "Diagrams", "TimeDiagramComponents", "ScatterDiagramComponents",
+                                         "TimeDiagramValues", "ScatterDiagramValues", "PointSensorTimeSeries", "PointSensorCatchments" })
+            {
+                Assert.NotNull(opened.Structure[name].EsriTable);
+            }
+            Assert.Equal("ETRS_1989_UTM_Zone_32N", opened.Structure.SpatialReference.Name);
+            Assert.NotNull(opened.Structure["PointSensors"].Fields.FindEsriField("SensorType").Domain);
+            Assert.Null(application.ProjectRepository.CurrentProject);
+        }
+    }
+}
