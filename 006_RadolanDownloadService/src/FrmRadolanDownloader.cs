@@ -202,7 +202,7 @@ namespace RadolanDownloadService
 
             XmlDocument xmlSettings = new XmlDocument();
             XmlNamespaceManager nsmgr = new XmlNamespaceManager(xmlSettings.NameTable);
-            nsmgr.AddNamespace("beldaza", "www.ixlavo.de/beldaza/2012/06");
+            nsmgr.AddNamespace("beldaza", BeldazaApplicationDescription.NAMESPACE);
             xmlSettings.Load(m_ApplicationDataRepository.GetSettingsFilePath());
 
             XmlNode rootNode = xmlSettings.SelectSingleNode("/beldaza:Beldaza", nsmgr);
@@ -212,16 +212,16 @@ namespace RadolanDownloadService
 
             try
             {
-                // TrimEnd plus "\\" guarantees exactly one trailing separator, because later paths
+                // TrimEnd plus the separator guarantees exactly one trailing separator, because later paths
                 // are built by plain string concatenation. An empty setting therefore becomes
-                // "\\", which the check below treats as unset.
-                m_dirEsriGridFiles = rootNode.SelectSingleNode("beldaza:Radolan/beldaza:RasterPath", nsmgr).InnerText.TrimEnd('\\') + "\\";
-                if (String.IsNullOrWhiteSpace(m_dirEsriGridFiles) || m_dirEsriGridFiles == "\\")
+                // a lone separator, which the check below treats as unset.
+                m_dirEsriGridFiles = rootNode.SelectSingleNode("beldaza:Radolan/beldaza:RasterPath", nsmgr).InnerText.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (String.IsNullOrWhiteSpace(m_dirEsriGridFiles) || m_dirEsriGridFiles == Path.DirectorySeparatorChar.ToString())
                 {
                     this.SettingsNotFullyConfigured();
                 }
-                m_dirRadolanGridFiles = rootNode.SelectSingleNode("beldaza:Radolan/beldaza:RawDataPath", nsmgr).InnerText.TrimEnd('\\') + "\\";
-                if (String.IsNullOrWhiteSpace(m_dirRadolanGridFiles) || m_dirRadolanGridFiles == "\\")
+                m_dirRadolanGridFiles = rootNode.SelectSingleNode("beldaza:Radolan/beldaza:RawDataPath", nsmgr).InnerText.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (String.IsNullOrWhiteSpace(m_dirRadolanGridFiles) || m_dirRadolanGridFiles == Path.DirectorySeparatorChar.ToString())
                 {
                     this.SettingsNotFullyConfigured();
                 }
@@ -844,10 +844,10 @@ namespace RadolanDownloadService
                     bool state = downloader.StartDownload(getRadolanString_1_URL(shifter, m_radolanFilesCorrectlyDeployed), m_dirRadolanGridFiles + getRadolanString_2_FileName_gz(shifter, m_radolanFilesCorrectlyDeployed), ref m_progress, m_webProxy);
 
                     // For last year's data the monthly archive may not be on the server yet. In
-                    // that case the same hour is retried as a recent hourly file. The local file
-                    // name stays the one from the first attempt.
+                    // that case the same hour is retried as a recent hourly file, saved under its
+                    // hourly name and unpacked into its day folder below.
                     if (!state && shifter.Year == DateTime.Now.Year - 1)
-                        state = downloader.StartDownload(getRadolanString_1_URL(shifter, 2, m_radolanFilesCorrectlyDeployed), m_dirRadolanGridFiles + getRadolanString_2_FileName_gz(shifter, m_radolanFilesCorrectlyDeployed), ref m_progress, m_webProxy);
+                        state = downloader.StartDownload(getRadolanString_1_URL(shifter, 2, m_radolanFilesCorrectlyDeployed), m_dirRadolanGridFiles + getRadolanString_2_FileName_gz(shifter, false), ref m_progress, m_webProxy);
 
                     // A failed download is remembered so the decompression pass skips that
                     // timestamp rather than trying to open a file that was never written.
@@ -890,10 +890,11 @@ namespace RadolanDownloadService
                     if ((shifter.Year < DateTime.Now.Year && m_radolanFilesCorrectlyDeployed) || (!m_radolanFilesCorrectlyDeployed && shifter.Year < DateTime.Now.Year - 1))
                         unzipDirectory = m_dirRadolanGridFiles + getRadolanString_3_FileName_tar(shifter);
                     else if (shifter.Year == DateTime.Now.Year || (!m_radolanFilesCorrectlyDeployed && shifter.Year == DateTime.Now.Year - 1))
-                        unzipDirectory = m_dirRadolanGridFiles + shifter.ToString("yyyy") + "\\" + shifter.Year + "_" + shifter.ToString("MM") + "_" + shifter.ToString("dd") + "\\" + getRadolanString_5_FileName_radolan_binary(shifter);
+                        unzipDirectory = m_dirRadolanGridFiles + shifter.ToString("yyyy") + Path.DirectorySeparatorChar + shifter.Year + "_" + shifter.ToString("MM") + "_" + shifter.ToString("dd") + Path.DirectorySeparatorChar + getRadolanString_5_FileName_radolan_binary(shifter);
 
                     // GZIP formatted files
-                    Unzip._GZ(m_dirRadolanGridFiles + getRadolanString_2_FileName_gz(shifter, m_radolanFilesCorrectlyDeployed), unzipDirectory, ref m_progress);
+                    if (!Unzip._GZ(m_dirRadolanGridFiles + getRadolanString_2_FileName_gz(shifter, m_radolanFilesCorrectlyDeployed), unzipDirectory, ref m_progress) && shifter.Year == DateTime.Now.Year - 1)
+                        Unzip._GZ(m_dirRadolanGridFiles + getRadolanString_2_FileName_gz(shifter, false), ReturnFullRadolanFilepath(m_dirRadolanGridFiles, shifter), ref m_progress);
 
 
                     // TAR formatted files
@@ -949,7 +950,7 @@ namespace RadolanDownloadService
                         {
                             // BINARY RADOLAN FORMAT
                             String filename = getRadolanString_5_FileName_radolan_binary(tempDt);
-                            String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + tempDt.ToString("yyyy") + "\\" + tempDt.ToString("yyyy_MM_dd") + "\\" + filename;
+                            String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + tempDt.ToString("yyyy") + Path.DirectorySeparatorChar + tempDt.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + filename;
                             
                             m_progress.CurrentFileName = filename;
                             m_progress.CurrentDateTime = tempDt;
@@ -967,15 +968,14 @@ namespace RadolanDownloadService
                                 tempDt = tempDt.AddHours(1);
 
                                 m_progress.ExecutingLastStepCurrentSkipped += 1;
-                                LogMissingDate(shifter, 1);
                                 continue;
                             }
                             catch (Exception ex)
                             {
                                 if (ex.Message == "CORRUPTED_RADOLAN_HEADER")
                                 {
+                                    LogMissingDate(tempDt, 2);
                                     tempDt = tempDt.AddHours(1);
-                                    LogMissingDate(shifter, 2);
 
                                     m_progress.ExecutingLastStepCurrentSkipped += 1;
                                     continue;
@@ -1010,7 +1010,7 @@ namespace RadolanDownloadService
                     else if (shifter.Year == DateTime.Now.Year || (!m_radolanFilesCorrectlyDeployed && shifter.Year == DateTime.Now.Year - 1))
                     {
                         // BINARY RADOLAN FORMAT
-                        String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + shifter.ToString("yyyy") + "\\" + shifter.ToString("yyyy_MM_dd") + "\\" + getRadolanString_5_FileName_radolan_binary(shifter);
+                        String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + shifter.ToString("yyyy") + Path.DirectorySeparatorChar + shifter.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + getRadolanString_5_FileName_radolan_binary(shifter);
 
                         try
                         {
@@ -1022,12 +1022,10 @@ namespace RadolanDownloadService
                             BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogWarning("RadolanConverter: Null Reference Exception occured during conversion to esri grid: \"" + full_esriGrid_path_and_filename + "\"");
                             BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogError(ex);
 
-                            // Here the outer cursor moves one step before logging, so the missing
-                            // date recorded is the next hour, not the one that failed.
+                            LogMissingDate(shifter, 1);
                             this.increment_loopVariable(ref shifter, m_radolanFilesCorrectlyDeployed);
 
                             m_progress.ExecutingLastStepCurrentSkipped += 1;
-                            LogMissingDate(shifter, 1);
                            
                             continue;
                         }
@@ -1035,10 +1033,10 @@ namespace RadolanDownloadService
                         {
                             if (ex.Message == "CORRUPTED_RADOLAN_HEADER")
                             {
+                                LogMissingDate(shifter, 2);
                                 this.increment_loopVariable(ref shifter, m_radolanFilesCorrectlyDeployed);
 
                                 m_progress.ExecutingLastStepCurrentSkipped += 1;
-                                LogMissingDate(shifter, 2);
 
                                 continue;
                             }
@@ -1085,8 +1083,8 @@ namespace RadolanDownloadService
                 for (DateTime actualSensorInterpolationDateTime = start; actualSensorInterpolationDateTime <= end; actualSensorInterpolationDateTime = actualSensorInterpolationDateTime.AddHours(1))
                 {
                     String filename = getRadolanString_5_FileName_radolan_binary(actualSensorInterpolationDateTime);
-                    String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + actualSensorInterpolationDateTime.ToString("yyyy") + "\\" +
-                                                              actualSensorInterpolationDateTime.ToString("yyyy_MM_dd") + "\\" + filename;
+                    String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + actualSensorInterpolationDateTime.ToString("yyyy") + Path.DirectorySeparatorChar +
+                                                              actualSensorInterpolationDateTime.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + filename;
 
                     m_progress.CurrentFileName = filename;
                     m_progress.CurrentDateTime = actualSensorInterpolationDateTime;
@@ -1155,8 +1153,8 @@ namespace RadolanDownloadService
                 for (DateTime actualSensorInterpolationDateTime = start; actualSensorInterpolationDateTime <= end; actualSensorInterpolationDateTime = actualSensorInterpolationDateTime.AddHours(1))
                 {
                     String filename = getRadolanString_5_FileName_radolan_binary(actualSensorInterpolationDateTime);
-                    String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + actualSensorInterpolationDateTime.ToString("yyyy") + "\\" +
-                                                              actualSensorInterpolationDateTime.ToString("yyyy_MM_dd") + "\\" + filename;
+                    String full_esriGrid_path_and_filename = m_dirRadolanGridFiles + actualSensorInterpolationDateTime.ToString("yyyy") + Path.DirectorySeparatorChar +
+                                                              actualSensorInterpolationDateTime.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + filename;
 
                     m_progress.CurrentFileName = filename;
                     m_progress.CurrentDateTime = actualSensorInterpolationDateTime;
@@ -1325,7 +1323,7 @@ namespace RadolanDownloadService
         //BELDAZA - INFO: zu lesende/entpackende Dateiname(mit VollPfad) aus tar-File
         String getRadolanString_5_FileName_radolan_binary_whole_Path(DateTime x)
         {
-            return m_dirRadolanGridFiles + x.ToString("yyyy") + "\\" + x.ToString("yyyy_MM_dd") + "\\" + getRadolanString_5_FileName_radolan_binary(x);
+            return m_dirRadolanGridFiles + x.ToString("yyyy") + Path.DirectorySeparatorChar + x.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + getRadolanString_5_FileName_radolan_binary(x);
         }
 
         private void rdbDownloadOnce_CheckedChanged(object sender, EventArgs e)
@@ -1433,10 +1431,10 @@ namespace RadolanDownloadService
             while (shifter <= last)
             {
                 //Für PantaRheiRaum Raster Time Layer
-                Directory.CreateDirectory(directoryRadolanFiles + shifter.ToString("yyyy") + "\\" + shifter.ToString("yyyy_MM_dd"));
+                Directory.CreateDirectory(directoryRadolanFiles + shifter.ToString("yyyy") + Path.DirectorySeparatorChar + shifter.ToString("yyyy_MM_dd"));
 
                 //Für BELDAZA Raster
-                Directory.CreateDirectory(directoryEsriGridFiles + shifter.ToString("yyyy") + "\\" + shifter.ToString("yyyy_MM_dd"));
+                Directory.CreateDirectory(directoryEsriGridFiles + shifter.ToString("yyyy") + Path.DirectorySeparatorChar + shifter.ToString("yyyy_MM_dd"));
 
                 shifter = shifter.AddDays(1);
             }
@@ -1446,7 +1444,7 @@ namespace RadolanDownloadService
         String ReturnFullRadolanFilepath(string directoryRadolanFiles, DateTime dt)
         {
             //Für BELDAZA Raster
-            return (directoryRadolanFiles + dt.ToString("yyyy") + "\\" + dt.ToString("yyyy_MM_dd") + "\\" + getRadolanString_5_FileName_radolan_binary(dt));
+            return (directoryRadolanFiles + dt.ToString("yyyy") + Path.DirectorySeparatorChar + dt.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + getRadolanString_5_FileName_radolan_binary(dt));
         }
 
         //BELDAZA - INFO: Nummerische Bestimmung der fehlenden Tage im Verzeichnis pro Monat

@@ -1,6 +1,4 @@
 using System;
-using Beldaza.Framework.Support.Raster;
-using Beldaza.Framework.Support.Raster.gridfilter;
 
 namespace RadolanDownloadService
 {

@@ -127,7 +127,7 @@ namespace RadolanDownloadService
 							b = br.ReadByte();
 						}
 					}
-					catch (ArgumentException)
+					catch (EndOfStreamException)
 					{
 						BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader))
 							.LogWarning("RadolanConverter: Corrupted Radolan Header in: \"" + filename + "\"");

@@ -81,7 +81,7 @@ namespace RadolanDownloadService
 
             foreach (double? rainRecord in rainRecords)
             {
-                double rr = rainRecord.Value;
+                double rr = rainRecord ?? Missing;
                 if (rr != Missing)
                 {
                     // CurrentCulture picks the decimal mark, so the same data gives different text

@@ -128,12 +128,12 @@ namespace RadolanDownloadService
         }
 
         /// <summary>
-        /// Stored days are cleared and the running sum is set to null. The first-run state is kept.
+        /// Stored days are cleared and the running sum starts empty. The first-run state is kept.
         /// </summary>
         public void Reset()
         {
             m_rainValueAccumulationList.Clear();
-            m_currentRainValueAccumulationSum = null;
+            m_currentRainValueAccumulationSum = new List<double?>();
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace RadolanDownloadService
 
             foreach (var t in m_rainValueAccumulationList)
             {
-                sb.AppendLine(CreateRecord_String(t.Key, t.Value));
+                sb.AppendLine(CreateRecord_String(t.Key, t.Value ?? Missing));
             }
 
             // WriteAllText replaces an existing file. A file held open elsewhere raises

@@ -24,9 +24,9 @@ namespace RadolanDownloadService
 
         public RadolanToEsriGridConverter(string pathOutputDirectory, string pathRadolanMapping)
         {
-            // Ensures exactly one trailing backslash, since output paths are built by
+            // Ensures exactly one trailing separator, since output paths are built by
             // concatenation.
-            m_pathOutputDirectory = pathOutputDirectory.TrimEnd('\\') + "\\";
+            m_pathOutputDirectory = pathOutputDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             m_pathRadolanMapping = pathRadolanMapping;
         }
 
@@ -126,7 +126,7 @@ namespace RadolanDownloadService
             progress.CurrentDateTime = radolanReader.Time;
             if (!string.IsNullOrWhiteSpace(radolanReader.Filename))
             {
-                progress.CurrentFileName = radolanReader.Filename.Split('\\').Last();
+                progress.CurrentFileName = radolanReader.Filename.Split(Path.DirectorySeparatorChar).Last();
             }
 
             for (int y = 0; y < m_maxRows; y++)
@@ -155,7 +155,7 @@ namespace RadolanDownloadService
 
             // The year and day folders must already exist, because WriteAllText does not create
             // them. The minute part of the name is always 50, whatever the grid time.
-            File.WriteAllText(this.m_pathOutputDirectory + radolanReader.Time.ToString("yyyy") + "\\" + radolanReader.Time.ToString("yyyy_MM_dd") + "\\" + radolanReader.Time.ToString("yyyy_MM_dd_HH_") + "50_sss_cccc.asc", m_esriGridHeader + buffer.ToString().TrimEnd('\n'));
+            File.WriteAllText(this.m_pathOutputDirectory + radolanReader.Time.ToString("yyyy") + Path.DirectorySeparatorChar + radolanReader.Time.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + radolanReader.Time.ToString("yyyy_MM_dd_HH_") + "50_sss_cccc.asc", m_esriGridHeader + buffer.ToString().TrimEnd('\n'));
             progress.ExecutingLastStepCurrentPercent = 100;
             progress.CALL_OnExecutingLastStepCompleted();
         }

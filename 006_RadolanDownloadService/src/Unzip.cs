@@ -74,8 +74,8 @@ namespace RadolanDownloadService
             progress.CurrentFileName = inputFI.Name;
             var rtnList = new List<KeyValuePair<DateTime, string>>();
             var possibleFileCount = DateTime.DaysInMonth(dt_current.Year, dt_current.Month) * 24;
-            var from = Convert.ToInt32(dt_from.ToString("yyMMddHHmm"));
-            var to = Convert.ToInt32(dt_to.ToString("yyMMddHHmm"));
+            var from = Convert.ToInt64(dt_from.ToString("yyMMddHHmm"));
+            var to = Convert.ToInt64(dt_to.ToString("yyMMddHHmm"));
 
             using (var input = new FileStream(inputFilePath, FileMode.Open))
             {
@@ -96,7 +96,7 @@ namespace RadolanDownloadService
                         reader.BaseStream.Seek(376, SeekOrigin.Current);
                         progress.UnzipCurrentPercent = (100.0 / possibleFileCount) * i;
 
-                        var extractDate = Convert.ToInt32(fileName.Substring(15, 10));
+                        var extractDate = Convert.ToInt64(fileName.Substring(15, 10));
                         if ((extractDate == from || (extractDate > from && extractDate <= to)) && IsPlainFileName(fileName))
                         {
                             var bin = reader.ReadBytes(fileSize); // File content
@@ -110,7 +110,7 @@ namespace RadolanDownloadService
                             var dt_obj = new DateTime(Convert.ToInt32("20" + dtString.Substring(0, 2)), Convert.ToInt32(dtString.Substring(2, 2)), Convert.ToInt32(dtString.Substring(4, 2)), Convert.ToInt32(dtString.Substring(6, 2)), Convert.ToInt32(dtString.Substring(8, 2)), 0);
                             var fullPath = fileName.ToLower().EndsWith(".gz")
                                 ? outputDirectory + fileName
-                                : outputDirectory + dt_obj.ToString("yyyy") + "\\" + dt_obj.ToString("yyyy_MM_dd") + "\\" + fileName;
+                                : outputDirectory + dt_obj.ToString("yyyy") + Path.DirectorySeparatorChar + dt_obj.ToString("yyyy_MM_dd") + Path.DirectorySeparatorChar + fileName;
 
                             File.WriteAllBytes(fullPath, bin);
                             rtnList.Add(new KeyValuePair<DateTime, string>(dt_obj, fullPath));
