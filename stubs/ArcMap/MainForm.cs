@@ -33,7 +33,7 @@ namespace ArcMap
         public MainForm()
         {
             Text = "ArcMap (host example)";
-            Size = new Size(1000, 620);
+            Size = new Size(1200, 700);
             var status = new StatusStrip();
             status.Items.AddRange(new ToolStripItem[] { m_message, m_progress });
             Controls.Add(m_map);
