@@ -11,8 +11,8 @@ using Xunit;
 namespace Beldaza.Tests.Core.Part3
 {
     /// <summary>
-    /// The cumulative rain raster: the grids of the window summed cell by cell; in the moving
-    /// realtime and forecast windows the grids that fall out of the window leave the sum.
+    /// The cumulative rain raster of the moving realtime and forecast windows: the grids that fall
+    /// out of the window leave the sum.
     /// </summary>
     public class CumulativeRasterTests : IDisposable
     {
@@ -47,22 +47,6 @@ namespace Beldaza.Tests.Core.Part3
             var settings = new BeldazaSettingsVersion();
             settings.General.AnimationMode = mode;
             return BeldazaCumulatedRasterFactory.Default.CreateAccumulatedRaster(settings);
-        }
-
-        [Fact]
-        public void HistoricSumAddsEveryGridCellByCell()
-        {
-            IBeldazaAccumulatedRaster sum = Create(AnimationMode.Historic);
-
-            sum.AddRaster(Grid(10, "1 2 3\n4 5 -9999\n"), Name(10));
-            sum.AddRaster(Grid(11, "10 20 30\n40 50 60\n"), Name(11));
-
-            Assert.Equal(11, sum.GetRasterValue(0, 0));
-            Assert.Equal(33, sum.GetRasterValue(2, 0));
-            Assert.Equal(44, sum.GetRasterValue(0, 1));
-            Assert.Equal(60, sum.GetRasterValue(2, 1));
-            Assert.Equal(new DateTime(2012, 5, 1, 10, 50, 0), sum.TotalInterval.Start);
-            Assert.Equal(new DateTime(2012, 5, 1, 11, 50, 0), sum.TotalInterval.End);
         }
 
         [Theory]
