@@ -153,14 +153,14 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 		/// <summary>
 		/// Appends zeros every intervallbreite minutes after the previous timestamp and stops
 		/// before following. For example, previous 10:00, following 10:20 and width 5 give zeros at
-		/// 10:05, 10:10 and 10:15. A gap shorter than one width adds nothing. A width of zero or
+		/// 10:05, 10:10 and 10:15. A gap of at most one width adds nothing. A width of zero or
 		/// less is not guarded against.
 		/// </summary>
 		private void FillContentsWithZeros(System.DateTime previousExistingTimestamp, System.DateTime followingTimestep,
 		                                   IBeldazaGroundSensorName groundSensorName, int intervallbreite)
 		{
 			var interval = followingTimestep - previousExistingTimestamp;
-			if (interval.TotalMinutes < intervallbreite)
+			if (interval.TotalMinutes <= intervallbreite)
 				return;
 
 			var tempTimestamp = previousExistingTimestamp;
