@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Beldaza.Core;
+using Beldaza.Core.Diagrams.Data;
+using Beldaza.Core.Framework;
+using Beldaza.Core.Model.PointSensors;
+using Beldaza.Core.Project;
+using Beldaza.Core.Settings;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geometry;
+using FenteLio;
+using FenteLio.MelvoMex;
+using MelvoMex.Dataset;
+using MelvoMex.Editing;
+using MelvoMex.Utils;
+
+namespace Beldaza.Tests.Core.Part2
+{
+    /// <summary>
+    /// A new project with rain gauges and diagrams, added as the point-sensor and diagram dialogs
+    /// add them; historic settings over the test's folder.
+    /// </summary>
+    internal class DiagramProject : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "p2-diagrams-" + Guid.NewGuid().ToString("N"));
+        public readonly BeldazaApplication Application;
+
+        public DiagramProject()
+        {
+            var settings = new BeldazaSettings();
+            IBeldazaSettingsVersion stored = settings.StoredSettings;
+            stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
+            stored.General.AnimationMode = AnimationMode.Historic;
+            stored.General.RasterDataSource = RasterDataSource.Radarprocessing;
+            stored.Historic.RasterPath = Directory.CreateDirectory(Path.Combine(Folder, "rasters")).FullName;
+            stored.Historic.PointMeasurementsPath = Directory.CreateDirectory(Path.Combine(Folder, "gauges")).FullName;
+            stored.Historic.RasterPeriodStart = stored.Historic.DiagramPeriodStart = stored.Historic.PointMeasurementsPeriodStart = new DateTime(2012, 6, 1, 10, 0, 0);
+            stored.Historic.RasterPeriodEnd = stored.Historic.DiagramPeriodEnd = stored.Historic.PointMeasurementsPeriodEnd = new DateTime(2012, 6, 1, 11, 0, 0);
+            stored.RaingaugeData.SourceType = RaingaugeDataSourceType.Md;
+            stored.RaingaugeData.TimeZone = RaingaugeDataTimeZone.Utc;
+            Application = new BeldazaApplication(settings) { ApplicationContext = new BeldazaApplicationContext(new AppRefClass()) };
+            Application.ProjectRepository.CurrentProject = Application.ProjectRepository.CreateNewProject(
+                new BeldazaProjectLocation { DatabasePath = Path.Combine(Folder, "project.gdb") });
+        }
+
+        public IBeldazaStructure Structure
+        {
+            get { return Application.ProjectRepository.CurrentProject.Structure; }
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+
+        public IBeldazaPointSensor AddSensor(string station, BeldazaPointSensorType sensorType, BeldazaGroundMeasurementType measurementType)
+        {
+            var domain = new BeldazaPointSensorDataDomain();
+            domain.Initialize(Structure);
+            domain.Load();
+            IBeldazaPointSensor sensor = domain.Dataset.CreateNewItem();
+            sensor.Station = station;
+            sensor.SensorType = sensorType;
+            sensor.MeasurementType = measurementType;
+            sensor.X = 550500;
+            sensor.Y = 5800500;
+            sensor.Shape = GeometryUtils.CreatePoint(550500, 5800500, domain.Dataset.Element.EsriSpatialReference);
+            domain.Dataset.Items.Add(sensor);
+            var operation = SmartEditingOperation.Create(domain.Dataset.Element.Workspace);
+            operation.ApplicationContext = Application.ApplicationContext;
+            operation.StartEditing();
+            domain.Save();
+            operation.StopEditing("add");
+            return sensor;
+        }
+
+        public void AddTimeDiagram(params IBeldazaPointSensor[] sensors)
+        {
+            IBeldazaDiagrams diagrams = Application.Logics.Diagrams;
+            ITimeDiagramDefinition definition = diagrams.CreateNewTimeDiagramDefinition();
+            definition.Name = diagrams.GetFreeName();
+            foreach (var sensor in sensors)
+            {
+                definition.PointSensorIds.Add(sensor.ID);
+            }
+            diagrams.Add(definition);
+            diagrams.Save();
+        }
+
+        /// <summary>The diagrams' buffer, as the realtime diagram animation builds it.</summary>
+        public BeldazaDiagramBuffer Buffer()
+        {
+            var definition = new BeldazaSimpleDiagramUpdateDefinition(Application.Logics.Diagrams);
+            definition.Initialize(Structure);
+            var buffer = new BeldazaDiagramBuffer { DiagramUpdateDefinition = definition, Structure = Structure };
+            buffer.Initialize();
+            return buffer;
+        }
+
+        /// <summary>The sensor's rows of the given diagram values table, as "HH:mm value", in time order.</summary>
+        public string[] Values(string table, string idField, string id, string valueField)
+        {
+            IDatabaseElement element = Structure[table];
+            var rows = new List<Tuple<DateTime, double>>();
+            using (var cursor = SmartRowCursor.MakeSearchCursor(element,
+                       GdbUtils.CreateQueryFilter(string.Empty, QueryConstructor.FieldEquals(element, idField, id)), true))
+            {
+                foreach (var row in cursor.Rows)
+                {
+                    rows.Add(Tuple.Create(element.GetNullableRowValue<DateTime>(row, "Timestamp").Value,
+                                          element.GetNullableRowValue<double>(row, valueField).Value));
+                }
+            }
+            return rows.OrderBy(r => r.Item1).Select(r => string.Format("{0:HH:mm} {1:0.0}", r.Item1, r.Item2)).ToArray();
+        }
+    }
+}
