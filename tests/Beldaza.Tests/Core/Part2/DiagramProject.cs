@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Beldaza.Core;
 using Beldaza.Core.Diagrams.Data;
 using Beldaza.Core.Framework;
 using Beldaza.Core.Model.PointSensors;
 using Beldaza.Core.Project;
 using Beldaza.Core.Settings;
+using Beldaza.Core.Settings.Xml;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
@@ -27,9 +29,26 @@ namespace Beldaza.Tests.Core.Part2
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "p2-diagrams-" + Guid.NewGuid().ToString("N"));
         public readonly BeldazaApplication Application;
 
-        public DiagramProject()
+        /// <summary>The program's settings, the file kept in the test's folder.</summary>
+        private class SettingsBesideTheTest : BeldazaSettings
         {
-            var settings = new BeldazaSettings();
+            public string FilePath;
+
+            protected override BeldazaXmlSettings LoadSerializableSettings(BeldazaApplicationDataRepository applicationDataRepository)
+            {
+                return File.Exists(FilePath) ? BeldazaXmlSettings.Load(FilePath) : ((BeldazaSettingsVersion) StoredSettings).ToSerializableSettings();
+            }
+
+            protected override void SaveSerializableSettings(BeldazaXmlSettings serializableSettings, BeldazaApplicationDataRepository applicationDataRepository)
+            {
+                serializableSettings.Save(FilePath);
+            }
+        }
+
+        /// <param name="hostWindow">ArcMap's main window, the owner of the program's messages.</param>
+        public DiagramProject(IWin32Window hostWindow = null)
+        {
+            var settings = new SettingsBesideTheTest { FilePath = Path.Combine(Folder, "beldaza.xml") };
             IBeldazaSettingsVersion stored = settings.StoredSettings;
             stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
             stored.General.AnimationMode = AnimationMode.Historic;
@@ -40,7 +59,8 @@ namespace Beldaza.Tests.Core.Part2
             stored.Historic.RasterPeriodEnd = stored.Historic.DiagramPeriodEnd = stored.Historic.PointMeasurementsPeriodEnd = new DateTime(2012, 6, 1, 11, 0, 0);
             stored.RaingaugeData.SourceType = RaingaugeDataSourceType.Md;
             stored.RaingaugeData.TimeZone = RaingaugeDataTimeZone.Utc;
-            Application = new BeldazaApplication(settings) { ApplicationContext = new BeldazaApplicationContext(new AppRefClass()) };
+            var host = new AppRefClass { hWnd = hostWindow == null ? 0 : hostWindow.Handle.ToInt32() };
+            Application = new BeldazaApplication(settings) { ApplicationContext = new BeldazaApplicationContext(host) };
             Application.ProjectRepository.CurrentProject = Application.ProjectRepository.CreateNewProject(
                 new BeldazaProjectLocation { DatabasePath = Path.Combine(Folder, "project.gdb") });
         }

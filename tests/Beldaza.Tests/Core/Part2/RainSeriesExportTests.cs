@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Beldaza.Core.Export;
+using ESRI.ArcGIS.Geodatabase;
+using FenteLio;
+using MelvoMex.Controls;
+using MelvoMex.Utils;
+using Xunit;
+
+namespace Beldaza.Tests.Core.Part2
+{
+    /// <summary>
+    /// A remote sensor's charted rain series exported as an MD file: the running totals of the
+    /// time diagram are written back as the amounts of their intervals.
+    /// </summary>
+    public class RainSeriesExportTests : IDisposable
+    {
+        private readonly Form m_arcMap = new Form();
+        private readonly DiagramProject m_project;
+
+        public RainSeriesExportTests()
+        {
+            m_project = new DiagramProject(m_arcMap);
+        }
+
+        public void Dispose()
+        {
+            m_project.Dispose();
+            m_arcMap.Dispose();
+        }
+
+        [Fact]
+        public void RemoteSensorsSeriesIsWrittenAsAmountsPerInterval()
+        {
+            IBeldazaPointSensor sensor = m_project.AddSensor("ABCD", BeldazaPointSensorType.RemoteSensor, BeldazaGroundMeasurementType.Rainfall);
+            m_project.AddTimeDiagram(sensor);
+            File.WriteAllText(Path.Combine(m_project.Folder, "grid.asc"),
+                              "ncols 3\nnrows 2\nxllcorner 550000\nyllcorner 5800000\ncellsize 1000\nNODATA_value -9999\n100 200 300\n250 500 600\n");
+            IRaster grid = ((IRasterDataset2) GdbUtils.OpenRasterDataset(m_project.Folder, "grid.asc")).CreateFullRaster();
+            var buffer = m_project.Buffer();
+            buffer.ProcessRaster(grid, new DateTime(2012, 6, 1, 10, 5, 0));
+            buffer.ProcessRaster(grid, new DateTime(2012, 6, 1, 10, 10, 0));
+            // The export dialog gets a folder and OK; the closing message is acknowledged.
+            var timer = new Timer { Interval = 20 };
+            timer.Tick += delegate
+            {
+                var fields = BindingFlags.NonPublic | BindingFlags.Instance;
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.DialogResult != DialogResult.None) continue;
+                    if (form is BeldazaRainSeriesExportForm)
+                    {
+                        ((FolderPathControl) typeof(BeldazaRainSeriesExportForm).GetField("folderPathControl", fields).GetValue(form)).Text = m_project.Folder;
+                        form.DialogResult = DialogResult.OK;
+                        return;
+                    }
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        form.DialogResult = DialogResult.OK;
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+
+            new BeldazaRainSeriesExporter { Structure = m_project.Structure, Settings = m_project.Application.Settings }.EportRainSeries();
+            timer.Dispose();
+
+            string[] lines = File.ReadAllLines(Path.Combine(m_project.Folder, "RA_ABCD_20120601.DAT"));
+            Assert.Contains("Station: ABCD", lines);
+            Assert.Contains("Intervallbreite: 5", lines);
+            Assert.Equal(new[] { "01.06.2012 10:05 2.500", "01.06.2012 10:10 2.500" }, lines.Where(l => l.StartsWith("01.06.2012")).ToArray());
+        }
+    }
+}
