@@ -24,8 +24,6 @@ namespace Beldaza.Core.Export
 
         /// <summary>
         /// Catchment sources sort before all others; within one source type, sensors sort by id.
-        /// Sources of two different non-kriging types each rank after the other, so their order is
-        /// not consistent.
         /// </summary>
         public int CompareTo(ExportableRaindataSource other)
         {

@@ -59,7 +59,7 @@ namespace Beldaza.Core.Model.PointSensors
 			foreach (var pointSensor in newSensors)
 			{
 				// Both flags can be set. In that case each row is added twice, once as a ground
-				// sensor and once as a remote sensor with the Automatic measurement type.
+				// sensor and once as a remote sensor with the Rainfall measurement type.
 				if (parameters.ImportGroundSensors)
 					AddSinglePointSensorToDataset(pointSensor, parameters.GroundSensorType, parameters.GroundMeasurementType, allowedDomain);
 				if (parameters.ImportRemoteSensors)
