@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Beldaza.Core;
+using Beldaza.Core.Animation;
+using Beldaza.Core.Animation.Animatables;
 using Beldaza.Core.Framework;
 using Beldaza.Core.Project;
 using Beldaza.Core.CummulativeRain.Animatable;
@@ -34,12 +37,13 @@ namespace Beldaza.Tests.Core.Part3
             try { Directory.Delete(m_folder, true); } catch (IOException) { }
         }
 
-        private void Grid(int hour)
+        private string Grid(int hour)
         {
             string day = Path.Combine(m_folder, "rasters", "2012", "2012_05_01");
             Directory.CreateDirectory(day);
             File.WriteAllText(Path.Combine(day, string.Format("2012_05_01_{0:00}_50_sss_cccc.asc", hour)),
                               "ncols 3\nnrows 2\nxllcorner 550000\nyllcorner 5800000\ncellsize 1000\nNODATA_value -9999\n1 2 3\n4 5 6\n");
+            return day;
         }
 
         /// <summary>The program's settings, with the settings file in the test's folder.</summary>
@@ -53,7 +57,7 @@ namespace Beldaza.Tests.Core.Part3
             }
         }
 
-        private BeldazaApplication HistoricProject(DataPresentation presentation)
+        private BeldazaApplication HistoricProject(DataPresentation presentation, AnimationMode mode = AnimationMode.Historic)
         {
             Grid(9);
             Grid(10);
@@ -62,18 +66,26 @@ namespace Beldaza.Tests.Core.Part3
             var settings = new SettingsBesideTheTest { FilePath = Path.Combine(m_folder, "beldaza.xml") };
             IBeldazaSettingsVersion stored = settings.StoredSettings;
             stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
-            stored.General.AnimationMode = AnimationMode.Historic;
+            stored.General.AnimationMode = mode;
             stored.General.RasterDataSource = RasterDataSource.Radarprocessing;
             stored.General.Presentation = presentation;
             stored.Historic.RasterPath = Path.Combine(m_folder, "rasters");
             stored.Historic.RasterPeriodStart = new DateTime(2012, 5, 1, 10, 0, 0);
             stored.Historic.RasterPeriodEnd = new DateTime(2012, 5, 1, 12, 0, 0);
+            stored.Realtime.RasterPath = stored.Historic.RasterPath;
+            stored.Realtime.RasterPeriodDuration = TimeSpan.FromHours(2);
             // Saving writes current.prj, the spatial reference that the grids are read with.
             settings.Save();
             var application = new BeldazaApplication(settings) { ApplicationContext = new BeldazaApplicationContext(new AppRefClass()) };
             application.ProjectRepository.CurrentProject = application.ProjectRepository.CreateNewProject(
                 new BeldazaProjectLocation { DatabasePath = Path.Combine(m_folder, "project.gdb") });
             return application;
+        }
+
+        private static DateTime[] Times(IBeldazaRainAnimatable animatable, string field)
+        {
+            IRasterCatalogElement catalog = animatable.ElementToAnimate;
+            return GdbUtils.GetValuesFromTable<DateTime>(catalog.EsriTable, null, catalog.Fields.FindEsriIndex(field), false).OrderBy(d => d).ToArray();
         }
 
         [Fact]
@@ -87,11 +99,8 @@ namespace Beldaza.Tests.Core.Part3
 
             animatable.CreateStartSnapshot(new DummyProgressBar());
 
-            IRasterCatalogElement catalog = animatable.ElementToAnimate;
-            var from = GdbUtils.GetValuesFromTable<DateTime>(catalog.EsriTable, null, catalog.Fields.FindEsriIndex("FromTime"), false).OrderBy(d => d).ToList();
-            var to = GdbUtils.GetValuesFromTable<DateTime>(catalog.EsriTable, null, catalog.Fields.FindEsriIndex("ToTime"), false).OrderBy(d => d).ToList();
-            Assert.Equal(new[] { new DateTime(2012, 5, 1, 10, 50, 0), new DateTime(2012, 5, 1, 11, 50, 0) }, from);
-            Assert.Equal(new[] { new DateTime(2012, 5, 1, 11, 49, 59), new DateTime(2012, 5, 1, 11, 50, 0).AddMinutes(5) }, to);
+            Assert.Equal(new[] { new DateTime(2012, 5, 1, 10, 50, 0), new DateTime(2012, 5, 1, 11, 50, 0) }, Times(animatable, "FromTime"));
+            Assert.Equal(new[] { new DateTime(2012, 5, 1, 11, 49, 59), new DateTime(2012, 5, 1, 11, 50, 0).AddMinutes(5) }, Times(animatable, "ToTime"));
         }
 
         [Fact]
@@ -110,6 +119,55 @@ namespace Beldaza.Tests.Core.Part3
             stored.SetRaster((IRasterDataset2) ((IRasterWorkspaceEx) structure.DynamicWorkspace).OpenRasterDataset(structure.CummulatedRasterName));
             Assert.Equal(2, stored.GetRasterValue(0, 0));
             Assert.Equal(12, stored.GetRasterValue(2, 1));
+        }
+
+        [Fact]
+        public void RealtimeAnimationTakesNewGridsInAndDropsTheOnesOutOfTheWindow()
+        {
+            var timer = new BeldazaAnimationTimerForTest { Now = new DateTime(2012, 5, 1, 12, 0, 0) };
+            BeldazaAnimationTimer.SetForTest(timer);
+            var application = HistoricProject(DataPresentation.AnimatedView, AnimationMode.Realtime);
+            var factory = new BeldazaRainAnimatableFactory { Application = application };
+            IBeldazaRainAnimatable animatable = factory.CreateRainAnimatable();
+            animatable.Definition = factory.CreateRainAnimatableDefinition();
+            var subscription = new BeldazaRasterFileServiceSubscription
+                                   {
+                                       FileService = application.Logics.FileServiceFactory.CreateRasterService(application.Settings.StoredSettings),
+                                       Settings = application.Settings.StoredSettings
+                                   };
+            subscription.DeclareSubscriptionInterest(animatable);
+            try
+            {
+                // The order of BeldazaAnimationTargets.StartAnimation.
+                subscription.StartSubscribing();
+                animatable.CreateStartSnapshot(new DummyProgressBar());
+                subscription.CompleteSubscribing();
+                animatable.OnAnimationStart();
+                Assert.Equal(3, Times(animatable, "FromTime").Length);
+
+                // 006 writes the next grid into the watched tree.
+                Grid(13);
+                // The tracker hands the file to the UI thread, as in ArcMap: this thread pumps its messages.
+                for (int i = 0; i < 400 && Times(animatable, "FromTime").Length < 4; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.Equal(new[] { new DateTime(2012, 5, 1, 11, 49, 59), new DateTime(2012, 5, 1, 12, 49, 59), new DateTime(2012, 5, 1, 13, 49, 59), new DateTime(2012, 5, 1, 13, 55, 0) },
+                             Times(animatable, "ToTime"));
+
+                // The minute's validity check after the window has moved on to 12:00.
+                timer.Now = new DateTime(2012, 5, 1, 14, 0, 0);
+                ((BeldazaDynamicRainAnimatable) animatable).ValidateContentsForTest();
+                Assert.Equal(new[] { new DateTime(2012, 5, 1, 11, 50, 0), new DateTime(2012, 5, 1, 12, 50, 0), new DateTime(2012, 5, 1, 13, 50, 0) },
+                             Times(animatable, "FromTime"));
+            }
+            finally
+            {
+                animatable.OnAnimationEnd();
+                subscription.Dispose();
+                BeldazaAnimationTimer.SetForTest(null);
+            }
         }
     }
 }
