@@ -6,7 +6,7 @@ namespace FenteLio
     /// other parts use for these four stand as aliases of equal value.
     /// </summary>
     public enum AnimationMode { No, History, Realtime, Forecast, TwoWayCummulative, TwoWayThenCummulative, BeldazaTime,
-        None = No, Unspecified = No, NotAnimated = No, StillFrame = No,
+        None = No, Unspecified = No, StillFrame = No,
         Historic = History, Historical = History,
         Real = Realtime, Relative = Realtime, RealtimeWithoutPrediction = Realtime,
         Prediction = Forecast, Hybrid = Forecast, RealtimeWithPrediction = Forecast }
