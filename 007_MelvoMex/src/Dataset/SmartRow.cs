@@ -151,7 +151,7 @@ namespace MelvoMex.Dataset
                 // A row without an OID gets -1, the same value that marks a new row.
                 OID = ((IRow) rowBuffer).HasOID ? ((IRow) rowBuffer).OID : -1;
             }
-            // A buffer with a valid OID promotes a new row to Original. Modified and other states
+            // A buffer with a valid OID promotes a new row to Unchanged. Modified and other states
             // are left unchanged.
             if (OID >= 0 && RowStatus == SmartRowStatus.Created)
             {
@@ -341,7 +341,7 @@ namespace MelvoMex.Dataset
             {
                 m_row = row;
                 // The flag is a plain bool, not a counter. Disposing any keeper clears it even
-                // while another session is still open. It suppresses events only; the Original to
+                // while another session is still open. It suppresses events only; the Unchanged to
                 // Modified status change still happens.
                 m_row.m_internalUpdate = true;
             }

@@ -27,7 +27,7 @@ namespace MelvoMex.Dataset.Collections
 
 
   /// <summary>
-  /// Holds every row provider, including rows marked deleted (Inactual), and mirrors only the
+  /// Holds every row provider, including rows marked Deleted, and mirrors only the
   /// non-deleted ones into a bindable list for the screen.
   /// </summary>
   public abstract class SmartRowProviderCollectionBase<T> : ISmartRowProviderCollection<T>
@@ -142,7 +142,7 @@ namespace MelvoMex.Dataset.Collections
     protected void UpdateExistingRowByNew(T existingRowProvider, T newRowProvider)
     {
       // Only a row marked deleted may be replaced by a new row with the same oid; it is revived as
-      // Updated and shown again.
+      // Modified and shown again.
       if (existingRowProvider.Row.RowStatus == SmartRowStatus.Deleted) {
         existingRowProvider.Row.FromSmartRow(newRowProvider.Row);
         existingRowProvider.Row.RowStatus = SmartRowStatus.Modified;
@@ -295,7 +295,7 @@ namespace MelvoMex.Dataset.Collections
 
     public void RemoveAll()
     {
-      // Iterates over a copy, because removing a New row changes the list.
+      // Iterates over a copy, because removing a Created row changes the list.
       foreach (var rowProvider in new List<T>(m_rowProviderList))
       {
         RemoveUnsynchronized(rowProvider);
@@ -308,7 +308,7 @@ namespace MelvoMex.Dataset.Collections
 
     private void RemoveUnsynchronized(T rowProvider)
     {
-      // A New row was never stored, so it is dropped; a stored row is only marked Inactual, so
+      // A Created row was never stored, so it is dropped; a stored row is only marked Deleted, so
       // ApplyAllRows can delete it from the table.
       if (rowProvider.Row.RowStatus == SmartRowStatus.Created)
       {
@@ -445,8 +445,8 @@ namespace MelvoMex.Dataset.Collections
 
         foreach (T deletedRow in deletedRows)
         {
-          // Marking the row New first makes Remove drop it from the lists instead of marking it
-          // Inactual again.
+          // Marking the row Created first makes Remove drop it from the lists instead of marking it
+          // Deleted again.
           deletedRow.Row.RowStatus = SmartRowStatus.Created;
           Remove(deletedRow);
         }
@@ -509,7 +509,7 @@ namespace MelvoMex.Dataset.Collections
 
     public bool CheckIfCollectionHasBeenUpdated()
     {
-      // True when any row is New, Updated or Inactual, meaning there are unsaved changes.
+      // True when any row is Created, Modified or Deleted, meaning there are unsaved changes.
       return this.Any(rowProvider => rowProvider.Row.RowStatus != SmartRowStatus.Unchanged);
     }
 
