@@ -30,7 +30,7 @@ namespace Beldaza.Core.Web
                 XmlNamespaceManager nsmgr = new XmlNamespaceManager(document.NameTable);
                 // This namespace URI must match the one the settings file is written with, or
                 // every SelectSingleNode call returns null and construction fails.
-                nsmgr.AddNamespace("beldaza", BeldazaApplicationDescription.NAMESPACE);
+                nsmgr.AddNamespace("beldaza", "www.ixlavo.de/beldaza/2012/06");
                 document.Load(m_dataRepo.GetSettingsFilePath());
                 XmlNode nodeSetting = document.SelectSingleNode("/beldaza:Beldaza", nsmgr);
 
