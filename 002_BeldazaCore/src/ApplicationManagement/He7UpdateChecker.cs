@@ -14,7 +14,7 @@ namespace Beldaza.Core.ApplicationManagement
         /// Placeholders are major version, minor version and a suffix, e.g. 2, 3 and empty give
         /// beldaza23.xml.
         /// </summary>
-        private const string UrlTemplate = "http://www.updates.example/downloads/beldaza{0}{1}{2}.xml";
+        private static readonly string UrlTemplate = Properties.Settings.Default.UpdateUrlTemplate;
 
         private readonly string m_url;
 
@@ -25,7 +25,7 @@ namespace Beldaza.Core.ApplicationManagement
 
         /// <summary>
         /// The feed URL follows only major and minor of the file version, so every patch of one
-        /// release reads the same feed. The setting UpdateUrlTemplate gives the feed's address.
+        /// release reads the same feed.
         /// </summary>
         public He7UpdateChecker()
         {
@@ -33,8 +33,7 @@ namespace Beldaza.Core.ApplicationManagement
             int versionMajor = myFileVersionInfo.FileMajorPart;
             int versionMinor = myFileVersionInfo.FileMinorPart;
             string suffix = string.Empty;
-            string urlTemplate = Properties.Settings.Default.UpdateUrlTemplate;
-            m_url = string.Format(string.IsNullOrEmpty(urlTemplate) ? UrlTemplate : urlTemplate, versionMajor, versionMinor, suffix);
+            m_url = string.Format(UrlTemplate, versionMajor, versionMinor, suffix);
         }
 
         public void ForceCheckForUpdates()
