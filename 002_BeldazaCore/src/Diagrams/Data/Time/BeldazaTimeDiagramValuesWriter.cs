@@ -89,9 +89,9 @@ namespace Beldaza.Core.Diagrams.Data.Time
 		{
 			IDatabaseElement diagramTimeseries = Structure["TimeDiagramValues"];
 			string aggregatableItemsQuery = GetAggregatableItemsQuery();
-			if (string.IsNullOrEmpty(aggregatableItemsQuery)) { GdbUtils.ClearTable(diagramTimeseries.EsriTable, GdbUtils.CreateQueryFilter(string.Empty, QueryConstructor.DateFieldIsOlderThanDate(diagramTimeseries, "Timestamp", threshold))); return new ExpiredValuesDeaggregation(); }
-
 			string expiredValuesQuery = QueryConstructor.DateFieldIsOlderThanDate(diagramTimeseries, "Timestamp", threshold);
+			if (string.IsNullOrEmpty(aggregatableItemsQuery)) { GdbUtils.ClearTable(diagramTimeseries.EsriTable, GdbUtils.CreateQueryFilter(string.Empty, expiredValuesQuery)); return new ExpiredValuesDeaggregation(); }
+
 			IQueryFilter collectionFilter = GdbUtils.CreateQueryFilter(string.Empty, QueryConstructor.And(expiredValuesQuery, aggregatableItemsQuery));
 			// Expired aggregatable rows are read before the delete, because afterwards their
 			// values are gone and could no longer be subtracted from the remaining aggregates.
