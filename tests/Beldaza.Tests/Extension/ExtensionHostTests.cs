@@ -38,18 +38,10 @@ namespace Beldaza.Tests.Extension
             Directory.CreateDirectory(appData);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "beldaza.xml"), Path.Combine(appData, "beldaza.xml"));
             ApplicationDataSubpath.SetValue(null, appData);
-            var messages = new List<string>();
-            var answers = new Timer { Interval = 20 };
-            answers.Tick += delegate
-            {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box == null || box.DialogResult != DialogResult.None) return;
-                messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                box.DialogResult = DialogResult.OK;
-            };
+            var answers = new ModalAnswers(DialogResult.OK);
+            var messages = answers.Messages;
             try
             {
-                answers.Start();
                 var host = new MainForm();
                 host.Show();
                 AppRefClass application = host.ArcMapApplication;

@@ -37,8 +37,7 @@ namespace Beldaza.Tests.Radolan
         private readonly string root = AppDomain.CurrentDomain.BaseDirectory;
         private readonly string work = Path.Combine(Path.GetTempPath(), "radolan-" + Guid.NewGuid().ToString("N"));
         private readonly object originalSubpath = ApplicationDataSubpath.GetValue(null);
-        private readonly List<string> messages = new List<string>();
-        private readonly System.Windows.Forms.Timer answerTimer = new System.Windows.Forms.Timer { Interval = 20 };
+        private readonly ModalAnswers answers;
         private readonly Process server;
         private readonly int port;
         private string csvPath;
@@ -59,33 +58,24 @@ namespace Beldaza.Tests.Radolan
             server.BeginErrorReadLine();
             port = int.Parse(server.StandardOutput.ReadLine());
 
-            answerTimer.Tick += delegate
+            answers = new ModalAnswers(DialogResult.Yes, f =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                if (f.GetType().Name == "DialogForm" && f.Visible)
                 {
-                    if (f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None)
-                    {
-                        messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                        f.DialogResult = DialogResult.Yes;
-                    }
-                    else if (f.GetType().Name == "DialogForm" && f.Visible)
-                    {
-                        f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = csvPath;
-                        f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
-                    }
-                    else if (f is FrmResultReport && f.Visible)
-                    {
-                        report = f.Controls.OfType<RichTextBox>().Single().Text;
-                        f.Close();
-                    }
+                    f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = csvPath;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
                 }
-            };
-            answerTimer.Start();
+                else if (f is FrmResultReport && f.Visible)
+                {
+                    report = f.Controls.OfType<RichTextBox>().Single().Text;
+                    f.Close();
+                }
+            });
         }
 
         public void Dispose()
         {
-            answerTimer.Dispose();
+            answers.Dispose();
             if (form != null) form.Dispose();
             server.Kill();
             server.Dispose();
@@ -181,7 +171,7 @@ namespace Beldaza.Tests.Radolan
             Assert.False(File.Exists(Grid("2023-07-01T02")));
             // The server holds the month's archive, so the hour lacking in it counts as not downloaded.
             Assert.Equal(new Dictionary<DateTime, int> { { new DateTime(2023, 7, 1, 2, 50, 0), 3 } }, Field<Dictionary<DateTime, int>>("m_missingDates"));
-            Assert.Empty(messages);
+            Assert.Empty(answers.Messages);
         }
 
         [Fact]
@@ -209,7 +199,7 @@ namespace Beldaza.Tests.Radolan
 
             Assert.Equal("Time (Start hour: 6);S1;S2\n01.09.2011;" + Number(21.6) + ";" + Number(7.2) + "\n02.09.2011;-9999;-9999\n",
                 File.ReadAllText(csvPath).Replace("\r", ""));
-            Assert.Empty(messages);
+            Assert.Empty(answers.Messages);
         }
 
         [Fact]

@@ -13,15 +13,12 @@ namespace Beldaza.Tests.Wizard
 {
     /// <summary>
     /// Drives the licence wizard as its buttons do, with the always refusing licence engine. A
-    /// message box is answered by a timer of the test's thread, which ticks in the box's modal loop:
-    /// it notes the text and closes the box with the next queued answer (No when none is queued).
+    /// message box is noted and closed with the next queued answer (No when none is queued).
     /// </summary>
     public class WizardTests : IDisposable
     {
         private readonly string lizenzpfad = new CheckStatus().Lizenzpfad;
-        private readonly List<string> meldungen = new List<string>();
-        private readonly Queue<DialogResult> antworten = new Queue<DialogResult>();
-        private System.Windows.Forms.Timer antwortTimer;
+        private ModalAnswers antworten;
         private FrmMain form;
 
         public WizardTests()
@@ -31,7 +28,7 @@ namespace Beldaza.Tests.Wizard
 
         public void Dispose()
         {
-            if (antwortTimer != null) antwortTimer.Dispose();
+            if (antworten != null) antworten.Dispose();
             if (form != null) form.Dispose();
             Aufraeumen();
         }
@@ -47,18 +44,7 @@ namespace Beldaza.Tests.Wizard
         /// </summary>
         private void Starten(string key)
         {
-            antwortTimer = new System.Windows.Forms.Timer { Interval = 20 };
-            antwortTimer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm" || f.DialogResult != DialogResult.None) continue;
-                    meldungen.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = antworten.Count > 0 ? antworten.Dequeue() : DialogResult.No;
-                    return;
-                }
-            };
-            antwortTimer.Start();
+            antworten = new ModalAnswers(DialogResult.No);
 
             Program.retCode = -1;
             Program.StandAlone = key == null;
@@ -115,7 +101,7 @@ namespace Beldaza.Tests.Wizard
             Weiter();
             Assert.Same(form.pageDatenSenden, form.currentPage);
             ((RadioButton)form.pageDatenSenden.Controls["rbZwischenablage"]).Checked = true;
-            antworten.Enqueue(DialogResult.Yes);
+            antworten.Queued.Enqueue(DialogResult.Yes);
             Weiter();
 
             Assert.Same(form.pageEnde, form.currentPage);
@@ -137,7 +123,7 @@ namespace Beldaza.Tests.Wizard
             form.pageLizenzVerwenden.Controls["txtDatei"].Text = datei;
             Weiter();
 
-            Assert.Equal(new[] { string.Format(Resources.LizenzdateiUngueltig, datei) }, meldungen);
+            Assert.Equal(new[] { string.Format(Resources.LizenzdateiUngueltig, datei) }, antworten.Messages);
             Assert.Same(form.pageLizenzVerwenden, form.currentPage);
             Assert.False(File.Exists(lizenzpfad + "Beldaza.lic"));
             File.Delete(datei);
@@ -195,10 +181,10 @@ namespace Beldaza.Tests.Wizard
             Assert.True(form.pageStart.rbReset.Checked);
             Weiter();
             Assert.Same(form.pageReset, form.currentPage);
-            antworten.Enqueue(DialogResult.Yes);
+            antworten.Queued.Enqueue(DialogResult.Yes);
             Weiter();
 
-            Assert.Equal(new[] { Resources.NachfrageReset }, meldungen);
+            Assert.Equal(new[] { Resources.NachfrageReset }, antworten.Messages);
             Assert.Same(form.pageEnde, form.currentPage);
             Assert.False(File.Exists(lizenzpfad + "Beldaza.lic"));
             Assert.True(File.Exists(lizenzpfad + "Beldaza.lic.bak"));
@@ -216,7 +202,7 @@ namespace Beldaza.Tests.Wizard
             form.pageAktivierung.Controls["txtActivation"].Text = "ABCDE-12345-ABCDE-12345-ABCDE-12345";
             Weiter();
 
-            Assert.Equal(new[] { Resources.KeyFalsch }, meldungen);
+            Assert.Equal(new[] { Resources.KeyFalsch }, antworten.Messages);
             Assert.Same(form.pageAktivierung, form.currentPage);
         }
 
@@ -228,7 +214,7 @@ namespace Beldaza.Tests.Wizard
             typeof(Program).GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, new object[] { this, new ThreadExceptionEventArgs(new InvalidOperationException(meldung)) });
 
-            Assert.Equal(new[] { meldung }, meldungen);
+            Assert.Equal(new[] { meldung }, antworten.Messages);
             Assert.Contains(meldung, File.ReadAllText(Path.Combine(Application.UserAppDataPath, "Logging.txt")));
         }
 

@@ -44,30 +44,18 @@ namespace Beldaza.Tests.Core.Part2
             buffer.ProcessRaster(grid, new DateTime(2012, 6, 1, 10, 5, 0));
             buffer.ProcessRaster(grid, new DateTime(2012, 6, 1, 10, 10, 0));
             // The export dialog gets a folder and OK; the closing message is acknowledged.
-            var timer = new Timer { Interval = 20 };
-            timer.Tick += delegate
+            using (new ModalAnswers(DialogResult.OK, form =>
             {
-                var fields = BindingFlags.NonPublic | BindingFlags.Instance;
-                foreach (Form form in Application.OpenForms)
+                if (form is BeldazaRainSeriesExportForm && form.DialogResult == DialogResult.None)
                 {
-                    if (form.DialogResult != DialogResult.None) continue;
-                    if (form is BeldazaRainSeriesExportForm)
-                    {
-                        ((FolderPathControl) typeof(BeldazaRainSeriesExportForm).GetField("folderPathControl", fields).GetValue(form)).Text = m_project.Folder;
-                        form.DialogResult = DialogResult.OK;
-                        return;
-                    }
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        form.DialogResult = DialogResult.OK;
-                        return;
-                    }
+                    ((FolderPathControl) typeof(BeldazaRainSeriesExportForm).GetField("folderPathControl", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .GetValue(form)).Text = m_project.Folder;
+                    form.DialogResult = DialogResult.OK;
                 }
-            };
-            timer.Start();
-
-            new BeldazaRainSeriesExporter { Structure = m_project.Structure, Settings = m_project.Application.Settings }.EportRainSeries();
-            timer.Dispose();
+            }))
+            {
+                new BeldazaRainSeriesExporter { Structure = m_project.Structure, Settings = m_project.Application.Settings }.EportRainSeries();
+            }
 
             string[] lines = File.ReadAllLines(Path.Combine(m_project.Folder, "RA_ABCD_20120601.DAT"));
             Assert.Contains("Station: ABCD", lines);
