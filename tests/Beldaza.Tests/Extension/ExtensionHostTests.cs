@@ -1,13 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ArcMap;
-using Beldaza.Core.Framework;
 using Beldaza.Extension;
 using Beldaza.Extension.Controls;
 using ESRI.ArcGIS.esriSystem;
@@ -19,25 +16,18 @@ namespace Beldaza.Tests.Extension
 {
     /// <summary>
     /// Loads the extension in the host example's window as ArcMap.exe does, with the always refusing
-    /// licence engine and the shipped default settings in a temporary application data folder (so in
-    /// the collection of the other test that moves that folder). A message box is noted and closed by
-    /// a timer of the test's thread; the licence wizard that the Licence command starts (and waits
+    /// licence engine and the shipped default settings in a temporary application data folder. A
+    /// message box is noted and closed; the licence wizard that the Licence command starts (and waits
     /// for) is ended by its process id.
     /// </summary>
-    [Collection("RadolanDownloadService")]
     public class ExtensionHostTests
     {
-        private static readonly FieldInfo ApplicationDataSubpath = typeof(BeldazaApplicationDataRepository)
-            .GetField("APPLICATION_DATA_SUBPATH", BindingFlags.NonPublic | BindingFlags.Static);
-
         [Fact]
         public void LoadsInitialisedAndNotLicensedWithItsToolbarAndTheLicenceCommandStartsTheWizard()
         {
-            var originalSubpath = ApplicationDataSubpath.GetValue(null);
-            var appData = Path.Combine(Path.GetTempPath(), "beldaza-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(appData);
+            var appData = TestFolder.Create("beldaza");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "beldaza.xml"), Path.Combine(appData, "beldaza.xml"));
-            ApplicationDataSubpath.SetValue(null, appData);
+            var applicationData = new ApplicationDataFolder(appData);
             var answers = new ModalAnswers(DialogResult.OK);
             var messages = answers.Messages;
             try
@@ -79,8 +69,8 @@ namespace Beldaza.Tests.Extension
             finally
             {
                 answers.Dispose();
-                ApplicationDataSubpath.SetValue(null, originalSubpath);
-                Directory.Delete(appData, true);
+                applicationData.Dispose();
+                TestFolder.Delete(appData);
             }
         }
 

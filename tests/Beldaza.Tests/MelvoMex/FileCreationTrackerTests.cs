@@ -13,7 +13,7 @@ namespace Beldaza.Tests.MelvoMex
     /// </summary>
     public class FileCreationTrackerTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "mm-tracker-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_folder = TestFolder.Create("mm-tracker");
         private readonly List<string> m_created = new List<string>();
         private readonly ManualResetEvent m_reported = new ManualResetEvent(false);
 
@@ -24,7 +24,7 @@ namespace Beldaza.Tests.MelvoMex
 
         public void Dispose()
         {
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         private void Track(FileCreationTracker tracker)

@@ -16,13 +16,12 @@ namespace Beldaza.Tests.MelvoMex
     /// </summary>
     public class QueryConstructorTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "mm-query-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_folder = TestFolder.Create("mm-query");
         private readonly CultureInfo m_culture = Thread.CurrentThread.CurrentCulture;
         private readonly ITable m_table;
 
         public QueryConstructorTests()
         {
-            Directory.CreateDirectory(m_folder);
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             IWorkspace workspace = new FileGeodatabaseAccesser().Create(Path.Combine(m_folder, "query.gdb"));
             m_table = GdbUtils.CreateTable(workspace, "Items");
@@ -40,7 +39,7 @@ namespace Beldaza.Tests.MelvoMex
         public void Dispose()
         {
             Thread.CurrentThread.CurrentCulture = m_culture;
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         private void Insert(string name, int? amount, double? rate, DateTime? stamp)

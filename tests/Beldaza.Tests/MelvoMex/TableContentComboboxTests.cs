@@ -15,16 +15,11 @@ namespace Beldaza.Tests.MelvoMex
     /// </summary>
     public class TableContentComboboxTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "mm-combo-" + Guid.NewGuid().ToString("N"));
-
-        public TableContentComboboxTests()
-        {
-            Directory.CreateDirectory(m_folder);
-        }
+        private readonly string m_folder = TestFolder.Create("mm-combo");
 
         public void Dispose()
         {
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         private static void Insert(ITable table, string name, int amount)

@@ -7,36 +7,23 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Beldaza.Core.Framework;
 using RadolanDownloadService;
 using Xunit;
 
 namespace Beldaza.Tests.Radolan
 {
     /// <summary>
-    /// The data folder of these tests takes the place of the application data folder; no other test
-    /// may run meanwhile.
-    /// </summary>
-    [CollectionDefinition("RadolanDownloadService", DisableParallelization = true)]
-    public class RadolanDownloadServiceCollection
-    {
-    }
-
-    /// <summary>
     /// Runs the download service's jobs as its form does after a click on Start, against the
     /// stand-in download server (stubs/RadolanServer) on a folder of RADOLAN test files that
     /// radolan_testdata.py makes. Modal windows are answered by a timer of the test's thread: a file
-    /// dialog gets the CSV path, a message box is noted and answered with Yes.
+    /// dialog gets the CSV path, a message box is noted and answered with Yes. The test's data folder
+    /// takes the place of the application data folder.
     /// </summary>
-    [Collection("RadolanDownloadService")]
     public class RadolanDownloadServiceTests : IDisposable
     {
-        private static readonly FieldInfo ApplicationDataSubpath = typeof(BeldazaApplicationDataRepository)
-            .GetField("APPLICATION_DATA_SUBPATH", BindingFlags.NonPublic | BindingFlags.Static);
-
         private readonly string root = AppDomain.CurrentDomain.BaseDirectory;
-        private readonly string work = Path.Combine(Path.GetTempPath(), "radolan-" + Guid.NewGuid().ToString("N"));
-        private readonly object originalSubpath = ApplicationDataSubpath.GetValue(null);
+        private readonly string work = TestFolder.Create("radolan");
+        private readonly ApplicationDataFolder applicationData;
         private readonly ModalAnswers answers;
         private readonly Process server;
         private readonly int port;
@@ -50,7 +37,7 @@ namespace Beldaza.Tests.Radolan
                 root = Path.GetDirectoryName(root);
             Directory.CreateDirectory(Path.Combine(work, "raw"));
             Directory.CreateDirectory(Path.Combine(work, "raster"));
-            ApplicationDataSubpath.SetValue(null, Path.Combine(work, "appdata"));
+            applicationData = new ApplicationDataFolder(Path.Combine(work, "appdata"));
 
             server = Process.Start(new ProcessStartInfo("python3", Quote(Path.Combine(root, "stubs", "RadolanServer", "radolan_server.py")) + " " + Quote(Path.Combine(work, "srv")) + " 0")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
@@ -79,8 +66,8 @@ namespace Beldaza.Tests.Radolan
             if (form != null) form.Dispose();
             server.Kill();
             server.Dispose();
-            ApplicationDataSubpath.SetValue(null, originalSubpath);
-            Directory.Delete(work, true);
+            applicationData.Dispose();
+            TestFolder.Delete(work);
         }
 
         private static string Quote(string s)

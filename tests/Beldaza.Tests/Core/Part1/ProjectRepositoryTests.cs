@@ -15,11 +15,11 @@ namespace Beldaza.Tests.Core.Part1
     /// </summary>
     public class ProjectRepositoryTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "p1-project-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_folder = TestFolder.Create("p1-project");
 
         public void Dispose()
         {
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         [Fact]

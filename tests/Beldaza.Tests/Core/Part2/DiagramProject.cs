@@ -26,7 +26,7 @@ namespace Beldaza.Tests.Core.Part2
     /// </summary>
     internal class DiagramProject : IDisposable
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "p2-diagrams-" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder = TestFolder.Create("p2-diagrams");
         public readonly BeldazaApplication Application;
 
         /// <summary>The program's settings, the file kept in the test's folder.</summary>
@@ -72,7 +72,7 @@ namespace Beldaza.Tests.Core.Part2
 
         public void Dispose()
         {
-            try { Directory.Delete(Folder, true); } catch (IOException) { }
+            TestFolder.Delete(Folder);
         }
 
         public IBeldazaPointSensor AddSensor(string station, BeldazaPointSensorType sensorType, BeldazaGroundMeasurementType measurementType)

@@ -14,16 +14,11 @@ namespace Beldaza.Tests.Core.Part2
     /// </summary>
     public class RaingaugeFileReaderTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "p2-gauge-" + Guid.NewGuid().ToString("N"));
-
-        public RaingaugeFileReaderTests()
-        {
-            Directory.CreateDirectory(m_folder);
-        }
+        private readonly string m_folder = TestFolder.Create("p2-gauge");
 
         public void Dispose()
         {
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         private string[] Read(string fileName, string content, RaingaugeDataSourceType sourceType, RaingaugeDataTimeZone timeZone)

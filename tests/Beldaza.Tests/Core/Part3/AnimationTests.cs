@@ -30,11 +30,11 @@ namespace Beldaza.Tests.Core.Part3
     /// </summary>
     public class AnimationTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "p3-rain-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_folder = TestFolder.Create("p3-rain");
 
         public void Dispose()
         {
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         private string Grid(int hour)

@@ -16,16 +16,11 @@ namespace Beldaza.Tests.Core.Part3
     /// </summary>
     public class CumulativeRasterTests : IDisposable
     {
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "p3-sum-" + Guid.NewGuid().ToString("N"));
-
-        public CumulativeRasterTests()
-        {
-            Directory.CreateDirectory(m_folder);
-        }
+        private readonly string m_folder = TestFolder.Create("p3-sum");
 
         public void Dispose()
         {
-            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+            TestFolder.Delete(m_folder);
         }
 
         /// <summary>An ESRI ASCII grid of 3 columns and 2 rows (first row north), as 006 writes it.</summary>

@@ -15,11 +15,11 @@ namespace Beldaza.Tests.Core.Part3
     /// </summary>
     public class RasterFileServiceTests : IDisposable
     {
-        private readonly string m_root = Path.Combine(Path.GetTempPath(), "p3-files-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_root = TestFolder.Create("p3-files");
 
         public void Dispose()
         {
-            try { Directory.Delete(m_root, true); } catch (IOException) { }
+            TestFolder.Delete(m_root);
         }
 
         private string Put(params string[] parts)
