@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml;
 using Beldaza.Core.Framework;
 using Beldaza.Core.Settings;
-using Beldaza.Core.Settings.Xml;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
 using Xunit;
@@ -21,22 +20,6 @@ namespace Beldaza.Tests.Core.Part1
         public void Dispose()
         {
             File.Delete(m_file);
-        }
-
-        /// <summary>The program's settings, with the file at a path of the test's own.</summary>
-        private class SettingsAtPath : BeldazaSettings
-        {
-            public string FilePath;
-
-            protected override void SaveSerializableSettings(BeldazaXmlSettings serializableSettings, BeldazaApplicationDataRepository applicationDataRepository)
-            {
-                serializableSettings.Save(FilePath);
-            }
-
-            protected override BeldazaXmlSettings LoadSerializableSettings(BeldazaApplicationDataRepository applicationDataRepository)
-            {
-                return BeldazaXmlSettings.Load(FilePath);
-            }
         }
 
         [Fact]

@@ -9,7 +9,6 @@ using Beldaza.Core.Framework;
 using Beldaza.Core.Model.PointSensors;
 using Beldaza.Core.Project;
 using Beldaza.Core.Settings;
-using Beldaza.Core.Settings.Xml;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
@@ -29,26 +28,10 @@ namespace Beldaza.Tests.Core.Part2
         public readonly string Folder = TestFolder.Create("p2-diagrams");
         public readonly BeldazaApplication Application;
 
-        /// <summary>The program's settings, the file kept in the test's folder.</summary>
-        private class SettingsBesideTheTest : BeldazaSettings
-        {
-            public string FilePath;
-
-            protected override BeldazaXmlSettings LoadSerializableSettings(BeldazaApplicationDataRepository applicationDataRepository)
-            {
-                return File.Exists(FilePath) ? BeldazaXmlSettings.Load(FilePath) : ((BeldazaSettingsVersion) StoredSettings).ToSerializableSettings();
-            }
-
-            protected override void SaveSerializableSettings(BeldazaXmlSettings serializableSettings, BeldazaApplicationDataRepository applicationDataRepository)
-            {
-                serializableSettings.Save(FilePath);
-            }
-        }
-
         /// <param name="hostWindow">ArcMap's main window, the owner of the program's messages.</param>
         public DiagramProject(IWin32Window hostWindow = null)
         {
-            var settings = new SettingsBesideTheTest { FilePath = Path.Combine(Folder, "beldaza.xml") };
+            var settings = new SettingsAtPath { FilePath = Path.Combine(Folder, "beldaza.xml") };
             IBeldazaSettingsVersion stored = settings.StoredSettings;
             stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
             stored.General.AnimationMode = AnimationMode.Historic;

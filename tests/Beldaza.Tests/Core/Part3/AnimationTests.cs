@@ -11,7 +11,6 @@ using Beldaza.Core.CummulativeRain.Animatable;
 using Beldaza.Core.Rain.Animatable;
 using Beldaza.Core.Raster.Cumulative;
 using Beldaza.Core.Settings;
-using Beldaza.Core.Settings.Xml;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
@@ -46,24 +45,13 @@ namespace Beldaza.Tests.Core.Part3
             return day;
         }
 
-        /// <summary>The program's settings, with the settings file in the test's folder.</summary>
-        private class SettingsBesideTheTest : BeldazaSettings
-        {
-            public string FilePath;
-
-            protected override void SaveSerializableSettings(BeldazaXmlSettings serializableSettings, BeldazaApplicationDataRepository applicationDataRepository)
-            {
-                serializableSettings.Save(FilePath);
-            }
-        }
-
         private BeldazaApplication HistoricProject(DataPresentation presentation, AnimationMode mode = AnimationMode.Historic)
         {
             Grid(9);
             Grid(10);
             Grid(11);
             Grid(12);
-            var settings = new SettingsBesideTheTest { FilePath = Path.Combine(m_folder, "beldaza.xml") };
+            var settings = new SettingsAtPath { FilePath = Path.Combine(m_folder, "beldaza.xml") };
             IBeldazaSettingsVersion stored = settings.StoredSettings;
             stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
             stored.General.AnimationMode = mode;
