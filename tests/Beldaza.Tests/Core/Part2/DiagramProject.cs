@@ -10,6 +10,7 @@ using Beldaza.Core.Model.PointSensors;
 using Beldaza.Core.Project;
 using Beldaza.Core.Settings;
 using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
 using FenteLio.MelvoMex;
@@ -90,6 +91,14 @@ namespace Beldaza.Tests.Core.Part2
             }
             diagrams.Add(definition);
             diagrams.Save();
+        }
+
+        /// <summary>A rain grid of 3 columns and 2 rows, in hundredths of a millimetre, over the sensors.</summary>
+        public IRaster Grid()
+        {
+            File.WriteAllText(Path.Combine(Folder, "grid.asc"),
+                              "ncols 3\nnrows 2\nxllcorner 550000\nyllcorner 5800000\ncellsize 1000\nNODATA_value -9999\n100 200 300\n250 500 600\n");
+            return ((IRasterDataset2) GdbUtils.OpenRasterDataset(Folder, "grid.asc")).CreateFullRaster();
         }
 
         /// <summary>The diagrams' buffer, as the realtime diagram animation builds it.</summary>

@@ -7,7 +7,6 @@ using Beldaza.Core.Export;
 using ESRI.ArcGIS.Geodatabase;
 using FenteLio;
 using MelvoMex.Controls;
-using MelvoMex.Utils;
 using Xunit;
 
 namespace Beldaza.Tests.Core.Part2
@@ -37,9 +36,7 @@ namespace Beldaza.Tests.Core.Part2
         {
             IBeldazaPointSensor sensor = m_project.AddSensor("ABCD", BeldazaPointSensorType.RemoteSensor, BeldazaGroundMeasurementType.Rainfall);
             m_project.AddTimeDiagram(sensor);
-            File.WriteAllText(Path.Combine(m_project.Folder, "grid.asc"),
-                              "ncols 3\nnrows 2\nxllcorner 550000\nyllcorner 5800000\ncellsize 1000\nNODATA_value -9999\n100 200 300\n250 500 600\n");
-            IRaster grid = ((IRasterDataset2) GdbUtils.OpenRasterDataset(m_project.Folder, "grid.asc")).CreateFullRaster();
+            IRaster grid = m_project.Grid();
             var buffer = m_project.Buffer();
             buffer.ProcessRaster(grid, new DateTime(2012, 6, 1, 10, 5, 0));
             buffer.ProcessRaster(grid, new DateTime(2012, 6, 1, 10, 10, 0));

@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using Beldaza.Core.Measurements.PointMeasurements.Animation;
 using ESRI.ArcGIS.Geodatabase;
 using FenteLio;
-using MelvoMex.Utils;
 using Xunit;
 
 namespace Beldaza.Tests.Core.Part2
@@ -87,9 +85,7 @@ namespace Beldaza.Tests.Core.Part2
             Append(content, gauge, 7, 0.7);
             Append(content, gauge, 10, 0.1);
             // The sensor lies in the grid's lower left cell, 250 hundredths of a millimetre.
-            File.WriteAllText(Path.Combine(m_project.Folder, "grid.asc"),
-                              "ncols 3\nnrows 2\nxllcorner 550000\nyllcorner 5800000\ncellsize 1000\nNODATA_value -9999\n100 200 300\n250 500 600\n");
-            IRaster grid = ((IRasterDataset2) GdbUtils.OpenRasterDataset(m_project.Folder, "grid.asc")).CreateFullRaster();
+            IRaster grid = m_project.Grid();
 
             buffer.ProcessPointFileContent(content);
             buffer.ProcessRaster(grid, At(5));
