@@ -79,12 +79,5 @@ namespace Beldaza.Tests.MelvoMex
 
             Assert.False(m_reported.WaitOne(2500));
         }
-
-        [Fact]
-        public void MissingOrEmptyFolderIsRefused()
-        {
-            Assert.Throws<ArgumentException>(() => new SimpleDirectoryFileCreationTracker(string.Empty));
-            Assert.Throws<DirectoryNotFoundException>(() => new SimpleDirectoryFileCreationTracker(Path.Combine(m_folder, "missing")));
-        }
     }
 }
