@@ -7,8 +7,9 @@ using ESRI.ArcGIS.SystemUI;
 
 namespace ESRI.ArcGIS.ADF.BaseClasses
 {
-    /// <summary>A toolbar definition: its items (command class ids) with group beginnings.</summary>
-    public abstract class BaseToolbar : IToolBarDef
+    /// <summary>What a toolbar and a menu definition have in common in the stand-in: their items (command or
+    /// sub-menu class ids) with group beginnings.</summary>
+    public abstract class BaseCommandBarDef
     {
         private readonly List<KeyValuePair<Type, bool>> m_items = new List<KeyValuePair<Type, bool>>();
         private bool m_beginGroup;
@@ -32,29 +33,14 @@ namespace ESRI.ArcGIS.ADF.BaseClasses
         }
     }
 
-    /// <summary>A menu definition: its items (command or sub-menu class ids) with group beginnings.</summary>
-    public abstract class BaseMenu : IMenuDef
+    /// <summary>A toolbar definition.</summary>
+    public abstract class BaseToolbar : BaseCommandBarDef, IToolBarDef
     {
-        private readonly List<KeyValuePair<Type, bool>> m_items = new List<KeyValuePair<Type, bool>>();
-        private bool m_beginGroup;
+    }
 
-        public abstract string Caption { get; }
-
-        public abstract string Name { get; }
-
-        /// <summary>The items in order, each with whether a group begins at it.</summary>
-        public IList<KeyValuePair<Type, bool>> Items { get { return m_items.AsReadOnly(); } }
-
-        protected void AddItem(Type type)
-        {
-            m_items.Add(new KeyValuePair<Type, bool>(type, m_beginGroup));
-            m_beginGroup = false;
-        }
-
-        protected void BeginGroup()
-        {
-            m_beginGroup = true;
-        }
+    /// <summary>A menu definition.</summary>
+    public abstract class BaseMenu : BaseCommandBarDef, IMenuDef
+    {
     }
 }
 

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using ESRI.ArcGIS.ADF.BaseClasses;
 using ESRI.ArcGIS.Animation;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.esriSystem;
@@ -291,8 +292,7 @@ namespace ESRI.ArcGIS.Framework
             {
                 var definition = Activator.CreateInstance(type);
                 var bar = new CommandBarClass(m_application, id, definition);
-                var items = (IList<KeyValuePair<Type, bool>>)type.GetProperty("Items").GetValue(definition, null);
-                foreach (var entry in items)
+                foreach (var entry in ((BaseCommandBarDef)definition).Items)
                 {
                     var item = CreateItem(new UIDClass { Value = entry.Key.GUID.ToString("B") });
                     if (item == null) continue;
