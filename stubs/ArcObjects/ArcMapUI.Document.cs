@@ -1,6 +1,6 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.ArcMapUI: ArcMap's map document). ArcMap is a host program that is not
 // rebuilt here: the document holds one map (its data view is the active view), the command bars and a table of
-// contents that draws nothing. The host raises the document events when it opens or closes a document.
+// contents that draws nothing. The host raises the document events when it makes or closes a document.
 using System.Collections.Generic;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
@@ -45,13 +45,6 @@ namespace ESRI.ArcGIS.ArcMapUI
         public void RaiseNewDocument()
         {
             if (NewDocument != null) NewDocument();
-            if (ActiveViewChanged != null) ActiveViewChanged();
-        }
-
-        /// <summary>Raised by the host when it has opened a document.</summary>
-        public void RaiseOpenDocument()
-        {
-            if (OpenDocument != null) OpenDocument();
             if (ActiveViewChanged != null) ActiveViewChanged();
         }
 
