@@ -626,9 +626,36 @@ namespace ESRI.ArcGIS.Geometry
         {
             NtsBridge.Densify(m_parts, maxSegmentLength);
         }
+    }
+
+    /// <summary>The members that polylines, rings and polygons share: length and end points.</summary>
+    public abstract class CurveGeometry : PartsGeometry
+    {
+        public double Length { get { return m_parts.Length; } }
+
+        public virtual bool IsClosed
+        {
+            get
+            {
+                var points = m_parts.Points.ToList();
+                return points.Count > 1 && points[0].X == points[points.Count - 1].X && points[0].Y == points[points.Count - 1].Y;
+            }
+        }
+
+        public IPoint FromPoint
+        {
+            get { return GetEnd(true); }
+            set { SetEnd(true, value); }
+        }
+
+        public IPoint ToPoint
+        {
+            get { return GetEnd(false); }
+            set { SetEnd(false, value); }
+        }
 
         /// <summary>Sets the coordinates of the first or the last vertex.</summary>
-        internal void SetEnd(bool first, IPoint point)
+        private void SetEnd(bool first, IPoint point)
         {
             if (IsEmpty)
             {
@@ -640,7 +667,7 @@ namespace ESRI.ArcGIS.Geometry
             target.Y = point.Y;
         }
 
-        internal IPoint GetEnd(bool first)
+        private IPoint GetEnd(bool first)
         {
             if (IsEmpty) return new PointClass { SpatialReference = SpatialReference };
             var last = m_parts.Parts[m_parts.Parts.Count - 1];
@@ -650,60 +677,14 @@ namespace ESRI.ArcGIS.Geometry
         }
     }
 
-    public class PolylineClass : PartsGeometry, IPolyline
+    public class PolylineClass : CurveGeometry, IPolyline
     {
         public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolyline; } }
-
-        public double Length { get { return m_parts.Length; } }
-
-        public bool IsClosed
-        {
-            get
-            {
-                var points = m_parts.Points.ToList();
-                return points.Count > 1 && points[0].X == points[points.Count - 1].X && points[0].Y == points[points.Count - 1].Y;
-            }
-        }
-
-        public IPoint FromPoint
-        {
-            get { return GetEnd(true); }
-            set { SetEnd(true, value); }
-        }
-
-        public IPoint ToPoint
-        {
-            get { return GetEnd(false); }
-            set { SetEnd(false, value); }
-        }
     }
 
-    public class RingClass : PartsGeometry, IRing, IArea
+    public class RingClass : CurveGeometry, IRing, IArea
     {
         public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryRing; } }
-
-        public double Length { get { return m_parts.Length; } }
-
-        public bool IsClosed
-        {
-            get
-            {
-                var points = m_parts.Points.ToList();
-                return points.Count > 1 && points[0].X == points[points.Count - 1].X && points[0].Y == points[points.Count - 1].Y;
-            }
-        }
-
-        public IPoint FromPoint
-        {
-            get { return GetEnd(true); }
-            set { SetEnd(true, value); }
-        }
-
-        public IPoint ToPoint
-        {
-            get { return GetEnd(false); }
-            set { SetEnd(false, value); }
-        }
 
         /// <summary>A ring runs clockwise when it is an exterior ring.</summary>
         public bool IsExterior { get { return Area > 0; } }
@@ -726,30 +707,17 @@ namespace ESRI.ArcGIS.Geometry
         }
     }
 
-    public class PolygonClass : PartsGeometry, IPolygon4, IArea
+    public class PolygonClass : CurveGeometry, IPolygon4, IArea
     {
         public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolygon; } }
 
-        public double Length { get { return m_parts.Length; } }
-
-        public bool IsClosed
+        /// <summary>Every ring is closed.</summary>
+        public override bool IsClosed
         {
             get
             {
                 return m_parts.Parts.All(p => p.Count > 1 && p[0].X == p[p.Count - 1].X && p[0].Y == p[p.Count - 1].Y);
             }
-        }
-
-        public IPoint FromPoint
-        {
-            get { return GetEnd(true); }
-            set { SetEnd(true, value); }
-        }
-
-        public IPoint ToPoint
-        {
-            get { return GetEnd(false); }
-            set { SetEnd(false, value); }
         }
 
         public override IGeometry get_Geometry(int index)
