@@ -6,5 +6,5 @@ using System.Runtime.CompilerServices;
 // major.minor names the application data folder and the update feed.
 [assembly: AssemblyVersion("1.0.0.0")]
 [assembly: AssemblyFileVersion("1.0.0.0")]
-// The tests reach the structure description through its internal factory.
+// The tests call internal classes directly (structure description factory, rain-gauge readers, diagram buffer, ...).
 [assembly: InternalsVisibleTo("Beldaza.Tests")]
