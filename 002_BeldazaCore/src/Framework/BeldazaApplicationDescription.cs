@@ -12,7 +12,7 @@ namespace Beldaza.Core.Framework
         private const string APPLICATION_DATA_SUBPATH = @"contoso\BELDAZA\";
 
         /// <summary>
-        /// XML namespace of the settings file beldaza.xml, for its writer and its readers.
+        /// XML namespace of the settings file beldaza.xml, the one that its readers name.
         /// </summary>
         public const string NAMESPACE = @"www.ixlavo.de/beldaza/2012/06";
 
