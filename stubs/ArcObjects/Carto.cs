@@ -88,7 +88,6 @@ namespace ESRI.ArcGIS.Carto
         IndexedProperty<int, ILayer> Layer { get; }
         ILayer get_Layer(int index);
         IndexedProperty<UID, bool, IEnumLayer> Layers { get; }
-        IEnumLayer get_Layers(UID uid, bool recursive);
         void AddLayer(ILayer layer);
         void DeleteLayer(ILayer layer);
         ISpatialReference SpatialReference { get; set; }

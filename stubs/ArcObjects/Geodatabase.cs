@@ -255,7 +255,6 @@ namespace ESRI.ArcGIS.Geodatabase
     public interface IEnumDataset
     {
         IDataset Next();
-        void Reset();
     }
 
     public interface IEnumDatasetName
