@@ -115,7 +115,9 @@ namespace ArcMap
                 {
                     button = toolbar ? new ToolStripButton { DisplayStyle = ToolStripItemDisplayStyle.Text } : (ToolStripItem)new ToolStripMenuItem();
                     button.ToolTipText = item.Command.Tooltip;
-                    button.Click += (s, e) => Run(item.Execute);
+                    // The command runs once the click is done: a command that waits (LICENSE waits for the
+                    // wizard) must not keep the mouse held by the toolbar.
+                    button.Click += (s, e) => BeginInvoke((Action)(() => Run(item.Execute)));
                     m_buttons.Add(button, item);
                     created.Add(button);
                 }
