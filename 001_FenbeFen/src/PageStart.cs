@@ -74,9 +74,11 @@ namespace FenbeFen
     
    switch (Program.State.Status)
    {
-    // With an invalid licence, reset is preselected. Requesting and using stay off when the wizard
-    // runs standalone.
+    // With an invalid licence or a broken network licence location, reset is preselected.
+    // Requesting and using stay off when the wizard runs standalone.
     case CheckStatus.EStatus.Ungueltig:
+    case CheckStatus.EStatus.LicLocationNichtVorhanden:
+    case CheckStatus.EStatus.LicLocationFehlerhaft:
      rbActivation.Enabled = false;
      rbAnfordern.Enabled = !Program.StandAlone;
      rbLizenzinformation.Enabled = true;

@@ -192,6 +192,25 @@ namespace Beldaza.Tests.Wizard
         }
 
         [Fact]
+        public void MissingNetworkLicenceLocationIsOfferedForResetAndDeleted()
+        {
+            string fehlt = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lic");
+            File.WriteAllText(lizenzpfad + "liclocation", fehlt);
+            Starten("key");
+            Assert.True(form.pageStart.rbReset.Enabled);
+            Assert.True(form.pageStart.rbReset.Checked);
+            Weiter();
+            Assert.Same(form.pageReset, form.currentPage);
+            Assert.Contains(string.Format(Resources.LizenzdateiNichtGefunden, fehlt), form.pageReset.Controls["txtMeldung"].Text);
+            antworten.Queued.Enqueue(DialogResult.Yes);
+            Weiter();
+
+            Assert.Same(form.pageEnde, form.currentPage);
+            Assert.False(File.Exists(lizenzpfad + "liclocation"));
+            Assert.Equal(0, Program.retCode);
+        }
+
+        [Fact]
         public void ActivationKeyIsRefused()
         {
             File.WriteAllText(lizenzpfad + "anforderung", "");
