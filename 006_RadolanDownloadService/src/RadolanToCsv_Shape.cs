@@ -55,6 +55,8 @@ namespace RadolanDownloadService
                 }
                 m_shapes.Add(shape);
             }
+            // The header names the first shape, the only one whose values are stored.
+            if (mappingList.Count > 0) m_rainGaugeName = mappingList[0].ParentNode["name"].InnerText;
         }
 
         private string CreateHeader_String()
@@ -121,8 +123,12 @@ namespace RadolanDownloadService
                     int col = t.Col;
                     int row = t.Row;
                     double weight = t.Weight;
-                    // Each cell adds value times weight: 2.0 at weight 0.25 adds 0.5.
-                    m_currentRainValueAccumulationSum[counter] = m_currentRainValueAccumulationSum[counter] + (radolanGrid[col, row] * weight);
+                    // Each cell adds value times weight: 2.0 at weight 0.25 adds 0.5. A day marked
+                    // Missing stays so.
+                    if (m_currentRainValueAccumulationSum[counter] != Missing)
+                    {
+                        m_currentRainValueAccumulationSum[counter] = m_currentRainValueAccumulationSum[counter] + (radolanGrid[col, row] * weight);
+                    }
                 }
             }
         }
