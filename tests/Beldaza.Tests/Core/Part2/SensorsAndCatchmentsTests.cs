@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Beldaza.Core.Model.Catchments;
 using Beldaza.Core.Model.PointSensors;
+using Beldaza.Core.Raster.Radolan.RainSeriesGeneration;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FenteLio;
@@ -55,8 +56,8 @@ namespace Beldaza.Tests.Core.Part2
                          domain.Dataset.Items.Select(s => s.ID + " " + s.Shape.X).OrderBy(s => s).ToArray());
         }
 
-        [Fact]
-        public void PolygonsBecomeCatchmentsNamedAfterTheirField()
+        /// <summary>Three polygons, two named Nord and one Sued, imported as catchments named after their field.</summary>
+        private void ImportCatchments()
         {
             IWorkspace workspace = GdbUtils.GetNewScratchWorkspace;
             IFeatureClass polygons = GdbUtils.CreateFeatureClass(workspace, "areas", esriGeometryType.esriGeometryPolygon,
@@ -74,6 +75,12 @@ namespace Beldaza.Tests.Core.Part2
             cursor.Flush();
 
             new BeldazaCatchmentImportTask { CatchmentClass = polygons, UseNameField = true, NameField = "NAME" }.Import(m_project.Application);
+        }
+
+        [Fact]
+        public void PolygonsBecomeCatchmentsNamedAfterTheirField()
+        {
+            ImportCatchments();
 
             var catchments = new BeldazaCatchmentDataDomain();
             catchments.Initialize(m_project.Structure);
@@ -82,6 +89,25 @@ namespace Beldaza.Tests.Core.Part2
             Assert.Equal(new[] { "Nord", "Sued" }, catchments.Dataset.Items.Select(c => c.ID.Substring(0, 4)).Distinct().OrderBy(n => n).ToArray());
             Assert.Equal(3, catchments.Dataset.Items.Select(c => c.ID).Distinct().Count());
             Assert.All(catchments.Dataset.Items, c => Assert.Equal(2000000, ((IArea) c.Shape).Area, 0));
+        }
+
+        [Fact]
+        public void RadolanRainSeriesDialogStartsInCatchmentModeWithStartOffUntilACatchmentIsChosen()
+        {
+            ImportCatchments();
+            using (var dialog = new BeldazaRadolanRainSeriesGenerationDialog { Structure = m_project.Structure })
+            {
+                var fields = BindingFlags.NonPublic | BindingFlags.Instance;
+                var start = (Button) typeof(BeldazaRadolanRainSeriesGenerationDialog).GetField("btnStart", fields).GetValue(dialog);
+                var catchments = (TableContentCombobox) typeof(BeldazaRadolanRainSeriesGenerationDialog).GetField("cmbCatchement", fields).GetValue(dialog);
+                dialog.Show();
+
+                Assert.Equal("-c", dialog.Args);
+                Assert.Equal(3, catchments.Items.Count);
+                Assert.False(start.Enabled);
+                catchments.SelectedIndex = 0;
+                Assert.True(start.Enabled);
+            }
         }
     }
 }

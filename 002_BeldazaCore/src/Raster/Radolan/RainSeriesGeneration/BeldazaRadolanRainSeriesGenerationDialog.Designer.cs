@@ -89,11 +89,11 @@ namespace Beldaza.Core.Raster.Radolan.RainSeriesGeneration
             // rbCatchment
             // 
             resources.ApplyResources(this.rbCatchment, "rbCatchment");
-            this.rbCatchment.Checked = true;
             this.rbCatchment.Name = "rbCatchment";
             this.rbCatchment.TabStop = true;
             this.rbCatchment.UseVisualStyleBackColor = true;
             this.rbCatchment.CheckedChanged += new System.EventHandler(this.rbCatchment_CheckedChanged);
+            this.rbCatchment.Checked = true;
             // 
             // cmbCatchement
             // 
