@@ -167,7 +167,8 @@ namespace ESRI.ArcGIS.Geometry
             get
             {
                 return new GeographicCoordinateSystemClass(Cs.GeographicCoordinateSystem,
-                    SpatialReferences.InnerGeographicText(m_text) ?? Cs.GeographicCoordinateSystem.WKT);
+                    SpatialReferences.InnerGeographicText(m_text) ?? Cs.GeographicCoordinateSystem.WKT)
+                    { FactoryCode = SpatialReferences.CodeOfName(Cs.GeographicCoordinateSystem.Name) };
             }
         }
     }
@@ -299,7 +300,7 @@ namespace ESRI.ArcGIS.Geometry
             return result;
         }
 
-        private static int CodeOfName(string name)
+        public static int CodeOfName(string name)
         {
             foreach (int code in new[] { 4326, 4258 }.Concat(Enumerable.Range(32601, 60)).Concat(Enumerable.Range(32701, 60))
                 .Concat(Enumerable.Range(25828, 11)))

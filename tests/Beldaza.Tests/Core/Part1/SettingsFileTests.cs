@@ -134,6 +134,26 @@ namespace Beldaza.Tests.Core.Part1
             Assert.Equal(RaingaugeDataTimeZone.MezNoDaylightSaving, l.RaingaugeData.TimeZone);
         }
 
+        [Fact]
+        public void ACoordinateSystemOnAnotherDatumCompromisesTheDatabaseAnotherZoneOnTheSameDatumDoesNot()
+        {
+            var settings = new SettingsAtPath { FilePath = m_file };
+            var codes = new SpatialReferenceEnvironmentClass();
+            settings.StoredSettings.General.SpatialReference = codes.CreateSpatialReference(25832);
+            var compromising = new System.Collections.Generic.List<bool>();
+            settings.CriticalChangesApplied += (sender, args) => compromising.Add(args.ContainsDatabaseCompromisingChanges);
+
+            // ETRS 1989 / UTM 32N to WGS 1984 / UTM 32N, then to WGS 1984 / UTM 33N.
+            foreach (int code in new[] { 32632, 32633 })
+            {
+                IBeldazaSettingsVersion edited = settings.StoredSettings.Clone();
+                edited.General.SpatialReference = codes.CreateSpatialReference(code);
+                settings.Apply(edited);
+            }
+
+            Assert.Equal(new[] { true }, compromising);
+        }
+
         /// <summary>The default settings that the build ships beside the assembly.</summary>
         private static string DefaultSettingsFile()
         {
