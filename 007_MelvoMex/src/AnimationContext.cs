@@ -40,10 +40,10 @@ namespace MelvoMex
             get
             {
                 IAnimationExtension animationExtension = this.FindAnimationExtension();
-                // The state None is counted together with Playing. This property throws if the
+                // Uninitialised is the state None or Stopped. This property throws if the
                 // animation extension is not loaded.
                 return animationExtension.AnimationEnvironment.State == esriAnimationState.esriAnimationStateNone ||
-                    animationExtension.AnimationEnvironment.State == esriAnimationState.esriAnimationStatePlaying;
+                    animationExtension.AnimationEnvironment.State == esriAnimationState.esriAnimationStateStopped;
             }
         }
 

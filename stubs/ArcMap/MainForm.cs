@@ -209,6 +209,8 @@ namespace ArcMap
                 {
                     page = new TabPage(window.Definition.Caption);
                     var content = Control.FromHandle(new IntPtr(window.Definition.ChildHWND));
+                    // The window is as wide as its content, as a user would size it in ArcMap.
+                    m_dockables.Width = Math.Max(m_dockables.Width, content.Width + 12);
                     content.Dock = DockStyle.Fill;
                     page.Controls.Add(content);
                     m_dockables.TabPages.Add(page);
@@ -216,6 +218,8 @@ namespace ArcMap
                 }
                 else if (!window.IsVisible() && page != null)
                 {
+                    // Mono's tab control fails when the focus leaves a page that it is losing: it goes elsewhere first.
+                    if (page.Contains(ActiveControl)) ActiveControl = m_layers;
                     m_dockables.TabPages.Remove(page);
                     m_dockablePages.Remove(window);
                 }

@@ -1,6 +1,6 @@
 // The ArcObjects stand-in (ESRI.ArcGIS.Animation). ArcMap and its ArcObjects API are a host program that is not
 // rebuilt here: only the types and members that the project's code uses. Tracks and keyframes keep what is set
-// on them; there is no player that draws frames.
+// on them; the player plays them through the animation environment, which steps the map's time.
 using System.Collections.Generic;
 using ESRI.ArcGIS.esriSystem;
 
@@ -166,19 +166,25 @@ namespace ESRI.ArcGIS.Animation
         }
     }
 
-    /// <summary>Plays animation tracks. No frames are drawn here: playing does nothing.</summary>
+    /// <summary>Plays animation tracks in the environment that it is given (see AGAnimationEnvironmentClass); pause and stop reach that environment.</summary>
     public class AGAnimationUtilsClass : IAGAnimationPlayer
     {
+        private AGAnimationEnvironmentClass m_environment;
+
         public void PlayAnimation(IAGAnimationTracks tracks, IAGAnimationEnvironment environment, object cancelTracker)
         {
+            m_environment = (AGAnimationEnvironmentClass)environment;
+            m_environment.Play(tracks);
         }
 
         public void PauseAnimation()
         {
+            if (m_environment != null) m_environment.Pause();
         }
 
         public void StopAnimation()
         {
+            if (m_environment != null) m_environment.Stop();
         }
     }
 }

@@ -91,7 +91,20 @@ namespace ESRI.ArcGIS.Carto
         {
         }
 
-        public bool SupportsTime { get { return !string.IsNullOrEmpty(StartTimeFieldName); } }
+        /// <summary>As in ArcObjects, a layer supports time when its table has a date field to take.</summary>
+        public bool SupportsTime
+        {
+            get
+            {
+                if (FeatureClass == null) return false;
+                for (int i = 0; i < FeatureClass.Fields.FieldCount; i++)
+                {
+                    if (FeatureClass.Fields.get_Field(i).Type == esriFieldType.esriFieldTypeDate) return true;
+                }
+                return false;
+            }
+        }
+
         public bool UseTime { get; set; }
         public bool TimeDataCumulative { get; set; }
         public double TimeInterval { get; set; }

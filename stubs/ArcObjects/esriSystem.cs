@@ -362,7 +362,7 @@ namespace ESRI.ArcGIS.esriSystem
             };
         }
 
-        private static DateTime ToDateTime(ITime time)
+        internal static DateTime ToDateTime(ITime time)
         {
             return new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
         }
@@ -377,9 +377,37 @@ namespace ESRI.ArcGIS.esriSystem
     }
 
     /// <summary>A time reference: the time zone that the map shows its times in.</summary>
-    public class TimeReferenceClass : ITimeReference
+    public class TimeReferenceClass : ITimeReference, IClone
     {
         public string TimeZoneWindowsID { get; set; }
+
+        public IClone Clone()
+        {
+            return new TimeReferenceClass { TimeZoneWindowsID = TimeZoneWindowsID };
+        }
+
+        public bool IsEqual(IClone other)
+        {
+            var reference = other as TimeReferenceClass;
+            return reference != null && reference.TimeZoneWindowsID == TimeZoneWindowsID;
+        }
+    }
+
+    /// <summary>A point in time as a map shows it.</summary>
+    public class TimeInstantClass : ITimeInstant, IClone
+    {
+        public ITime Time { get; set; }
+
+        public IClone Clone()
+        {
+            return new TimeInstantClass { Time = TimeClass.Of(TimeClass.ToDateTime(Time)) };
+        }
+
+        public bool IsEqual(IClone other)
+        {
+            var instant = other as TimeInstantClass;
+            return instant != null && TimeClass.ToDateTime(instant.Time) == TimeClass.ToDateTime(Time);
+        }
     }
 
     public class TimeZoneFactoryClass : ITimeZoneFactory

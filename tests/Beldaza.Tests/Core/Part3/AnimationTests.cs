@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using ArcMap;
+using Beldaza.Extension;
 using Beldaza.Core;
 using Beldaza.Core.Animation;
 using Beldaza.Core.Animation.Animatables;
@@ -11,6 +13,7 @@ using Beldaza.Core.CummulativeRain.Animatable;
 using Beldaza.Core.Rain.Animatable;
 using Beldaza.Core.Raster.Cumulative;
 using Beldaza.Core.Settings;
+using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
@@ -47,12 +50,20 @@ namespace Beldaza.Tests.Core.Part3
 
         private BeldazaApplication HistoricProject(DataPresentation presentation, AnimationMode mode = AnimationMode.Historic)
         {
+            var settings = new SettingsAtPath { FilePath = Path.Combine(m_folder, "beldaza.xml") };
+            var application = new BeldazaApplication(settings) { ApplicationContext = new BeldazaApplicationContext(new AppRefClass()) };
+            OpenHistoricProject(application, presentation, mode);
+            return application;
+        }
+
+        /// <summary>Settings over the grids of 09:50 to 12:50 with the period 10:00 to 12:00, and a new project.</summary>
+        private void OpenHistoricProject(IBeldazaApplication application, DataPresentation presentation, AnimationMode mode)
+        {
             Grid(9);
             Grid(10);
             Grid(11);
             Grid(12);
-            var settings = new SettingsAtPath { FilePath = Path.Combine(m_folder, "beldaza.xml") };
-            IBeldazaSettingsVersion stored = settings.StoredSettings;
+            IBeldazaSettingsVersion stored = application.Settings.StoredSettings;
             stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
             stored.General.AnimationMode = mode;
             stored.General.RasterDataSource = RasterDataSource.Radarprocessing;
@@ -63,11 +74,9 @@ namespace Beldaza.Tests.Core.Part3
             stored.Realtime.RasterPath = stored.Historic.RasterPath;
             stored.Realtime.RasterPeriodDuration = TimeSpan.FromHours(2);
             // Saving writes current.prj, the spatial reference that the grids are read with.
-            settings.Save();
-            var application = new BeldazaApplication(settings) { ApplicationContext = new BeldazaApplicationContext(new AppRefClass()) };
+            application.Settings.Save();
             application.ProjectRepository.CurrentProject = application.ProjectRepository.CreateNewProject(
                 new BeldazaProjectLocation { DatabasePath = Path.Combine(m_folder, "project.gdb") });
-            return application;
         }
 
         private static DateTime[] Times(IBeldazaRainAnimatable animatable, string field)
@@ -89,6 +98,59 @@ namespace Beldaza.Tests.Core.Part3
 
             Assert.Equal(new[] { new DateTime(2012, 5, 1, 10, 50, 0), new DateTime(2012, 5, 1, 11, 50, 0) }, Times(animatable, "FromTime"));
             Assert.Equal(new[] { new DateTime(2012, 5, 1, 11, 49, 59), new DateTime(2012, 5, 1, 11, 50, 0).AddMinutes(5) }, Times(animatable, "ToTime"));
+        }
+
+        [Fact]
+        public void HistoricAnimationInTheHostShowsItsPeriodAndStepsThroughItUntilPaused()
+        {
+            string appData = Directory.CreateDirectory(Path.Combine(m_folder, "appdata")).FullName;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "beldaza.xml"), Path.Combine(appData, "beldaza.xml"));
+            using (new ApplicationDataFolder(appData))
+            using (var host = new MainForm())
+            {
+                host.Show();
+                IBeldazaApplication application = ((IBeldazaExtension) host.ArcMapApplication.FindExtensionByCLSID(
+                    new UIDClass { Value = BeldazaExtension.PROG_ID })).Application;
+                OpenHistoricProject(application, DataPresentation.AnimatedView, AnimationMode.Historic);
+                IBeldazaHistoricSettings historic = application.Settings.StoredSettings.Historic;
+                historic.PointMeasurementsPeriodStart = historic.DiagramPeriodStart = historic.RasterPeriodStart;
+                historic.PointMeasurementsPeriodEnd = historic.DiagramPeriodEnd = historic.RasterPeriodEnd;
+                historic.PointMeasurementsPath = Directory.CreateDirectory(Path.Combine(m_folder, "gauges")).FullName;
+                // START ANIMATION's work after its licence checks.
+                application.Logics.Animator.StartAnimation();
+                try
+                {
+                    IBeldazaVisualAnimation animation = ((IBeldazaRainAnimatableProgressor) application.Logics.Animator.Progressor).VisualAnimation;
+                    IBeldazaAnimationFrame frame = animation.GetCurrentAnimationFrame();
+                    Assert.False(animation.IsAnimationPaused);
+                    Assert.Equal(new DateTime(2012, 5, 1, 10, 50, 0), frame.AnimationStart);
+                    Assert.Equal(new DateTime(2012, 5, 1, 11, 55, 0), frame.AnimationEnd);
+                    Assert.Equal(frame.AnimationStart, frame.AnimationCurrent);
+
+                    // The map's time moves on a timer of this thread, one step of the DX grids' 5 minutes every half second.
+                    Pump(() => animation.GetCurrentAnimationFrame().AnimationCurrent != frame.AnimationStart);
+                    Assert.Equal(new DateTime(2012, 5, 1, 10, 55, 0), animation.GetCurrentAnimationFrame().AnimationCurrent);
+
+                    animation.Pause();
+                    Assert.True(animation.IsAnimationPaused);
+                    Pump(() => false);
+                    Assert.Equal(new DateTime(2012, 5, 1, 10, 55, 0), animation.GetCurrentAnimationFrame().AnimationCurrent);
+                }
+                finally
+                {
+                    application.Logics.Animator.StopAnimation();
+                }
+            }
+        }
+
+        /// <summary>This thread's messages for up to two seconds, until done.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            for (int i = 0; i < 40 && !done(); i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(50);
+            }
         }
 
         [Fact]
