@@ -52,6 +52,7 @@ namespace Beldaza.Core.Animation
         public void Stop()
         {
             AnimationContext.StopAnimation();
+            IsPaused = false;
         }
 
         /// <summary>
