@@ -62,7 +62,7 @@ namespace Beldaza.Core.Conversion.FromRadolan
                            OutputGeometryType = QuickIntersectionOutputGeometry.KeepInnerClassShape,
                            ClusterTolerance = GeometryUtils
                                 .GetSpatialReferenceTolerance(
-                                    GdbUtils.GetSpatialReference(radolanFeatureClass))
+                                    GdbUtils.GetSpatialReference(radolanFcCoordinateSystem))
                        }).CreateIntersection(null);
         }
     }
