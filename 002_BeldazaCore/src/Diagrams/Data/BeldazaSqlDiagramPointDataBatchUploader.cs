@@ -225,9 +225,9 @@ namespace Beldaza.Core.Diagrams.Data
         private List<TimeSeriesValue> GetSeriesByStartEndId(DateTime start, DateTime end, int bodenSensorId)
         {
             List<TimeSeriesValue> measurementList = new List<TimeSeriesValue>();
-            // The bounds are formatted to the minute, so seconds are dropped. With BETWEEN, both
-            // ends are inclusive.
-            string startTime = start.ToString(SQL_DATETIME_FORMAT);
+            // The start bound keeps its seconds and the end bound is formatted to the minute. With
+            // BETWEEN, both ends are inclusive.
+            string startTime = start.ToString(SQL_DATETIME_FORMAT + ":ss");
             string endTime = end.ToString(SQL_DATETIME_FORMAT);
 
             var statement = string.Format("SELECT {0},{1} FROM {2} WHERE {3} = @sensorId AND {4} BETWEEN (@start) AND (@end) ORDER BY {5}",
