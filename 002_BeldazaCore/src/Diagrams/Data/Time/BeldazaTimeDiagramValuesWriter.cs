@@ -61,8 +61,8 @@ namespace Beldaza.Core.Diagrams.Data.Time
 			IDatabaseElement tableElement = Structure["TimeDiagramValues"];
 			// The delete window covers StartTime to EndTime of the new batch inclusive, taken over
 			// all of its points.
-			string dateQuery = QueryConstructor.And(QueryConstructor.DateFieldIsOlderOrEqualToDate(tableElement, "Timestamp", newDiagramPoints.StartTime),
-				QueryConstructor.DateFieldIsYoungerOrEqualToDate(tableElement, "Timestamp", newDiagramPoints.EndTime));
+			string dateQuery = QueryConstructor.And(QueryConstructor.DateFieldIsOlderOrEqualToDate(tableElement, "Timestamp", newDiagramPoints.EndTime),
+				QueryConstructor.DateFieldIsYoungerOrEqualToDate(tableElement, "Timestamp", newDiagramPoints.StartTime));
 			// Catchment and point sensor ids are matched only together with their Source value,
 			// since the same SensorId may occur under both sources.
 			string catchmentConflictQuery = newDiagramPoints.CatchmentIds.Any() ? QueryConstructor.And(QueryConstructor.FieldEquals(tableElement, "Source", (int)BeldazaDiagramValueSource.Catchment),
