@@ -272,10 +272,10 @@ namespace Beldaza.Core.Export
             var results = new List<ExportableRaindataSource>();
             foreach (var s in allSensors)
             {
-                if (this.ResultsExistForSensor(s, resultsForSensors))
+                string key = GetKeyName(s);
+                if (this.ResultsExistForSensor(s, resultsForSensors) && begins.ContainsKey(key))
                 {
-                    string key = GetKeyName(s);
-                    // Throws KeyNotFoundException when every row for this key has a null timestamp
+                    // A key whose rows all have a null timestamp has no begin or end and is skipped
                     // (see above).
                     s.Begin = begins[key];
                     s.End = ends[key];
