@@ -102,8 +102,12 @@ namespace Beldaza.Core.FileSystem.Tracking
             InnerTracker.StopChangesTracking();
             InnerTracker.Changed -= OnInnerTrackerReportsChanged;
             InnerTracker.Created -= OnInnerTrackerReportsCreated;
-            // Blocks until any in-flight handler completes. Calling this on the UI thread while a
-            // handler is being marshaled to that thread can deadlock.
+            // Blocks until any in-flight handler completes. On the UI thread a handler being
+            // marshaled to that thread cannot complete until this returns, so no wait is made there.
+            if (!m_synchronizationControl.InvokeRequired)
+            {
+                return;
+            }
             m_changedInProcessFlag.WaitOne();
             m_createdInProcessFlag.WaitOne();
         }
