@@ -10,10 +10,10 @@ namespace Beldaza.Core.Framework
         {
             get
             {
-                // Location is unescaped through a Uri so that escaped characters such as %20 in a
-                // path come back as spaces before the directory is taken.
-                UriBuilder uri = new UriBuilder(Assembly.GetExecutingAssembly().Location);
-                return (Path.GetDirectoryName(Uri.UnescapeDataString(uri.Path)));
+                // Location is already a plain file system path, so the directory is taken
+                // from it directly.
+                string location = Assembly.GetExecutingAssembly().Location;
+                return (Path.GetDirectoryName(location));
             }
         }    
     }
