@@ -75,6 +75,8 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 		private BeldazaRaingaugeDadFileHeader ReadHeader(StreamReader reader)
 		{
 			string headerLine = reader.ReadLine();
+			if (headerLine == null)
+				throw new IOException("Rain-gauge file has no header line");
 
 			HeaderConstructor.ReadHeader(headerLine);
 
