@@ -29,8 +29,8 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
         /// <returns>The <see cref="IBeldazaRaingaugeFileContent" /> instance to be filled with measurements by the concrete reader.</returns>
         protected override IBeldazaRaingaugeFileContent DoReadFile(string filePath)
 		{
-            // Separate from the content the callback fills through the FileContent property.
-            var fileContent = new BeldazaRaingaugeFileContent();
+            // The same content the callback fills through the FileContent property.
+            var fileContent = this.FileContent;
 			var reader = GetRegenImporter(filePath);
             // The window bounds are copied before import because the callback compares every
             // record against them.
@@ -138,7 +138,7 @@ namespace Beldaza.Core.Measurements.PointMeasurements.Animation
 			}
 
 			// Check if record is demanded
-			AddOriginOffset(timeStamp);
+			timeStamp = AddOriginOffset(timeStamp);
 			return IsMeasurementTimestampWithinStartAndEndDemandPeriod(timeStamp);
 		}
 
