@@ -305,6 +305,7 @@ namespace Beldaza.Core.Model.PointSensors
 			private void AddBothSensorsButtonOnClick(object sender, EventArgs eventArgs)
 			{
 				AddSensorsToDataset(DefaultGroundSensor, DefaultRemoteSensor);
+				m_owner.SaveAndRefresh();
 			}
 
 			/// <summary>
