@@ -369,8 +369,8 @@ namespace ESRI.ArcGIS.Geodatabase
         }
     }
 
-    /// <summary>A raster over a whole grid dataset: its properties, pixel blocks, cursors and raw blocks.</summary>
-    internal sealed class GridRaster : IRaster2, IRasterProps, IRasterEdit, IRawBlocks
+    /// <summary>A raster over a whole grid dataset: its properties, pixel blocks, cursors and its one band.</summary>
+    internal sealed class GridRaster : IRaster2, IRasterProps, IRasterEdit, IRasterBandCollection
     {
         private readonly GridDataset m_grid;
 
@@ -453,7 +453,24 @@ namespace ESRI.ArcGIS.Geodatabase
             m_grid.Save();
         }
 
-        // ---- IRawBlocks ----
+        // ---- IRasterBandCollection ----
+
+        /// <summary>The grid's one band, whatever the index.</summary>
+        public IRasterBand Item(int index)
+        {
+            return new GridRasterBand(m_grid);
+        }
+    }
+
+    /// <summary>The one band of a grid dataset: its raw blocks.</summary>
+    internal sealed class GridRasterBand : IRasterBand, IRawBlocks
+    {
+        private readonly GridDataset m_grid;
+
+        public GridRasterBand(GridDataset grid)
+        {
+            m_grid = grid;
+        }
 
         public IRasterInfo RasterInfo { get { return new GridInfo(m_grid); } }
 

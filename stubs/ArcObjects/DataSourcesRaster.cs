@@ -49,6 +49,15 @@ namespace ESRI.ArcGIS.DataSourcesRaster
         IRasterDataset OpenRasterDataset(string name);
     }
 
+    public interface IRasterBand
+    {
+    }
+
+    public interface IRasterBandCollection
+    {
+        IRasterBand Item(int index);
+    }
+
     public interface IRawBlocks
     {
         IRasterInfo RasterInfo { get; }

@@ -189,7 +189,7 @@ namespace Beldaza.Core.Raster.Cumulative
         {
             IBeldazaRasterProperties accumulatedRasterProperties = accumulatedRaster.RasterProperties;
 
-            var rawBlocks = ((IRawBlocks)raster);
+            var rawBlocks = ((IRawBlocks)((IRasterBandCollection)raster).Item(0));
             IRasterInfo rasterInfo = rawBlocks.RasterInfo;
             IPixelBlock pixelBlock = rawBlocks.CreatePixelBlock();
 
@@ -252,7 +252,7 @@ namespace Beldaza.Core.Raster.Cumulative
             {
                 // This COM error code is mapped to NoWriteAccessToDataException; any other COM
                 // error is rethrown unchanged.
-                if (ex.ErrorCode == -2147746326L)
+                if (ex.ErrorCode == unchecked((int)2147746326L))
                 {
                     throw new NoWriteAccessToDataException();
                 }

@@ -172,6 +172,36 @@ namespace Beldaza.Tests.Core.Part3
         }
 
         [Fact]
+        public void RealtimeCumulativeRasterStoresTheSumWithoutTheGridsThatLeftTheWindow()
+        {
+            var timer = new BeldazaAnimationTimerForTest { Now = new DateTime(2012, 5, 1, 12, 0, 0) };
+            BeldazaAnimationTimer.SetForTest(timer);
+            var application = HistoricProject(DataPresentation.CumulativeRaster, AnimationMode.Realtime);
+            var animatable = (BeldazaDynamicCumulativeRasterAnimatable)
+                new BeldazaCumulativeRasterAnimatableFactory { Application = application }.CreateCummulativeRasterAnimatable();
+            animatable.Definition = new BeldazaRainAnimatableFactory { Application = application }.CreateRainAnimatableDefinition();
+            animatable.FileService = application.Logics.FileServiceFactory.CreateRasterService(application.Settings.StoredSettings);
+            try
+            {
+                animatable.CreateStartSnapshot(new DummyProgressBar());
+
+                // The minute's validity check after the window has moved on to 11:00: the 10:50 grid leaves the stored sum.
+                timer.Now = new DateTime(2012, 5, 1, 13, 0, 0);
+                animatable.ValidateContentsForTest();
+            }
+            finally
+            {
+                BeldazaAnimationTimer.SetForTest(null);
+            }
+
+            IBeldazaStructure structure = application.ProjectRepository.CurrentProject.Structure;
+            var stored = new BeldazaIndependentRaster();
+            stored.SetRaster((IRasterDataset2) ((IRasterWorkspaceEx) structure.DynamicWorkspace).OpenRasterDataset(structure.CummulatedRasterName));
+            Assert.Equal(2, stored.GetRasterValue(0, 0));
+            Assert.Equal(12, stored.GetRasterValue(2, 1));
+        }
+
+        [Fact]
         public void RealtimeAnimationTakesNewGridsInAndDropsTheOnesOutOfTheWindow()
         {
             var timer = new BeldazaAnimationTimerForTest { Now = new DateTime(2012, 5, 1, 12, 0, 0) };
