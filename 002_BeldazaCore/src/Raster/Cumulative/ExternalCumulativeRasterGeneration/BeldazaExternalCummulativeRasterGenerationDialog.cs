@@ -26,6 +26,7 @@ namespace Beldaza.Core.Raster.Cumulative.ExternalCumulativeRasterGeneration
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             if (Settings != null)
             {
                 if (Settings.Historic.RasterPeriodStart.HasValue)
