@@ -1,9 +1,15 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
+using Beldaza.Core;
 using Beldaza.Core.FileSystem;
+using Beldaza.Core.Framework;
 using Beldaza.Core.Raster.Cumulative;
+using Beldaza.Core.Raster.Cumulative.ExternalCumulativeRasterGeneration;
 using Beldaza.Core.Settings;
+using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 using FenteLio;
 using MelvoMex.Utils;
 using Xunit;
@@ -12,7 +18,8 @@ namespace Beldaza.Tests.Core.Part3
 {
     /// <summary>
     /// The cumulative rain raster of the moving realtime and forecast windows: the grids that fall
-    /// out of the window leave the sum.
+    /// out of the window leave the sum. The external cumulative rasters sum a historic period, one
+    /// raster a month.
     /// </summary>
     public class CumulativeRasterTests : IDisposable
     {
@@ -60,6 +67,36 @@ namespace Beldaza.Tests.Core.Part3
 
             Assert.Equal(6, sum.GetRasterValue(1, 1));
             Assert.Equal(new DateTime(2012, 5, 1, 11, 50, 0), sum.TotalInterval.Start);
+        }
+
+        [Fact]
+        public void ExternalRastersSplitByMonthEachTakeTheirWholeMonth()
+        {
+            var application = new BeldazaApplication(new SettingsAtPath { FilePath = Path.Combine(m_folder, "beldaza.xml") })
+                                  { ApplicationContext = new BeldazaApplicationContext(new AppRefClass()) };
+            IBeldazaSettingsVersion stored = application.Settings.StoredSettings;
+            stored.General.SpatialReference = new SpatialReferenceEnvironmentClass().CreateSpatialReference(25832);
+            stored.General.RasterDataSource = RasterDataSource.Radarprocessing;
+            stored.Historic.RasterPath = Path.Combine(m_folder, "rasters");
+            application.Settings.Save();
+            // A grid on the last day of each month.
+            foreach (var day in new[] { new DateTime(2012, 1, 31), new DateTime(2012, 2, 29), new DateTime(2012, 3, 31), new DateTime(2012, 4, 30) })
+            {
+                string folder = Path.Combine(m_folder, "rasters", "2012", day.ToString("yyyy_MM_dd"));
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, day.ToString("yyyy_MM_dd") + "_12_50_sss_cccc.asc"),
+                                  "ncols 1\nnrows 1\nxllcorner 550000\nyllcorner 5800000\ncellsize 1000\nNODATA_value -9999\n1\n");
+            }
+
+            using (var answers = new ModalAnswers(DialogResult.OK))
+            {
+                new BeldazaExternalCummulativeRasterGenerator { Application = application }.GenerateCummulativeRaster(
+                    new DateTime(2012, 1, 1), new DateTime(2012, 4, 30, 23, 59, 0), Path.Combine(m_folder, "sum.asc"), TimeSeparationType.OneFilePerMonth);
+                Assert.Empty(answers.Messages);
+            }
+
+            Assert.Contains("2012_03_31_12_50_sss_cccc.asc", File.ReadAllText(Path.Combine(m_folder, "sum_2012_03.xml")));
+            Assert.Contains("2012_04_30_12_50_sss_cccc.asc", File.ReadAllText(Path.Combine(m_folder, "sum_2012_04.xml")));
         }
     }
 }

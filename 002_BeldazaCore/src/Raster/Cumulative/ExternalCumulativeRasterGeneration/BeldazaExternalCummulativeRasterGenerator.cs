@@ -132,7 +132,7 @@ namespace Beldaza.Core.Raster.Cumulative.ExternalCumulativeRasterGeneration
                     failedFiles.Add(fileName);
                 }
                 startDate = nextSeparationDate.AddSeconds(1);
-                nextSeparationDate = IncrementDateTime(nextSeparationDate, timeSeparationType);
+                nextSeparationDate = IncrementDateTime(startDate, timeSeparationType).AddSeconds(-1);
             }
 
             if (failedFiles.Count > 0)
