@@ -88,7 +88,7 @@ namespace Beldaza.Core.Raster.Radolan
                 // anticipate that bits 15 and (!) 14 are set
                 if ((rasterData[col, row] & 0x4000) == 0)
                 {
-                    return -1.0 * (rasterData[col, row] & 0xFFF) * multiplicator;
+                    return (rasterData[col, row] & 0xFFF) * multiplicator;
                 }
                 
                 // Any cell with bit 14 set returns the fixed value 1.0 whatever its low bits hold.
