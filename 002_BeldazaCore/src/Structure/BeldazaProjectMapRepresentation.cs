@@ -425,6 +425,10 @@ namespace Beldaza.Core.Structure
                 ApplicationContext.DefaultMapContext.Refresh();
                 ApplicationContext.RefreshToc();
             }
+            else
+            {
+                ApplicationContext.DefaultMapContext.Refresh(currentRasterLayer);
+            }
         }
 
         private void MoveLastLayerToPosition(IGroupLayer groupLayer, int position)
