@@ -7,19 +7,6 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.ArcGIS.Geoprocessing
 {
-    public enum esriGPMessageType
-    {
-        esriGPMessageTypeInformative = 0,
-        esriGPMessageTypeProcessDefinition = 1,
-        esriGPMessageTypeProcessStart = 2,
-        esriGPMessageTypeProcessStop = 3,
-        esriGPMessageTypeWarning = 50,
-        esriGPMessageTypeError = 100,
-        esriGPMessageTypeEmpty = 101,
-        esriGPMessageTypeGDBError = 102,
-        esriGPMessageTypeAbort = 103
-    }
-
     public interface IGeoProcessorResult
     {
         esriJobStatus Status { get; }

@@ -49,10 +49,11 @@ namespace Beldaza.Core.Utils.Geoprocessing.Geoprocessor
             }
 
             // Was there an error during processing
-            if(geoprocessorResult.MaxSeverity > (int)esriGPMessageType.esriGPMessageTypeWarning)
+            // Severity levels: 0 informative, 1 warning, 2 error
+            if(geoprocessorResult.MaxSeverity > 1)
             {
                 // Gather error message
-                string message = geoprocessorResult.GetMessages((int)esriGPMessageType.esriGPMessageTypeError);
+                string message = geoprocessorResult.GetMessages(2);
                 // A failure with no error text passes silently.
                 if (!String.IsNullOrEmpty(message))
                 {
