@@ -58,16 +58,21 @@ namespace Beldaza.Core.Utils.Geoprocessing.Intersections
                     intersectTool.cluster_tolerance = ClusterTolerance;
                 }
 
-                // If execution throws, the internal layers stay registered and the next run reuses
-                // the same names.
-                geoprocessor.Execute(intersectTool, ProgressBar);
-
-                // Remove internal layers
+                // The internal layers are removed even if execution throws, since the next run
+                // reuses the same names.
                 var gpUtilities = new GPUtilitiesClass();
-                // Both layer names are fixed, so removing them here is what lets the next
-                // intersection run cleanly.
-                gpUtilities.RemoveInternalLayer("container_layer");
-                gpUtilities.RemoveInternalLayer("inner_Layer");
+                try
+                {
+                    geoprocessor.Execute(intersectTool, ProgressBar);
+                }
+                finally
+                {
+                    // Remove internal layers
+                    // Both layer names are fixed, so removing them here is what lets the next
+                    // intersection run cleanly.
+                    gpUtilities.RemoveInternalLayer("container_layer");
+                    gpUtilities.RemoveInternalLayer("inner_Layer");
+                }
 
                 // Open result featureclass
                 return (IFeatureClass) gpUtilities.OpenFromString(Path.Combine(scratch.PathName,
@@ -149,11 +154,16 @@ namespace Beldaza.Core.Utils.Geoprocessing.Intersections
                     intersectTool.cluster_tolerance = ClusterTolerance;
                 }
 
-                geoprocessor.Execute(intersectTool, ProgressBar);
-
-                // Remove internal layers
                 var gpUtilities = new GPUtilitiesClass();
-                gpUtilities.RemoveInternalLayer("container_layer");
+                try
+                {
+                    geoprocessor.Execute(intersectTool, ProgressBar);
+                }
+                finally
+                {
+                    // Remove internal layers
+                    gpUtilities.RemoveInternalLayer("container_layer");
+                }
                 
                 // Open result featureclass
                 return (IFeatureClass)gpUtilities.OpenFromString(Path.Combine(scratch.PathName,
