@@ -74,14 +74,19 @@ namespace Beldaza.Core.Utils.Geoprocessing.Projection
                 }
 
                 // Throws OperationAbortedException on cancel or BeldazaGeoprocessingException on tool
-                // errors; in those cases the internal layer is not removed.
-                geoprocessor.Execute(projectTool, ProgressBar);
-
-                // Remove internal layers
+                // errors; the internal layer is removed in those cases as well.
                 var gpUtilities = new GPUtilitiesClass();
-                // The layer must be removed, or the next call would find a stale
-                // "inputFeatureLayer".
-                gpUtilities.RemoveInternalLayer("inputFeatureLayer");
+                try
+                {
+                    geoprocessor.Execute(projectTool, ProgressBar);
+                }
+                finally
+                {
+                    // Remove internal layers
+                    // The layer must be removed, or the next call would find a stale
+                    // "inputFeatureLayer".
+                    gpUtilities.RemoveInternalLayer("inputFeatureLayer");
+                }
 
                 // Open result featureclass
                 return (IFeatureClass) gpUtilities.OpenFromString(Path.Combine(scratch.PathName, RESULT_FEATURE_CLASS_NAME));
