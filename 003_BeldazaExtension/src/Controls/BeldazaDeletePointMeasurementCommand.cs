@@ -11,11 +11,11 @@ namespace Beldaza.Extension.Controls
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("51BF7C4C-E0B4-4f29-84A1-333C009BE29A")]
-    [ProgId("Beldaza.Extension.Controls.BeldazaCumulativeRainfallCommand")]
+    [ProgId("Beldaza.Extension.Controls.BeldazaDeletePointMeasurementCommand")]
     public class BeldazaDeletePointMeasurementCommand : BeldazaProjectDependentBeldazaCommand
     {
         public const string GUID = "51BF7C4C-E0B4-4f29-84A1-333C009BE29A";
-        public const string PROG_ID = "Beldaza.Extension.Controls.BeldazaCumulativeRainfallCommand";
+        public const string PROG_ID = "Beldaza.Extension.Controls.BeldazaDeletePointMeasurementCommand";
 
         public BeldazaDeletePointMeasurementCommand()
         {
