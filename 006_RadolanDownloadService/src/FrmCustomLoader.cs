@@ -40,6 +40,12 @@ namespace RadolanDownloadService
 		/// <param name="currentStep">current step... his value will be calculated to the percent</param>
 		public void changeMessage(string message, int currentStep)
 		{
+			if (InvokeRequired)
+			{
+				Invoke(new Action<string, int>(changeMessage), message, currentStep);
+				return;
+			}
+
 			// The text updates go through Invoke on this form, so changeMessage may be called from
 			// a worker thread.
 			m_ControlUpdater.Update_TEXT(this, ref lblMessage, message);
