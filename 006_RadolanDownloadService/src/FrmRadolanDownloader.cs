@@ -171,6 +171,8 @@ namespace RadolanDownloadService
             {
                 BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogError(ex);
                 Console.WriteLine(ex.ToString());
+                m_exitRadolanDownloaderBecauseError = true;
+                m_CustomLoader.Done();
             }
         }
 
@@ -786,7 +788,22 @@ namespace RadolanDownloadService
                     if (chbCloseIfTaskEnded.Checked)
                         System.Environment.Exit(0);
 
-                }));
+                }))
+                .ContinueWith(t =>
+                {
+                    BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogError(t.Exception);
+                    this.Invoke((MethodInvoker)delegate()
+                    {
+                        Timer_ElapsedTime.Stop();
+                        btnStart.Enabled = true;
+                        rdbDownloadOnce.Enabled = true;
+                        rdbDownloadService.Enabled = true;
+                        dtStart.Enabled = true;
+                        dtEnd.Enabled = true;
+                        btnShowResultReport.Enabled = true;
+                        CommonUtils.ShowErrorMessage(this, t.Exception.ToString());
+                    });
+                }, TaskContinuationOptions.OnlyOnFaulted);
 
                 return;
             }
@@ -1117,6 +1134,9 @@ namespace RadolanDownloadService
                             {
                                 BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogWarning("RadolanConverter: Unknown Error occured while loading: \"" + full_esriGrid_path_and_filename + "\"");
                                 BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogError(ex);
+                                m_csvConverterPoint.ProcessMissingRadolanFile(actualSensorInterpolationDateTime);
+                                m_progress.ExecutingLastStepCurrentSkipped += 1;
+                                continue;
                             }
                         }
 
@@ -1187,6 +1207,9 @@ namespace RadolanDownloadService
                             {
                                 BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogWarning("RadolanConverter: Unknown Error occured while loading: \"" + full_esriGrid_path_and_filename + "\"");
                                 BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogError(ex);
+                                m_csvConverterShape.ProcessMissingRadolanFile(actualSensorInterpolationDateTime);
+                                m_progress.ExecutingLastStepCurrentSkipped += 1;
+                                continue;
                             }
                         }
 
@@ -1667,7 +1690,15 @@ namespace RadolanDownloadService
                         this.timer_DownloadService.Enabled = true;
                     });
 
-                }));
+                }))
+                .ContinueWith(t =>
+                {
+                    BeldazaLogManager.Current.GetLogger(typeof(FrmRadolanDownloader)).LogError(t.Exception);
+                    this.Invoke((MethodInvoker)delegate()
+                    {
+                        this.timer_DownloadService.Start();
+                    });
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             else
             {
