@@ -134,10 +134,14 @@ namespace RadolanDownloadService
             for (int i = 0; i < m_rainGaugeNames.Length; i++)
             {
                 // After a cell reports an error, no later grid of that day is added for that
-                // gauge. The sum keeps what it held.
+                // gauge. Unless errors are ignored the day becomes Missing; otherwise the sum keeps what it held.
                 if (radolanGrid.IsError(m_rainGaugeNames[i].Item2, m_rainGaugeNames[i].Item3))
                 {
                     m_missingRainDates[i] = new Tuple<DateTime, bool>(m_missingRainDates[i].Item1, true);
+                    if (!m_ignoreErrors)
+                    {
+                        m_currentRainValueAccumulationSum[i] = Missing;
+                    }
                 }
 
                 if (!m_missingRainDates[i].Item2)
@@ -175,9 +179,11 @@ namespace RadolanDownloadService
                 }
                 m_currentRainValueAccumulationSum = new List<double?>();
                 m_currentRainValueAccumulationSum.Clear();
+                m_missingRainDates = new Tuple<DateTime, bool>[m_rainGaugeNames.Length];
                 for (int i = 0; i < m_rainGaugeNames.Length; i++)
                 {
                     m_currentRainValueAccumulationSum.Add(0);
+                    m_missingRainDates[i] = new Tuple<DateTime, bool>(new DateTime(dateTime.Year, dateTime.Month, dateTime.Day), false);
                 }
             }
 

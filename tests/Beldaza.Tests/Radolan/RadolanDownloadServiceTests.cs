@@ -178,11 +178,14 @@ namespace Beldaza.Tests.Radolan
         [Fact]
         public void PointSensorRunWritesDailySumsAndAClutterDayAsMissing()
         {
-            TestData("server", "2011-09-01T00/2011-09-03T12", "--clutter", "2011-09-02T10");
+            TestData("server", "2011-09-01T00/2011-09-03T12", "--missing", "2011-09-01T04", "--clutter", "2011-09-02T10");
             TestData("appdata", "2011-09-01T00", "2011-09-01T01", "2011-09-01", "2011-09-03", "6");
             csvPath = Path.Combine(work, "points.csv");
             Start("-p");
+            Field<DateTimePicker>("dtStart").Value = new DateTime(2011, 9, 1, 4, 50, 0);
             RunOnce();
+
+            // The run's first hour is missing; the hours before the first start hour are left out.
 
             Assert.Equal("Time (Start hour: 6);S1;S2\n01.09.2011;" + Number(21.6) + ";" + Number(7.2) + "\n02.09.2011;-9999;-9999\n",
                 File.ReadAllText(csvPath).Replace("\r", ""));
