@@ -95,13 +95,15 @@ namespace RadolanDownloadService
                     if (radolanGrid.Time.Hour == StartHour)
                     {
                         m_firstRun = false;
+                        m_currentRainValueAccumulationSum.Clear();
                     }
                 }
 
                 if (m_currentRainValueAccumulationSum != null && !m_firstRun)
                 {
-                    // The empty list from the first call is not stored. A repeated grid time is
-                    // skipped, since Dictionary.Add would throw on it.
+                    // The partial first day, cleared above, and the empty list from the first call
+                    // are not stored. A repeated grid time is skipped, since Dictionary.Add would
+                    // throw on it.
                     if (m_currentRainValueAccumulationSum.Count > 0 && !m_rainValueAccumulationList.ContainsKey(radolanGrid.Time))
                     {
                         // Only index 0, the first shape, is kept.
@@ -153,6 +155,7 @@ namespace RadolanDownloadService
                 if (m_firstRun && dateTime.Hour == StartHour)
                 {
                     m_firstRun = false;
+                    m_currentRainValueAccumulationSum.Clear();
                 }
 
                 if (m_currentRainValueAccumulationSum != null && !m_firstRun)

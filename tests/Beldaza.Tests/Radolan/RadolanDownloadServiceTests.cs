@@ -195,15 +195,15 @@ namespace Beldaza.Tests.Radolan
         [Fact]
         public void CatchmentRunStartedAfterTheStartHourSumsTheWeightedCellsAndAMissingHourMakesItsDayMissing()
         {
-            TestData("server", "2011-09-01T00/2011-09-03T12", "--missing", "2011-09-02T10");
-            TestData("appdata", "2011-09-01T00", "2011-09-01T01", "2011-09-01", "2011-09-03", "6");
+            TestData("server", "2011-09-01T00/2011-09-04T12", "--missing", "2011-09-03T10");
+            TestData("appdata", "2011-09-01T00", "2011-09-01T01", "2011-09-01", "2011-09-04", "6");
             csvPath = Path.Combine(work, "catchment.csv");
             Start("-c");
             Field<DateTimePicker>("dtStart").Value = new DateTime(2011, 9, 1, 7, 50, 0);
             RunOnce();
 
-            // 0.5 x 0.0 mm + 0.5 x 0.5 mm an hour; the first day counts from 07:50 on.
-            Assert.Equal("Time (Start hour: 6);EZG1\n01.09.2011;" + Number(5.75) + "\n02.09.2011;-9999\n", File.ReadAllText(csvPath).Replace("\r", ""));
+            // 0.5 x 0.0 mm + 0.5 x 0.5 mm an hour; the first day, begun at 07:50, is not a whole day and is left out.
+            Assert.Equal("Time (Start hour: 6);EZG1\n02.09.2011;" + Number(6) + "\n03.09.2011;-9999\n", File.ReadAllText(csvPath).Replace("\r", ""));
         }
 
         [Fact]
