@@ -66,8 +66,12 @@ namespace MelvoMex
             IAGAnimationTracks tracks = animationExtension.AnimationTracks;
 
             // Only the first track is touched. This assumes InitializeAnimation has already built
-            // the single time track; with no track, UpdateAnimationTrack dereferences null.
+            // the single time track; with no track, the update is skipped.
             IAGAnimationTrack animationTrack = tracks.TrackCount > 0 ? (IAGAnimationTrack)tracks.AGTracks.get_Element(0) : null;
+            if (animationTrack == null)
+            {
+                return;
+            }
             // Duration and content notification are only refreshed when a keyframe date actually
             // changed, so repeated calls with the same extent leave the environment untouched.
             if (this.UpdateAnimationTrack(animationTrack, fullTimeExtent))
