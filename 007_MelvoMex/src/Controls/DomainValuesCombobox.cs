@@ -182,12 +182,10 @@ namespace MelvoMex.Controls
         {
           if (CanNullValue)
           {
-            // Indexing by item position assumes no filter is set: with a filter, item indices no
-            // longer line up with the domain lists.
-            return (SelectedIndex == 0) ? null : m_names[SelectedIndex - 1];
+            return (SelectedIndex == 0) ? null : m_names[SelectedDomainIndex];
           }
 
-          return m_names[SelectedIndex];
+          return m_names[SelectedDomainIndex];
         }
 
         return null;
@@ -198,17 +196,9 @@ namespace MelvoMex.Controls
         {
           for (int index = 0; index < m_names.Count; index++)
           {
-            if (m_names[index] == value)
+            if (m_names[index] == value && m_indices.ContainsKey(index))
             {
-              if (CanNullValue)
-              {
-                SelectedIndex = index + 1;
-              }
-              else
-              {
-                SelectedIndex = index;
-              }
-
+              SelectedIndex = m_indices[index];
               return;
             }
           }
@@ -233,10 +223,10 @@ namespace MelvoMex.Controls
         {
           if (CanNullValue)
           {
-            return (SelectedIndex == 0) ? null : m_values[SelectedIndex - 1];
+            return (SelectedIndex == 0) ? null : m_values[SelectedDomainIndex];
           }
 
-          return m_values[SelectedIndex];
+          return m_values[SelectedDomainIndex];
         }
 
         return null;
@@ -259,7 +249,12 @@ namespace MelvoMex.Controls
               {
                 if (CommonUtils.AreObjectsEqual(value, m_values[valueIndex]))
                 {
-                  int itemIndex = (CanNullValue) ? valueIndex + 1 : valueIndex;
+                  if (!m_indices.ContainsKey(valueIndex))
+                  {
+                    break;
+                  }
+
+                  int itemIndex = m_indices[valueIndex];
                   // Setting the same index is skipped, so no change event is raised needlessly.
                   if (itemIndex != SelectedIndex)
                   {
