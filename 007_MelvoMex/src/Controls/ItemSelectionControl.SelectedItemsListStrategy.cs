@@ -56,9 +56,11 @@ namespace MelvoMex.Controls
             {
                 Validate();
 
-                // Calling Initialize twice subscribes each handler twice, and every click then
-                // runs twice.
+                // The handlers are removed first, so calling Initialize again subscribes each
+                // handler only once.
+                AddButton.Click -= AddButton_Click;
                 AddButton.Click += AddButton_Click;
+                RemoveButton.Click -= RemoveButton_Click;
                 RemoveButton.Click += RemoveButton_Click;
 
                 SelectedItemsListBox.DataSource = SelectedItems;
