@@ -61,8 +61,8 @@ namespace MelvoMex.Controls
 
         public void SetShowWholeList()
         {
-            // ComboBox accepts only 1 to 100 here, so an empty list or one over 100 items throws.
-            MaxDropDownItems = Items.Count;
+            // ComboBox accepts only 1 to 100 here, so the count is kept within that range.
+            MaxDropDownItems = Math.Max(1, Math.Min(100, Items.Count));
         }
 
         public bool IsInternalChange
