@@ -220,7 +220,21 @@ namespace MelvoMex.Controls
             {
                 return (TypedMin.CompareTo(ConvertToType(0)) < 0);
             }
-            return (IsStrictlyValid(text));
+            if (string.IsNullOrEmpty(text))
+            {
+                return true;
+            }
+
+            // While typing, a value may still lie between zero and the nearer bound,
+            // so only the bound on the side of its sign is enforced.
+            var value = TryParseToType(text);
+            if (value == null)
+            {
+                return false;
+            }
+            return (value.Value.CompareTo(ConvertToType(0)) >= 0)
+                       ? (TypedMax.CompareTo(value.Value) >= 0)
+                       : (TypedMin.CompareTo(value.Value) <= 0);
         }
     }
 
