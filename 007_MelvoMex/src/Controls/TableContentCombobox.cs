@@ -92,9 +92,12 @@ namespace MelvoMex.Controls
                         string sortFieldName = Table.Fields.get_Field(SortedColumn).Name;
                         tableSort.Fields = sortFieldName;
                         tableSort.set_Ascending(sortFieldName, true);
-                        // The Comparer property may be null here. TableSortCallback then throws
-                        // ArgumentNullException, which the catch below reports.
-                        tableSort.Compare = new TableSortCallback(Comparer);
+                        // The Comparer property may be null here. The table sort then uses its
+                        // own ordering of the field values.
+                        if (Comparer != null)
+                        {
+                            tableSort.Compare = new TableSortCallback(Comparer);
+                        }
                         tableSort.QueryFilter = queryFilter;
                         tableSort.Table = Table;
                         tableSort.Sort(null);
