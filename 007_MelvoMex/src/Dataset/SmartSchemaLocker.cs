@@ -60,8 +60,8 @@ namespace MelvoMex.Dataset
         }
 
         /// <summary>
-        /// Takes the exclusive lock only when no schema locks are reported at all; otherwise it
-        /// holds nothing and disposing changes nothing.
+        /// Takes the exclusive lock only when no schema lock besides this process's own shared
+        /// lock is reported; otherwise it holds nothing and disposing changes nothing.
         /// </summary>
         private void TryLockExclusive(IFeatureClass featureClass)
         {
@@ -72,13 +72,12 @@ namespace MelvoMex.Dataset
             }
             IEnumSchemaLockInfo enumLock;
             m_schemaLock.GetCurrentSchemaLocks(out enumLock);
-            bool foundLock = false;
+            int lockCount = 0;
             while (enumLock.Next() != null)
             {
-                foundLock = true;
-                break;
+                lockCount++;
             }
-            if (foundLock)
+            if (lockCount > 1)
             {
                 m_schemaLock = null;
                 return;
