@@ -356,6 +356,7 @@ namespace MelvoMex.Editing
                         catch
                         {
                             StopEditingViaEditor(false);
+                            throw;
                         }
                     }
                     else
