@@ -163,7 +163,7 @@ namespace MelvoMex.FileSystem
 
 			// Uri escapes characters such as spaces (a space becomes %20), so the result is
 			// URL-decoded back to a plain path.
-			return HttpUtility.UrlDecode(folderUri.MakeRelativeUri(uri).ToString().Replace('/', Path.DirectorySeparatorChar));
+			return Uri.UnescapeDataString(folderUri.MakeRelativeUri(uri).ToString().Replace('/', Path.DirectorySeparatorChar));
 		}
 
 		public void CreateDirectoryIfNecessary(String path)
