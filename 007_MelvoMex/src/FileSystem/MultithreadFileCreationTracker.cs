@@ -9,8 +9,8 @@ namespace MelvoMex.FileSystem
 	{
 		private IFileSystemWatcher m_fileSystemWatcher;
 		/// <summary>
-		/// Once set, this flag is never cleared, so a tracker that was stopped raises no further
-		/// delayed events even if it is started again.
+		/// Set when the tracker is stopped so delayed events are dropped; cleared again when
+		/// tracking starts.
 		/// </summary>
 		private Boolean m_resetThreads;
 
@@ -25,6 +25,7 @@ namespace MelvoMex.FileSystem
 
 		protected override void DoStartTrack()
 		{
+			m_resetThreads = false;
 			m_fileSystemWatcher = CreateDirectoryFilesWatcher();
 			m_fileSystemWatcher.Created += OnWatcherReportsCreated;
 			m_fileSystemWatcher.Changed += OnWatcherReportsChanged;
