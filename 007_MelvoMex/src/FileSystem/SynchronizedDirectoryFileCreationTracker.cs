@@ -79,9 +79,8 @@ namespace MelvoMex.FileSystem
 		protected override void DoStartTrack()
 		{
 			m_simpleTracker.Created += OnSimpleTrackerReportsCreated;
-			// The inner tracker's Changed event is never subscribed, so both handlers fire on
-			// creation.
-			m_simpleTracker.Created += OnSimpleTrackerReportsChanged;
+			// The inner tracker's Changed event is forwarded separately from Created.
+			m_simpleTracker.Changed += OnSimpleTrackerReportsChanged;
 			m_simpleTracker.StartTrack();
 		}
 
@@ -90,21 +89,28 @@ namespace MelvoMex.FileSystem
 			if (m_simpleTracker != null)
 			{
 				m_simpleTracker.Created -= OnSimpleTrackerReportsCreated;
-				m_simpleTracker.Created -= OnSimpleTrackerReportsChanged;
+				m_simpleTracker.Changed -= OnSimpleTrackerReportsChanged;
 				m_simpleTracker.StopTrack();
 			}
 		}
 
 		/// <summary>
-		/// This override does not call StopTrack or the base, so disposing does not stop the inner
-		/// tracker.
+		/// This override stops the inner tracker, releases the control and calls the base.
 		/// </summary>
 		protected override void Dispose(Boolean disposing)
 		{
+			if (disposing)
+			{
+				StopTrack();
+				m_synchronizationControl.Dispose();
+			}
+
 			m_simpleTracker = null;
 
 			// Clear references:
 			m_synchronizationContext = null;
+
+			base.Dispose(disposing);
 		}
 	}
 }
