@@ -148,6 +148,7 @@ namespace MelvoMex.ProgressBar
             if (m_trackCancel == null && m_stepProgressDialog == null)
             {
                 m_trackCancel = new CancelTracker();
+                m_wasCanceled = false;
 
                 IProgressDialogFactory progressDialogFactory = new ProgressDialogFactoryClass();
 
