@@ -651,10 +651,10 @@ namespace MelvoMex
       // has no direct reorder call here.
       groupLayer.Clear();
 
-      // Insert the moved layer at the target index first; when from > to the insert shifts the
+      // Insert the moved layer at the target index first (one past it when from < to); when from > to the insert shifts the
       // original one slot right, so it is removed at from + 1. Example: [A,B,C], from 2, to 0
       // gives [C,A,B,C], and removing index 3 leaves [C,A,B].
-      layers.Insert(to, layers[from]);
+      layers.Insert(from < to ? to + 1 : to, layers[from]);
       layers.RemoveAt(from > to ? from + 1 : from);
 
       foreach (var lyr in layers)
