@@ -23,19 +23,24 @@ namespace MelvoMex.Structure
         }
 
         /// <summary>
-        /// Static, so the description is built once and shared by every structure instance of the
-        /// process, whatever subclass created it first.
+        /// Static; holds the description of the most recently initialized structure. Each subclass
+        /// builds its own description once per process.
         /// </summary>
         protected static DatabaseStructureDescription StructureDescription { get; private set; }
+
+        private static readonly Dictionary<Type, DatabaseStructureDescription> s_descriptions = new Dictionary<Type, DatabaseStructureDescription>();
 
         public ISmartApplicationContext ApplicationContext { get; protected set; }
 
         public void Initialize()
         {
-            if (StructureDescription == null)
+            DatabaseStructureDescription description;
+            if (!s_descriptions.TryGetValue(GetType(), out description))
             {
-                StructureDescription = CreateDatabaseDescription();
+                description = CreateDatabaseDescription();
+                s_descriptions[GetType()] = description;
             }
+            StructureDescription = description;
             
             // Relationships must exist before Construct, since AddRelationship writes into it.
             Relationships = new ElementRelationships(this);
@@ -43,7 +48,7 @@ namespace MelvoMex.Structure
             var constructor = new StructureMappingConstructor
             {
                 Structure = this,
-                StructureDescription = StructureDescription
+                StructureDescription = description
             };
             constructor.Construct();
         }
