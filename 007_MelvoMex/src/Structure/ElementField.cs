@@ -36,10 +36,10 @@ namespace MelvoMex.Structure
         /// </summary>
         public void Attach()
         {
-            IsOIDField = InternalName == Fields.OIDFieldName;
-            IsShapeField = InternalName == Fields.ShapeFieldName;
-            IsLengthField = InternalName == Fields.LengthFieldName;
-            IsAreaField = InternalName == Fields.AreaFieldName;
+            IsOIDField = DatabaseName == Fields.OIDFieldName;
+            IsShapeField = DatabaseName == Fields.ShapeFieldName;
+            IsLengthField = DatabaseName == Fields.LengthFieldName;
+            IsAreaField = DatabaseName == Fields.AreaFieldName;
 
 
             ITable esriTable = Fields.Element.EsriTable;
