@@ -259,6 +259,7 @@ namespace MelvoMex.Utils
                 var featureSelection = (IFeatureSelection)featureLayer;
 
                 featureSelection.SelectFeatures(queryFilter, combinationMethod, justOne);
+                featureSelection.SelectionChanged();
             }
         }
 
