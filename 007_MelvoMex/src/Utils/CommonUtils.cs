@@ -469,7 +469,7 @@ namespace MelvoMex.Utils
             else if (spatialReference is IGeographicCoordinateSystem)
             {
                 // Any other kind of spatial reference falls through and returns 0.
-                result = ConvertUnit(meters, esriUnits.esriMeters, esriUnits.esriDecimalDegrees) / (Math.PI * ((IGeographicCoordinateSystem)spatialReference).CoordinateUnit.RadiansPerUnit);
+                result = ConvertDegreesToRadians(ConvertUnit(meters, esriUnits.esriMeters, esriUnits.esriDecimalDegrees)) / ((IGeographicCoordinateSystem)spatialReference).CoordinateUnit.RadiansPerUnit;
             }
 
             return result;
