@@ -266,9 +266,9 @@ namespace MelvoMex.Utils
                 }
                 else if (typeof(T).IsEnum)
                 {
-                    // For enums the fallback is default(T) rather than defaultValue, so an
-                    // unmatched value gives the enum's zero member.
-                    defaultValueOut = ToEnum(value, default(T));
+                    // For enums the fallback is defaultValue, so an unmatched value gives
+                    // the caller's default.
+                    defaultValueOut = ToEnum(value, defaultValue);
                 }
 
                 return (T)defaultValueOut;
