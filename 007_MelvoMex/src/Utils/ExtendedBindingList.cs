@@ -33,7 +33,9 @@ namespace MelvoMex.Utils {
 			// inherited interface are added, since interface types do not report them.
 			if (t.IsClass && t.BaseType != null && t.BaseType != t) {
 				foreach (PropertyDescriptor prop in GetPropertiesRecursive(t.BaseType)) {
-					yield return prop;
+					if (TypeDescriptor.GetProperties(t).Find(prop.Name, false) == null) {
+						yield return prop;
+					}
 				}
 			} else if (t.IsInterface) {
 				foreach (Type intf in t.GetInterfaces()) {
