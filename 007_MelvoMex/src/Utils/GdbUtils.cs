@@ -13,6 +13,7 @@ namespace MelvoMex.Utils
     using System.Collections;
     using System.Collections.Generic;
     using System.Diagnostics;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text;
@@ -1152,7 +1153,7 @@ namespace MelvoMex.Utils
                     case esriFieldType.esriFieldTypeSingle:
                     case esriFieldType.esriFieldTypeDouble:
                     case esriFieldType.esriFieldTypeOID:
-                        convertedValue = value.ToString();
+                        convertedValue = Convert.ToString(value, CultureInfo.InvariantCulture);
                         break;
                     case esriFieldType.esriFieldTypeString:
                         // Text values are quoted, and inner quotes are doubled, so "it's" becomes
@@ -1160,9 +1161,9 @@ namespace MelvoMex.Utils
                         convertedValue = "'" + value.ToString().Replace("'", "''") + "'";
                         break;
                     case esriFieldType.esriFieldTypeDate:
-                        // Dates are wrapped in # delimiters around the value's default ToString
+                        // Dates are wrapped in # delimiters around the value's invariant-culture
                         // text.
-                        convertedValue = "#" + value + "#";
+                        convertedValue = "#" + Convert.ToString(value, CultureInfo.InvariantCulture) + "#";
                         break;
                 }
             }
