@@ -51,10 +51,10 @@ namespace MelvoMex.Utils
 		{
 			IAlgorithmicColorRamp colorRamp = new AlgorithmicColorRampClass();
 			colorRamp.Size = size;
-			// The red end is ToColor and the dark-green end is FromColor, so index 0 of the ramp
-			// is green and the last index is red.
-			colorRamp.ToColor = CreateColor(0xff, 0x00, 0x00);
-			colorRamp.FromColor = CreateColor(0x00, 0x80, 0x00);
+			// The red end is FromColor and the dark-green end is ToColor, so index 0 of the ramp
+			// is red and the last index is green.
+			colorRamp.FromColor = CreateColor(0xff, 0x00, 0x00);
+			colorRamp.ToColor = CreateColor(0x00, 0x80, 0x00);
 			colorRamp.Algorithm = esriColorRampAlgorithm.esriHSVAlgorithm;
 
 			bool valid;
