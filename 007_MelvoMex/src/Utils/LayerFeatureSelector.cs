@@ -32,6 +32,7 @@ namespace MelvoMex.Utils
 		public void SelectFeatures(IFeatureLayer featureLayer, IQueryFilter queryFilter, esriSelectionResultEnum combinationMethod, bool justOne) 
 		{ 
 			CartoUtils.SelectFeatures(featureLayer, queryFilter, combinationMethod, justOne); 
+			FireSelectionChangedEvent();
 		}
 
 		/// <summary>
@@ -65,15 +66,14 @@ namespace MelvoMex.Utils
 
 			var selection = ((IFeatureSelection)featureLayer);
 			
-			// The counts before and after are compared so the event is raised only when the
-			// selection size changes. A change that keeps the same count, such as swapping one
-			// feature for another, raises nothing.
+			// The counts before and after are compared so an added selection raises the event
+			// only when the selection size changes. A replaced selection always raises it.
 			var prevSelectedFeaturesCount = selection.SelectionSet.Count;
 
 			CartoUtils.SelectFeatures(featureLayer, featureOids, addToExist);
 
 			var newSelectedFeaturesCount = selection.SelectionSet.Count;
-			if (prevSelectedFeaturesCount != newSelectedFeaturesCount)
+			if (!addToExist || prevSelectedFeaturesCount != newSelectedFeaturesCount)
 				FireSelectionChangedEvent();
 		}
 
@@ -97,7 +97,7 @@ namespace MelvoMex.Utils
 			CartoUtils.SelectFeatures(featureLayer, idFieldName, featureIds, addToExist);
 
 			var newSelectedFeaturesCount = selection.SelectionSet.Count;
-			if (prevSelectedFeaturesCount != newSelectedFeaturesCount)
+			if (!addToExist || prevSelectedFeaturesCount != newSelectedFeaturesCount)
 				FireSelectionChangedEvent();
 		}
 
@@ -118,7 +118,7 @@ namespace MelvoMex.Utils
 			CartoUtils.SelectFeatures(featureLayer, geometry, addToExist);
 
 			var newSelectedFeaturesCount = selection.SelectionSet.Count;
-			if (prevSelectedFeaturesCount != newSelectedFeaturesCount)
+			if (!addToExist || prevSelectedFeaturesCount != newSelectedFeaturesCount)
 				FireSelectionChangedEvent();
 		}
 
@@ -141,7 +141,7 @@ namespace MelvoMex.Utils
 			CartoUtils.SelectFeatures(featureLayer, geometry, combinationMethod);
 			var newSelectedFeaturesCount = selection.SelectionSet.Count;
 
-			if (prevSelectedFeaturesCount != newSelectedFeaturesCount)
+			if (combinationMethod == esriSelectionResultEnum.esriSelectionResultNew || prevSelectedFeaturesCount != newSelectedFeaturesCount)
 				FireSelectionChangedEvent();
 		}
 
