@@ -53,6 +53,11 @@ namespace MelvoMex.Utils
         /// </summary>
         private IntPtr m_hBitmap = IntPtr.Zero;
 
+        /// <summary>
+        /// Идет ли создание картинки по умолчанию после ошибки.
+        /// </summary>
+        private bool m_inDefaultFallback;
+
         #endregion
 
         #region WinAPI
@@ -89,8 +94,13 @@ namespace MelvoMex.Utils
         /// </summary>
         private void UpdateHBitmap()
         {
-            // GetHbitmap creates a new GDI object each time; the previous handle is not deleted
-            // here, so callers rely on Dispose to free the current one.
+            // GetHbitmap creates a new GDI object each time; the previous handle is deleted
+            // here, and Dispose frees the current one.
+            if (m_hBitmap != IntPtr.Zero)
+            {
+                DeleteObject(m_hBitmap);
+            }
+
             m_hBitmap = m_bitmap != null ? m_bitmap.GetHbitmap() : IntPtr.Zero;
         }
 
@@ -187,12 +197,28 @@ namespace MelvoMex.Utils
                 // The setter returns early for the same instance, so a reused bitmap is neither
                 // disposed nor recoloured by transparency.
                 Bitmap = bitmap;
+
+                if (m_hBitmap != IntPtr.Zero)
+                {
+                    UpdateHBitmap();
+                }
             }
             catch (Exception)
             {
-                // On any failure a 1x1 transparent bitmap is made instead; if that fails too, the
-                // same path is taken again.
-                CreateDefaultBitmap(graphics);
+                // On any failure a 1x1 transparent bitmap is made instead; if that fails too,
+                // nothing more is tried.
+                if (!m_inDefaultFallback)
+                {
+                    m_inDefaultFallback = true;
+                    try
+                    {
+                        CreateDefaultBitmap(graphics);
+                    }
+                    finally
+                    {
+                        m_inDefaultFallback = false;
+                    }
+                }
             }
         }
 
