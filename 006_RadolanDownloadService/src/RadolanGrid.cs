@@ -113,7 +113,7 @@ namespace RadolanDownloadService
 			Filename = filename;
 
 			// FileMode.Open throws if the file does not exist.
-			using (FileStream fs = new FileStream(filename, FileMode.Open))
+			using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
 			{
 				using (BinaryReader br = new BinaryReader(fs))
 				{

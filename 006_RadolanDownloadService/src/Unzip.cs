@@ -77,7 +77,7 @@ namespace RadolanDownloadService
             var from = Convert.ToInt64(dt_from.ToString("yyMMddHHmm"));
             var to = Convert.ToInt64(dt_to.ToString("yyMMddHHmm"));
 
-            using (var input = new FileStream(inputFilePath, FileMode.Open))
+            using (var input = new FileStream(inputFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 using (var reader = new BinaryReader(input))
                 {

@@ -124,7 +124,7 @@ namespace MelvoMex.Utils
 
         public void Open(string serializationFilePath)
         {
-            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             Open(m_serializationStream);
         }
 

@@ -40,7 +40,7 @@ namespace Beldaza.Core.Raster.Radolan
         /// <param name="filename">The filename.</param>
         public RadolanRaster(string filename)
         {
-            using (var fileReader = new FileStream(filename, FileMode.Open))
+            using (var fileReader = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 using (var reader = new BinaryReader(fileReader))
                 {
