@@ -327,7 +327,6 @@ namespace MelvoMex.Editing
                     }
                     else if (needToCloseEditOperation && saveAllEditsNow)
                     {
-                        // This is item #138.
                         // Hack! When edit session was started outside editor
                         // then some features don't save on disk.
                         // But if calling StopEditing(true) and then
