@@ -14,7 +14,7 @@ using FenteLio;
 using MelvoMex.Utils;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part3
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// The cumulative rain raster of the moving realtime and forecast windows: the grids that fall
@@ -23,7 +23,7 @@ namespace Beldaza.Tests.Core.Part3
     /// </summary>
     public class CumulativeRasterTests : IDisposable
     {
-        private readonly string m_folder = TestFolder.Create("p3-sum");
+        private readonly string m_folder = TestFolder.Create("sum");
 
         public void Dispose()
         {

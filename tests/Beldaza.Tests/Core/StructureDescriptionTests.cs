@@ -5,7 +5,7 @@ using FenteLio;
 using FenteLio.MelvoMex;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part1
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// The project database description, embedded in the assembly: the elements and fields that the

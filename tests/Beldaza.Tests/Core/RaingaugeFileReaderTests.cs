@@ -5,7 +5,7 @@ using Beldaza.Core.Measurements.PointMeasurements.Animation;
 using FenteLio;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part2
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// Rain-gauge files read as the diagrams read them: the reader for the settings' source type
@@ -14,7 +14,7 @@ namespace Beldaza.Tests.Core.Part2
     /// </summary>
     public class RaingaugeFileReaderTests : IDisposable
     {
-        private readonly string m_folder = TestFolder.Create("p2-gauge");
+        private readonly string m_folder = TestFolder.Create("gauge");
 
         public void Dispose()
         {

@@ -2,7 +2,7 @@ using Beldaza.Core.License;
 using FenteLio.License;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part1
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// The extension's licence checker over the licence protector: the engine refuses, so every

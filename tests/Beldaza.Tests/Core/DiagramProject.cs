@@ -18,7 +18,7 @@ using MelvoMex.Dataset;
 using MelvoMex.Editing;
 using MelvoMex.Utils;
 
-namespace Beldaza.Tests.Core.Part2
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// A new project with rain gauges and diagrams, added as the point-sensor and diagram dialogs
@@ -26,7 +26,7 @@ namespace Beldaza.Tests.Core.Part2
     /// </summary>
     internal class DiagramProject : IDisposable
     {
-        public readonly string Folder = TestFolder.Create("p2-diagrams");
+        public readonly string Folder = TestFolder.Create("diagrams");
         public readonly BeldazaApplication Application;
 
         /// <param name="hostWindow">ArcMap's main window, the owner of the program's messages.</param>

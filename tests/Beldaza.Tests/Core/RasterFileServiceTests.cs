@@ -7,7 +7,7 @@ using Beldaza.Core.Settings;
 using FenteLio;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part3
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// The raster files that an animation reads: names parsed to times, the year/day folder tree
@@ -15,7 +15,7 @@ namespace Beldaza.Tests.Core.Part3
     /// </summary>
     public class RasterFileServiceTests : IDisposable
     {
-        private readonly string m_root = TestFolder.Create("p3-files");
+        private readonly string m_root = TestFolder.Create("files");
 
         public void Dispose()
         {

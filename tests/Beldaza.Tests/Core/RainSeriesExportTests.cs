@@ -9,7 +9,7 @@ using FenteLio;
 using MelvoMex.Controls;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part2
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// A remote sensor's charted rain series exported as an MD file: the running totals of the

@@ -7,7 +7,7 @@ using ESRI.ArcGIS.Geometry;
 using FenteLio;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part1
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// The settings file beldaza.xml: every section written and read back, enums stored by name,

@@ -7,7 +7,7 @@ using FenteLio;
 using MelvoMex.ProgressBar;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part2
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// Time diagrams: a rain gauge's amounts are charted as running totals; old rows expire, and

@@ -13,7 +13,7 @@ using MelvoMex.Controls;
 using MelvoMex.Utils;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part2
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// Point sensors imported from a CSV file chosen in the import dialog, and catchments imported

@@ -4,7 +4,7 @@ using ESRI.ArcGIS.Geodatabase;
 using FenteLio;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part2
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// Scatter diagrams: the values of a diagram's two sides become a point where they meet in

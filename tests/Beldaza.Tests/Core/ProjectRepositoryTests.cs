@@ -7,7 +7,7 @@ using ESRI.ArcGIS.Geometry;
 using FenteLio;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part1
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// Creating and opening a project, as the project manager asks the repository after its file
@@ -15,7 +15,7 @@ namespace Beldaza.Tests.Core.Part1
     /// </summary>
     public class ProjectRepositoryTests : IDisposable
     {
-        private readonly string m_folder = TestFolder.Create("p1-project");
+        private readonly string m_folder = TestFolder.Create("project");
 
         public void Dispose()
         {

@@ -23,7 +23,7 @@ using MelvoMex.ProgressBar;
 using MelvoMex.Utils;
 using Xunit;
 
-namespace Beldaza.Tests.Core.Part3
+namespace Beldaza.Tests.Core
 {
     /// <summary>
     /// The historic animation's start snapshot over a new project: the rain view puts the grids of
@@ -32,7 +32,7 @@ namespace Beldaza.Tests.Core.Part3
     /// </summary>
     public class AnimationTests : IDisposable
     {
-        private readonly string m_folder = TestFolder.Create("p3-rain");
+        private readonly string m_folder = TestFolder.Create("rain");
 
         public void Dispose()
         {
