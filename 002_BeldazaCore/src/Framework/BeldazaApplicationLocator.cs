@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Reflection;
 
@@ -12,8 +11,7 @@ namespace Beldaza.Core.Framework
             {
                 // Location is already a plain file system path, so the directory is taken
                 // from it directly.
-                string location = Assembly.GetExecutingAssembly().Location;
-                return (Path.GetDirectoryName(location));
+                return (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
             }
         }    
     }

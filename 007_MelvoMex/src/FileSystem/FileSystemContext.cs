@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using System.Web;
 using FenteLio.MelvoMex;
 using MelvoMex.Properties;
 
