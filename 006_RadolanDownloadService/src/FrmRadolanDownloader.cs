@@ -608,6 +608,19 @@ namespace RadolanDownloadService
             }
         }
 
+        /// <summary>
+        /// Gives back the controls that Start disables while a single run works.
+        /// </summary>
+        private void EnableStartControls()
+        {
+            btnStart.Enabled = true;
+            rdbDownloadOnce.Enabled = true;
+            rdbDownloadService.Enabled = true;
+            dtStart.Enabled = true;
+            dtEnd.Enabled = true;
+            btnShowResultReport.Enabled = true;
+        }
+
         void Start()
         {
             m_missingDates.Clear();
@@ -759,15 +772,7 @@ namespace RadolanDownloadService
 
                     // Wrap Up
                     m_progress.PROGRESS_FINISHED_WHOLE();
-                    this.Invoke((MethodInvoker)delegate()
-                    {
-                        btnStart.Enabled = true;
-                        rdbDownloadOnce.Enabled = true;
-                        rdbDownloadService.Enabled = true;
-                        dtStart.Enabled = true;
-                        dtEnd.Enabled = true;
-                        btnShowResultReport.Enabled = true;
-                    });
+                    this.Invoke((MethodInvoker)EnableStartControls);
 
                     // The CSV is written only after the last grid has been processed. Ending the
                     // task early leaves no partial file.
@@ -795,12 +800,7 @@ namespace RadolanDownloadService
                     this.Invoke((MethodInvoker)delegate()
                     {
                         Timer_ElapsedTime.Stop();
-                        btnStart.Enabled = true;
-                        rdbDownloadOnce.Enabled = true;
-                        rdbDownloadService.Enabled = true;
-                        dtStart.Enabled = true;
-                        dtEnd.Enabled = true;
-                        btnShowResultReport.Enabled = true;
+                        EnableStartControls();
                         CommonUtils.ShowErrorMessage(this, t.Exception.ToString());
                     });
                 }, TaskContinuationOptions.OnlyOnFaulted);
