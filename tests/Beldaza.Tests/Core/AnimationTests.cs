@@ -153,6 +153,15 @@ namespace Beldaza.Tests.Core
             }
         }
 
+        /// <summary>The project's accumulated raster as it is stored.</summary>
+        private static BeldazaIndependentRaster StoredSum(BeldazaApplication application)
+        {
+            IBeldazaStructure structure = application.ProjectRepository.CurrentProject.Structure;
+            var stored = new BeldazaIndependentRaster();
+            stored.SetRaster((IRasterDataset2) ((IRasterWorkspaceEx) structure.DynamicWorkspace).OpenRasterDataset(structure.CummulatedRasterName));
+            return stored;
+        }
+
         [Fact]
         public void HistoricCumulativeSnapshotStoresTheSumOfThePeriodsGrids()
         {
@@ -164,9 +173,7 @@ namespace Beldaza.Tests.Core
 
             animatable.CreateStartSnapshot(new DummyProgressBar());
 
-            IBeldazaStructure structure = application.ProjectRepository.CurrentProject.Structure;
-            var stored = new BeldazaIndependentRaster();
-            stored.SetRaster((IRasterDataset2) ((IRasterWorkspaceEx) structure.DynamicWorkspace).OpenRasterDataset(structure.CummulatedRasterName));
+            BeldazaIndependentRaster stored = StoredSum(application);
             Assert.Equal(2, stored.GetRasterValue(0, 0));
             Assert.Equal(12, stored.GetRasterValue(2, 1));
         }
@@ -194,9 +201,7 @@ namespace Beldaza.Tests.Core
                 BeldazaAnimationTimer.SetForTest(null);
             }
 
-            IBeldazaStructure structure = application.ProjectRepository.CurrentProject.Structure;
-            var stored = new BeldazaIndependentRaster();
-            stored.SetRaster((IRasterDataset2) ((IRasterWorkspaceEx) structure.DynamicWorkspace).OpenRasterDataset(structure.CummulatedRasterName));
+            BeldazaIndependentRaster stored = StoredSum(application);
             Assert.Equal(2, stored.GetRasterValue(0, 0));
             Assert.Equal(12, stored.GetRasterValue(2, 1));
         }
