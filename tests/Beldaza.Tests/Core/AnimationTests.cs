@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -7,6 +8,7 @@ using Beldaza.Extension;
 using Beldaza.Core;
 using Beldaza.Core.Animation;
 using Beldaza.Core.Animation.Animatables;
+using Beldaza.Core.FileSystem;
 using Beldaza.Core.Framework;
 using Beldaza.Core.Project;
 using Beldaza.Core.CummulativeRain.Animatable;
@@ -252,6 +254,75 @@ namespace Beldaza.Tests.Core
                 animatable.OnAnimationEnd();
                 subscription.Dispose();
                 BeldazaAnimationTimer.SetForTest(null);
+            }
+        }
+
+        /// <summary>Records the names of the grids that the subscription hands on, in their order.</summary>
+        private class RecordingAnimatable : IBeldazaAnimatable
+        {
+            public readonly List<string> Received = new List<string>();
+            public Action OnReceived;
+            public IBeldazaAnimatableDefinition Definition { get; set; }
+            public IBeldazaApplication Application { get; set; }
+            public void Validate() { }
+            public void CreateStartSnapshot(ISmartProgressBar progressBar) { }
+            public void OnAnimationStart() { }
+            public void OnAnimationEnd() { }
+
+            public void OnFileServiceEvent(IBeldazaFileServiceSubscription sender, BeldazaFileSystemEventArgs e)
+            {
+                lock (Received)
+                {
+                    Received.Add(Path.GetFileName(e.FileName.OriginalFilePath));
+                }
+                if (OnReceived != null)
+                {
+                    OnReceived();
+                }
+            }
+        }
+
+        [Fact]
+        public void RealtimeGridReportedWhileTheQueuedGridsAreHandedOnComesAfterThem()
+        {
+            var application = HistoricProject(DataPresentation.AnimatedView, AnimationMode.Realtime);
+            string day = Grid(11);
+            Func<int, BeldazaFileSystemEventArgs> created = hour => new BeldazaFileSystemEventArgs
+                {
+                    ChangeType = WatcherChangeTypes.Created,
+                    FileName = new BeldazaFileName(Path.Combine(day, string.Format("2012_05_01_{0:00}_50_sss_cccc.asc", hour)))
+                };
+            var animatable = new RecordingAnimatable();
+            var subscription = new BeldazaRasterFileServiceSubscription
+                                   {
+                                       FileService = application.Logics.FileServiceFactory.CreateRasterService(application.Settings.StoredSettings),
+                                       Settings = application.Settings.StoredSettings
+                                   };
+            subscription.DeclareSubscriptionInterest(animatable, (item, service) => { });
+            Thread tracker = null;
+            try
+            {
+                // Two grids arrive while the start snapshot is made.
+                subscription.StartSubscribing();
+                subscription.HavingFileSystemChangeForTest(created(9));
+                subscription.HavingFileSystemChangeForTest(created(10));
+                // The tracker's thread reports the next grid while the first queued one is handed on.
+                animatable.OnReceived = () =>
+                    {
+                        if (tracker != null)
+                            return;
+                        tracker = new Thread(() => subscription.HavingFileSystemChangeForTest(created(11)));
+                        tracker.Start();
+                        tracker.Join(500);
+                    };
+                subscription.CompleteSubscribing();
+                tracker.Join();
+                Assert.Equal(new[] { "2012_05_01_09_50_sss_cccc.asc", "2012_05_01_10_50_sss_cccc.asc", "2012_05_01_11_50_sss_cccc.asc" },
+                             animatable.Received);
+            }
+            finally
+            {
+                subscription.Dispose();
             }
         }
     }

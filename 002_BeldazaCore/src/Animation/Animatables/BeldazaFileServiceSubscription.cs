@@ -131,8 +131,8 @@ namespace Beldaza.Core.Animation.Animatables
         }
 
         /// <summary>
-        /// The lock makes the check of the flag and the choice to queue or deliver one step. It
-        /// races with ProcessPostponedEvents clearing the flag.
+        /// The lock makes the check of the flag and the choice to queue or deliver one step, and
+        /// waits while ProcessPostponedEvents drains the queue.
         /// </summary>
         private void ProcessOrPostpone(BeldazaFileSystemEventArgs beldazaFileSystemEventArgs)
         {
@@ -193,23 +193,23 @@ namespace Beldaza.Core.Animation.Animatables
         }
 
         /// <summary>
-        /// The flag is cleared first, so new events go straight to processing while the queue
-        /// drains. Their order against older queued events is therefore not guaranteed.
+        /// The flag is cleared only after the queue has drained, under the same lock, so new events
+        /// wait and come after the older queued ones.
         /// </summary>
         private void ProcessPostponedEvents()
         {
             lock (m_eventProcessingLock)
             {
-                IsNoEventReactionPossible = false;
-            }
-
-            lock (m_registeredEvents)
-            {
-                while (m_registeredEvents.Count > 0)
+                lock (m_registeredEvents)
                 {
-                    BeldazaFileSystemEventArgs args = m_registeredEvents.Dequeue();
-                    ProcessChangesEvent(args);
+                    while (m_registeredEvents.Count > 0)
+                    {
+                        BeldazaFileSystemEventArgs args = m_registeredEvents.Dequeue();
+                        ProcessChangesEvent(args);
+                    }
                 }
+
+                IsNoEventReactionPossible = false;
             }
         }
 
